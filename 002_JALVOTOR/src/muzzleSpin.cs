@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Spins around local Z at speed degrees per second, keeping the current X and Y.
+/// </summary>
+public class muzzleSpin : MonoBehaviour
+{
+	public float speed;
+
+	private float angle;
+
+	private void Update()
+	{
+		angle += Time.deltaTime * speed;
+		base.transform.localRotation = Quaternion.Euler(base.transform.localEulerAngles.x, base.transform.localEulerAngles.y, angle);
+	}
+}
