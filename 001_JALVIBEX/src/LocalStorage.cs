@@ -107,7 +107,7 @@ public class LocalStorage
                 correctedPath += "/" + splitPath[i];
             }
         }
-        if(correctedPath.StartsWith("/"))
+        if(correctedPath.StartsWith("/") && !newFolder.StartsWith("/"))
         {
         correctedPath = correctedPath.Substring(1, correctedPath.Length-1);
         }

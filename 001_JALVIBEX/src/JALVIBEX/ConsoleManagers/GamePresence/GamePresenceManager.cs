@@ -54,6 +54,7 @@ namespace JALVIBEX.ConsoleManagers.GamePresence
             base.Initialise();
             // Sign-in events are handled only after Initialise has run, so users signing in before
             // then get presence from the next UpdatePresence call.
+            ConsoleUserManager.Instance.OnConsoleUserSignedIn -= ConsoleUserManager_Instance_OnConsoleUserSignedIn;
             ConsoleUserManager.Instance.OnConsoleUserSignedIn += ConsoleUserManager_Instance_OnConsoleUserSignedIn;
         }
 

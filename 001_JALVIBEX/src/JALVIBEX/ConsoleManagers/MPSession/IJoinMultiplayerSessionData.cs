@@ -2,17 +2,6 @@ namespace JALVIBEX.ConsoleManagers.MPSession
 {
     #region IJoinMultiplayerSessionData and associated classes ...
     /// <summary>
-    /// Join request data; the concrete type decides how a module finds the session.
-    /// </summary>
-    public interface IJoinMultiplayerSessionData
-    {
-        bool IsFromAGameInvite
-        {
-            get;
-        }
-    }
-
-    /// <summary>
     /// Joins by matching the session ID string rather than a platform lobby handle.
     /// </summary>
     public class GenericJoinMultiplayerSessionData : IJoinMultiplayerSessionData

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace JALVIBEX.ConsoleManagers.MPSession
 {
 	/// <summary>
-	/// There are only two values and no public setting, so Friends is the widest visibility.
+	/// There is no public setting, so Friends is the widest visibility.
 	/// </summary>
 	public enum MultiplayerSessionVisibility
 	{
@@ -14,6 +14,7 @@ namespace JALVIBEX.ConsoleManagers.MPSession
 		/// </summary>
 		Private			= 0,
 		Friends			= 1,
+		Invisible		= 2,
 	}
 
 	/// <summary>

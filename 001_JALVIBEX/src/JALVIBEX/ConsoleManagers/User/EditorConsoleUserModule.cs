@@ -65,6 +65,11 @@ namespace JALVIBEX.ConsoleManagers.User
             SignInPrimaryUser_Private(a_Callback, a_UserUniqueID);
         }
 
+        public void SignInSecondaryUser(Action<bool/* a_Success */, IConsoleUser/* a_ConsoleUser */> a_Callback, int a_RequestingJoystickID)
+        {
+            SignInPrimaryUser_Private(a_Callback, a_RequestingJoystickID.ToString());
+        }
+
         private void SignInPrimaryUser_Private(Action<bool/* a_Success */, IConsoleUser/* a_ConsoleUser */> a_Callback, string a_UserTag)
         {
             if (a_Callback != null)

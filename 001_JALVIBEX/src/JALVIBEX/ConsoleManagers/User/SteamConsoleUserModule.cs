@@ -51,6 +51,15 @@ namespace JALVIBEX.ConsoleManagers.User
             m_ConsoleUserManager.StartCoroutine(SignInPrimaryUser_Coroutine(a_Callback, a_UserUniqueID));
         }
 
+        public void SignInSecondaryUser(Action<bool/* a_Success */, IConsoleUser/* a_ConsoleUser */> a_Callback, int a_RequestingJoystickID)
+        {
+            // The one Steam account is the primary user, so there is no second account to add.
+            if (a_Callback != null)
+            {
+                a_Callback(false, null);
+            }
+        }
+
         /// <summary>
         /// The callback is always deferred at least a frame. The manager adds no further delay,
         /// because the module calls back after its own call has already returned.

@@ -43,6 +43,9 @@ namespace JALVIBEX.ConsoleManagers.Windows10
 		//___________________________________________________________________________________
 		public static void SetCurrentProtocolActivatedUri (Uri a_CurrentProtocolActivatedUri)
 		{
+			// Held until a listener is registered, or delivered now to the listeners there are.
+			m_CurrentProtocolActivatedUri = a_CurrentProtocolActivatedUri;
+			FireOnProtocolActivatedEvent();
 		}
 
 		//_________________________________________________________________________________________________________________________

@@ -1,0 +1,13 @@
+// Stand-in for the engine's Rect: a 2D rectangle from its lower-left corner, width and height.
+namespace UnityEngine
+{
+    [System.Serializable]
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+        public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
+    }
+}
