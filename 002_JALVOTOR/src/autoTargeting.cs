@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using UI = UnityEngine.UI;
 
-using I2.Loc;
 
-using KinematicCharacterController;
 
 using Rewired;
 

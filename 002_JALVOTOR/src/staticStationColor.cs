@@ -16,7 +16,7 @@ public class staticStationColor : MonoBehaviour {
     }
 
     IEnumerator delayChange() {
-        // Colors are written 0.1 s after Start, then resetGameColors applies them in one pass.
+        // Colors are written 0.1 s after Start, then updateTerrainColors and resetGameColors apply them.
         yield return new WaitForSeconds(0.1f);
 
         // An empty array leaves that color unchanged. Rock, ground and wall lists start empty, so
@@ -48,6 +48,7 @@ public class staticStationColor : MonoBehaviour {
         {
             colorManager.wallColor = wallColor[(Random.Range(0, wallColor.Length))];
         }
+        atmosphereManager.atmosphere.updateTerrainColors();
         atmosphereManager.atmosphere.resetGameColors();
     }
 }

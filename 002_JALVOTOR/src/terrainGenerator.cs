@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UI = UnityEngine.UI;
 
 using Rewired;
-using I2.Loc;
 
 /// <summary>
 /// Grows the planet by chaining terrain tiles from a start tile. Each new tile reports back through
@@ -165,7 +164,7 @@ public class terrainGenerator : MonoBehaviour
 		{
 			dropPod = GameObject.Find("dropPod");
 			if (dropPod) dropPod.GetComponent<podManager>()
-				.setDropPoint(staticDroppodStart.position, new Vector3(0,dropPoint.eulerAngles.y,0),true);
+				.setDropPoint(staticDroppodStart.position, new Vector3(0,staticDroppodStart.eulerAngles.y,0),true);
 		}
 
 		if (!approachScene)

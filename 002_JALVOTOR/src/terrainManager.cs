@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
-using Pathfinding;
 
 using UI = UnityEngine.UI;
-using I2.Loc;
 
 using Rewired;
 

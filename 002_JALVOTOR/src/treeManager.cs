@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 
 using UI = UnityEngine.UI;
-using I2.Loc;
 
 using Rewired;
 

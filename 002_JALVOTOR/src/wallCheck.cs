@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 
 using UI = UnityEngine.UI;
-using I2.Loc;
 
 using Rewired;
 

@@ -185,11 +185,11 @@ public class weatherManager : MonoBehaviourSingleton<weatherManager> {
             weather[i].particle.Stop();
             // Clearing curSource stops Update from overwriting the volume.
             curSource = null;
-            if (weather[curWeather].audioSrc) {
+            if (weather[i].audioSrc) {
                 if (gameObject.activeInHierarchy) {
-                    StartCoroutine(fadeOutAudio(weather[curWeather].audioSrc));
+                    StartCoroutine(fadeOutAudio(weather[i].audioSrc));
                 }
-                weather[curWeather].audioSrc.Stop();
+                weather[i].audioSrc.Stop();
                 
             }
             if (weather[i].activateObject) {

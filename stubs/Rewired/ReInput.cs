@@ -20,7 +20,7 @@ namespace Rewired
             public Player GetPlayer(int playerId)
             {
                 if (playerId < 0) return null;
-                while (m_Players.Count <= playerId) m_Players.Add(new Player(m_Players.Count));
+                while (m_Players.Count <= playerId) m_Players.Add(new Player());
                 return m_Players[playerId];
             }
         }
@@ -41,6 +41,7 @@ namespace Rewired
             { "UICancel", Keys(KeyCode.Backspace) },
             { "UISubmit", Keys(KeyCode.Return) },
             { "Jump", Keys(KeyCode.Space) },
+            { "Scan", Keys(KeyCode.F) },
             { "TabLeft", Keys(KeyCode.Q) },
             { "TabRight", Keys(KeyCode.E) },
             { "DpadUp", Keys(KeyCode.UpArrow) },
@@ -56,15 +57,16 @@ namespace Rewired
 
         readonly Dictionary<int, float> m_Vibration = new Dictionary<int, float>();
 
-        public readonly int id;
+        internal Player() { }
 
-        public Player(int a_Id) { id = a_Id; }
+        public bool GetButton(string actionName) { return AnyPositive(actionName, Input.GetKey); }
+        public bool GetButtonDown(string actionName) { return AnyPositive(actionName, Input.GetKeyDown); }
 
-        public bool GetButtonDown(string actionName)
+        static bool AnyPositive(string actionName, System.Func<KeyCode, bool> test)
         {
             KeyCode[][] keys = Find(actionName);
             if (keys == null) return false;
-            foreach (KeyCode k in keys[0]) if (Input.GetKeyDown(k)) return true;
+            foreach (KeyCode k in keys[0]) if (test(k)) return true;
             return false;
         }
 

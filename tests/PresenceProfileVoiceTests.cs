@@ -1,0 +1,142 @@
+using System.Collections.Generic;
+using JALVIBEX.ConsoleManagers.GamePresence;
+using JALVIBEX.ConsoleManagers.MPSession;
+using JALVIBEX.ConsoleManagers.User;
+using JALVIBEX.ConsoleManagers.UserProfileDisplay;
+using JALVIBEX.ConsoleManagers.VoiceChat;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+public class GamePresenceTests : EngineTest
+{
+	// No platform here has a presence module of its own; a caller hands one in.
+	private class RecordingPresenceModule : IGamePresenceModule
+	{
+		public List<string> m_Pushed = new List<string>();
+		public void Initialise(MonoBehaviour a_ManagerMB) { }
+		public void Shutdown() { }
+		public void UpdatePresence(IConsoleUser a_User, GamePresenceManager.PresenceOption a_Option) { m_Pushed.Add(a_User.UserUniqueID + ":" + a_Option.m_PresenceStringID); }
+	}
+
+	[Fact]
+	public void PresenceGoesToEveryModuleForEverySignedInUserAndLaterSignIns()
+	{
+		ConsoleUserManager users = ConsoleUserTests.Boot(true);
+		GamePresenceManager presence = Make<GamePresenceManager>();
+		users.SignInPrimaryUser((ok, u) => { }, 1);
+		EngineHost.RunFrames(1);
+		RecordingPresenceModule first = new RecordingPresenceModule(), late = new RecordingPresenceModule();
+		presence.RegisterNewModule(first);
+
+		presence.UpdatePresence(1);
+		presence.SetPresenceOptions(new[] { new GamePresenceManager.PresenceOption(1, "menu", "In menus"), new GamePresenceManager.PresenceOption(2, "game", "Playing") });
+		presence.UpdatePresence(3);
+		Assert.Empty(first.m_Pushed);
+		Assert.Contains("No presence options exist! Cannot update presence.", EngineHost.Log);
+		Assert.Contains("No presence option with ID [3] exists! Cannot update presence.", EngineHost.Log);
+
+		presence.UpdatePresence(1);
+		presence.UpdatePresence(2);
+		presence.RegisterNewModule(late);
+		users.SignInPrimaryUser((ok, u) => { }, 2);
+		EngineHost.RunFrames(1);
+		Assert.Equal(new[] { "Dummy_1:menu", "Dummy_1:game", "Dummy_2:game" }, first.m_Pushed);
+		Assert.Equal(new[] { "Dummy_1:game", "Dummy_2:game" }, late.m_Pushed);
+	}
+}
+
+public class UserProfileDisplayTests : EngineTest
+{
+	[Fact]
+	public void SteamModuleShowsTheProfileAndCachesAvatarsByUserAndSize()
+	{
+		ConsoleUserTests.Boot(false);
+		UserProfileDisplayManager profiles = Make<UserProfileDisplayManager>();
+		EngineHost.RunFrames(1);
+		string friend = MultiplayerSessionTests.FRIEND.m_SteamID.ToString();
+		profiles.ShowUserProfile(null, friend);
+		Assert.Equal(("steamid", MultiplayerSessionTests.FRIEND), SteamHost.LastOverlay);
+
+		Texture2D large = null, again = null, small = null;
+		profiles.GetUserIconAsync(null, friend, ConsoleUserManager.UserIconSize.Large, (ok, t) => large = t);
+		profiles.GetUserIconAsync(null, friend, ConsoleUserManager.UserIconSize.Large, (ok, t) => again = t);
+		profiles.GetUserIconAsync(null, friend, ConsoleUserManager.UserIconSize.Small, (ok, t) => small = t);
+		Assert.Equal(184, large.width);
+		Assert.Same(large, again);
+		Assert.Equal(32, small.height);
+
+		// Not an id: no module takes it. An id with no avatar: retried every 2 s, then given up.
+		bool? dummy = null, noAvatar = null;
+		profiles.GetUserIconAsync(null, "Dummy_1", ConsoleUserManager.UserIconSize.Small, (ok, t) => dummy = ok);
+		profiles.GetUserIconAsync(null, "5", ConsoleUserManager.UserIconSize.Small, (ok, t) => noAvatar = ok);
+		Assert.False(dummy);
+		Assert.False(EngineHost.RunUntil(() => noAvatar != null, (int)(19f / EngineHost.DeltaTime)));
+		Assert.True(EngineHost.RunUntil(() => noAvatar != null, (int)(2f / EngineHost.DeltaTime)));
+		Assert.False(noAvatar);
+	}
+}
+
+public class VoiceChatTests : EngineTest
+{
+	[Fact]
+	public void SteamVoiceFollowsTheSessionMutesAndHearsOthersButSendsNothingWithoutAMicrophone()
+	{
+		MultiplayerSessionManager sessions = MultiplayerSessionTests.Boot(false);
+		VoiceChatManager voice = Make<VoiceChatManager>();
+		EngineHost.RunFrames(1);
+		bool started = false;
+		voice.StartVoiceChat(() => started = true);
+		Assert.True(started && SteamHost.IsRecordingVoice);
+		sessions.CreateNewMultiplayerSession(null, MultiplayerSessionVisibility.Friends, "v", 4, new List<KeyValuePair<string, string>>(), null);
+		EngineHost.RunFrames(1);
+
+		// The friend's machine joins the lobby and sends a packet of voice.
+		SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
+		SteamMatchmaking.JoinLobby(((SteamMultiplayerSession)sessions.CurrentMultiplayerSession).SteamIDLobby);
+		SteamNetworking.SendP2PPacket(SteamHost.LocalUser, new byte[640], 640, EP2PSend.k_EP2PSendUnreliableNoDelay, 0);
+		SteamHost.CurrentUser = SteamHost.LocalUser;
+		List<IVoiceChatUser> talkers = voice.GetVoiceChatUsers();
+		Assert.Equal(new[] { SteamHost.LocalUser.m_SteamID.ToString(), MultiplayerSessionTests.FRIEND.m_SteamID.ToString() }, talkers.ConvertAll(u => u.UserUniqueID));
+		talkers[0].HasPlayerPushedToTalk = true;
+		EngineHost.RunFrames(2);
+		Assert.True(talkers[1].IsPlayerTalking);
+		Assert.False(talkers[0].IsPlayerTalking);
+		Assert.True(voice.GetComponent<AudioSource>().isPlaying);
+		talkers[1].ToggleMutePlayer();
+		Assert.True(voice.GetVoiceChatUsers()[1].IsPlayerMuted);
+
+		SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
+		uint size;
+		Assert.False(SteamNetworking.IsP2PPacketAvailable(out size, 0));
+		SteamHost.CurrentUser = SteamHost.LocalUser;
+
+		bool added = false;
+		List<int> removedFrom = new List<int>();
+		voice.AddUserToChatChannel(null, 1, () => added = true);
+		voice.RemoveUserFromAllChatChannels(null, channels => removedFrom = channels);
+		Assert.True(added);
+		Assert.Null(removedFrom);
+
+		voice.EndVoiceChat();
+		EngineHost.RunFrames(1);
+		Assert.False(SteamHost.IsRecordingVoice);
+		Assert.Null(voice.GetComponent<AudioSource>());
+		Assert.False(talkers[1].IsPlayerMuted);
+		sessions.LeaveSession(null, sessions.CurrentMultiplayerSession, null);
+		Assert.Empty(voice.GetVoiceChatUsers());
+	}
+}
+
+public class StartConsoleManagersTests : EngineTest
+{
+	[Fact]
+	public void TheBootSceneAlsoInitialisesSessionPresenceProfileAndVoiceManagers()
+	{
+		Assert.Equal(0, Program.Main(new string[0]));
+		Assert.Contains("MultiplayerSessionManager initialised for Steam with SteamMultiplayerSessionModule.", EngineHost.Log);
+		Assert.Contains("GamePresenceManager initialised for Steam with no module.", EngineHost.Log);
+		Assert.Contains("UserProfileDisplayManager initialised for Steam with SteamUserProfileDisplayModule.", EngineHost.Log);
+		Assert.Contains("VoiceChatManager initialised for Steam with SteamVoiceChatModule.", EngineHost.Log);
+	}
+}
