@@ -29,7 +29,7 @@ public class autoTargeting : MonoBehaviour
 	private Vector3 origRetPos;
 	private Vector3 targetRetPos;
 	private bool playedSound;
-	private float distanceModifier;
+	private float distanceModifier = 1.0f;
 	private Color targetReticuleColor;
 	private Vector2 targetReticuleSize;
 	private Vector2 retSize;
@@ -213,8 +213,8 @@ public class autoTargeting : MonoBehaviour
 	{
 		target = other;
 		gameObject.GetComponent<playerWeapons>().setAutoTarget(target);
-		// The range is read again on each new target.
-		requiredDistance = gameObject.GetComponent<playerWeapons>().getWeaponDistance();
+		// The range is read again on each new target, doubled by the long distance targeting upgrade.
+		requiredDistance = gameObject.GetComponent<playerWeapons>().getWeaponDistance() * distanceModifier;
 
 		//unholster if a new target was found
 		if (wpns) wpns.unholsterWeapon();

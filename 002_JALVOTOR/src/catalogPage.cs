@@ -14,6 +14,10 @@ public class catalogPage : MonoBehaviour {
 
 	internal List<scanInfo> scans = new List<scanInfo>();
 
+	public GameObject[] previewPrefabs;
+	public Transform previewPoint;
+	internal GameObject previewObject;
+
 	void Awake() {
 		catalog = this;
 		if (saveManager.HasKey(SAVE_KEY)) {
@@ -45,6 +49,29 @@ public class catalogPage : MonoBehaviour {
 			}
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// The scan preview: rebuilds the scanned object from its prefab and saved visual state, on the
+	/// scan camera's layer, and poses the scan camera on it.
+	/// </summary>
+	public void showPreview(int index) {
+		if (previewObject) {
+			Destroy(previewObject);
+		}
+		scanInfo scan = scans[index];
+		for (int i = 0; i < previewPrefabs.Length; i++) {
+			if (previewPrefabs[i].name == scan.prefabName) {
+				previewObject = Instantiate(previewPrefabs[i], previewPoint.position, previewPoint.rotation);
+				scannableObject scannable = previewObject.GetComponent<scannableObject>();
+				scannable.deserializeVisualState(scan.visualData);
+				if (scannable.cameraSetup) {
+					scannable.cameraSetup.setToSpecialLayer();
+					scannable.cameraSetup.moveCameraForPose();
+				}
+				return;
+			}
+		}
 	}
 
 	[System.Serializable]

@@ -82,7 +82,7 @@ public class droneBoss : MonoBehaviour {
 					transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, target.position.y + 8,transform.position.z), Time.deltaTime/4.0f);
 					// Keeps the boss at or above 32.5 units high, even when the player is lower,
 					// so the hover target of 8 above the player is only a lower pull.
-					transform.position = new Vector3(transform.position.x, Mathf.Clamp(transform.position.y, 32.5f, 1000));
+					transform.position = new Vector3(transform.position.x, Mathf.Clamp(transform.position.y, 32.5f, 1000), transform.position.z);
 				// Look for player
 				float distanceFromTarget = Vector3.Distance(transform.position, target.position);
 				// Beyond 250 units the boss stops turning and its attack timer freezes.

@@ -69,7 +69,7 @@ public class pauseManager : MonoBehaviourSingleton<pauseManager> {
 				    setPauseState (!paused);
 			}
 			
-			if (paused) {
+			else if (paused) {
 				if (player.GetButtonDown ("Cancel") || player.GetButtonDown ("UICancel")) {
 					// Closing waits until the end of the frame, likely so the same cancel press is
 					// not also consumed by menu UI this frame.

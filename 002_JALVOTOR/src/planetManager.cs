@@ -6,7 +6,22 @@ using UnityEngine;
 /// </summary>
 public class planetManager : MonoBehaviour {
 	public starmapManager starmap;
+	public planetButton[] buttons;
+	public GameObject[] planets;
 	internal GameObject currentPlanet;
+
+	/// <summary>
+	/// Hands each button its planet and this manager; pads start on the first button.
+	/// </summary>
+	void Start() {
+		for (int i = 0; i < buttons.Length; i++) {
+			buttons[i].getTargetManager(this);
+			buttons[i].setPlanetTarget(planets[i]);
+		}
+		if (buttons.Length > 0) {
+			buttons[0].setInitial();
+		}
+	}
 
 	public void selectedPlanet(GameObject planet) {
 		currentPlanet = planet;

@@ -109,9 +109,14 @@ public class playerControls : MonoBehaviour {
 		if (morphiteModel) morphiteModel.SetActive(state);
 	}
 
+	/// <summary>
+	/// A shark boss in the scene chases a swimming player.
+	/// </summary>
 	public void enteredWater() {
 		inWater = true;
 		fallSpeed = 0;
+		sharkBoss shark = FindObjectOfType<sharkBoss>();
+		if (shark) shark.playerEnteredWater();
 	}
 
 	/// <summary>
@@ -120,6 +125,8 @@ public class playerControls : MonoBehaviour {
 	public void exitedWater(bool jumpOut) {
 		inWater = false;
 		fallSpeed = jumpOut ? -waterExitJump : 0;
+		sharkBoss shark = FindObjectOfType<sharkBoss>();
+		if (shark) shark.playerExitedWater();
 	}
 
 	void enteredVelocityTrigger(Vector3 velocity) {

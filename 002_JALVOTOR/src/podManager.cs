@@ -41,6 +41,9 @@ public class podManager : MonoBehaviour {
 	void OnTriggerExit(Collider other) {
 		if (other.tag == "Player") {
 			playerHere = false;
+			// terrainGenerator turns damage off while the player waits in the pod.
+			playerHealth health = other.GetComponent<playerHealth>();
+			if (health) health.canGetHurt(true);
 		}
 	}
 }

@@ -55,12 +55,13 @@ public class propSaveSystem : MonoBehaviour
 
     /// <summary>
     /// Call before any setupProp on a planet. It resets the counter so ids start at 1 again for
-    /// this seed.
+    /// this seed, and starts from no states unless the seed has saved ones.
     /// </summary>
     public void newPlanetSetup(int seed)
     {
         currentSeed = seed;
         idCount = 0;
+        currentPropStats = new List<propId.propStats>();
         loadCurrentPlanet();
     }
 

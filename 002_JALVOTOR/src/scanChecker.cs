@@ -25,7 +25,7 @@ public class scanChecker : MonoBehaviour {
 	/// raycast.
 	/// </summary>
 	void OnEnable(){
-		updateUpgrades();
+		updateUpgrade();
 	}
 
 	void Start() {
@@ -183,7 +183,7 @@ public class scanChecker : MonoBehaviour {
 		}
 	}
 
-	public void updateUpgrades(){
+	public void updateUpgrade(){
 		// Base 8 plus 1 plus 4 per upgrade level; level 1 gives 8 + 5 = 13.
 		currentScanDist = baseScanDist + (1 + saveManager.GetInt("scannerRange")*4);
 	}

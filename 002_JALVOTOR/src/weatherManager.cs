@@ -210,6 +210,7 @@ public class weatherManager : MonoBehaviourSingleton<weatherManager> {
         // sfxValue 1 that takes 10 s of silence plus 2 s of fade.
         while (t < audioDelay){
             audioSrc.volume = 0f;
+            fading = true; // a fade-out ending meanwhile would clear it
             t += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }

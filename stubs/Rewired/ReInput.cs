@@ -31,14 +31,12 @@ namespace Rewired
         /// <summary>
         /// Action name to keys. A button action is down while one of its positive keys is; an axis reads
         /// +1 while a positive key is held, -1 while a negative one is (both: 0).
-        /// Cancel and UICancel sit on Backspace, not Escape: pauseManager opens the pause menu on Pause
-        /// and, in the same Update, closes it again on Cancel/UICancel.
         /// </summary>
         static readonly Dictionary<string, KeyCode[][]> s_Actions = new Dictionary<string, KeyCode[][]>
         {
             { "Pause", Keys(KeyCode.Escape) },
-            { "Cancel", Keys(KeyCode.Backspace) },
-            { "UICancel", Keys(KeyCode.Backspace) },
+            { "Cancel", Keys(KeyCode.Escape) },
+            { "UICancel", Keys(KeyCode.Escape) },
             { "UISubmit", Keys(KeyCode.Return) },
             { "Jump", Keys(KeyCode.Space) },
             { "Scan", Keys(KeyCode.F) },

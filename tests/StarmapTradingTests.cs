@@ -1,0 +1,155 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Starmap encounters, planet selection and loading, and the trader's shop.
+/// </summary>
+public class StarmapTradingTests : EngineTest
+{
+	encounterManager m_Encounters;
+
+	/// <summary>The starmap scene's objects, with one encounter for warps and planets.</summary>
+	void MakeStarmap(encounterManager.encounter a_Encounter)
+	{
+		npcDialogue dialogue = Make<npcDialogue>();
+		dialogue.dialogueBox = new GameObject("dialogueBox");
+		dialogue.nameText = Make<Text>();
+		dialogue.dialogueText = Make<Text>();
+		Make<notificationManager>().notificationText = Make<Text>();
+		Make<resourcesPage>();
+		Make<faderManager>().fadeImage = Make<Image>();
+		GameObject go = new GameObject("encounters");
+		m_Encounters = go.AddComponent<encounterManager>();
+		go.AddComponent<hostileManager>();
+		m_Encounters.starmap = go.AddComponent<starmapManager>();
+		m_Encounters.starmap.shipVisual = new GameObject("ship").transform;
+		m_Encounters.visualManager = go.AddComponent<encounterVisuals>();
+		m_Encounters.visualManager.encounterParent = new GameObject("encounterParent").transform;
+		m_Encounters.visualManager.visualObjects = new[] { new GameObject("visual") };
+		m_Encounters.yesButton = new GameObject("yes");
+		m_Encounters.noButton = new GameObject("no");
+		m_Encounters.yesButton.SetActive(false);
+		m_Encounters.noButton.SetActive(false);
+		m_Encounters.resources = new[] { new encounterManager.resource { resourceName = "Iron" } };
+		m_Encounters.warpEncounters = m_Encounters.planetEncounters = new[] { a_Encounter };
+		EngineHost.RunFrames(1);
+	}
+
+	static string Notification() { return notificationManager.notify.notificationText.text; }
+
+	[Fact]
+	public void AWarpEncounterAsksAndAYesRewardsChunksThenTheTravelGoesOn()
+	{
+		MakeStarmap(new encounterManager.encounter { encounterText = "Trade?", choiceType = encounterManager.choice.yesPositiveNoNegative,
+			positiveReward = encounterManager.reward.addChunks, visualObjectNumber = 0 });
+		sunManager sun = Make<Light>().gameObject.AddComponent<sunManager>();
+		sun.glow = Make<MeshRenderer>();
+		sun.bigGlow = Make<MeshRenderer>();
+		m_Encounters.starmap.sun = sun;
+
+		m_Encounters.doRandomWarpEncounter();
+		EngineHost.RunFrames(1);
+		Assert.True(m_Encounters.visualManager.visualObjects[0].activeSelf);
+		Assert.True(EngineHost.RunUntil(() => m_Encounters.yesButton.activeSelf, 300));
+		Assert.Equal("Trade?", npcDialogue.dialogue.dialogueText.text);
+		m_Encounters.choseYes();
+		EngineHost.RunFrames(40);
+		Assert.False(m_Encounters.yesButton.activeSelf);
+		Assert.InRange(chunksManager.chunks, 10, 80);
+		Assert.Equal("+" + chunksManager.chunks + " Chunks", Notification());
+		EngineHost.RunFrames(480);
+		Assert.True(sun.transform.position.z < -5);
+	}
+
+	[Fact]
+	public void HullDefenceCutsTheDamageAndAHullAtZeroLeadsToTheDeathScene()
+	{
+		MakeStarmap(new encounterManager.encounter { choiceType = encounterManager.choice.automatic,
+			outcomeType = encounterManager.outcome.negative, negativeReward = encounterManager.punish.loseHealth });
+		shipManager.hullHealth = 10;
+		saveManager.SetInt("hullDefense", 10);
+
+		m_Encounters.doRandomWarpEncounter();
+		EngineHost.RunFrames(400);
+		Assert.InRange(shipManager.hullHealth, 9.25f, 9.75f);
+		Assert.Equal("Took hull damage.", Notification());
+
+		shipManager.hullHealth = 0.2f;
+		m_Encounters.doRandomWarpEncounter();
+		Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "death", 800));
+		Assert.Equal(0f, shipManager.hullHealth);
+		shipManager.hullHealth = shipManager.hullMax;
+	}
+
+	[Fact]
+	public void AFinishedPlanetEncounterRewardsAndLeadsToThePlanet()
+	{
+		MakeStarmap(new encounterManager.encounter { choiceType = encounterManager.choice.automatic,
+			outcomeType = encounterManager.outcome.positive, positiveReward = encounterManager.reward.addResources });
+
+		m_Encounters.doRandomPlanetEncounter();
+		Assert.True(EngineHost.RunUntil(() => saveManager.GetInt("Iron") > 0, 400));
+		Assert.InRange(saveManager.GetInt("Iron"), 5, 25);
+		Assert.Equal("+" + saveManager.GetInt("Iron") + " Iron", Notification());
+		Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "planetApproach", 400));
+	}
+
+	[Fact]
+	public void APadSelectsThePlanetAndItsPressLoadsTheApproachThenThePlanet()
+	{
+		controllerTypeManager.usingKeyboard = false;
+		Make<starmapController>();
+		Make<EventSystem>();
+		planetManager planets = Make<planetManager>();
+		planets.starmap = Make<starmapManager>();
+		planets.planets = new[] { new GameObject("planet") };
+		planetButton button = Make<ButtonManager>().gameObject.AddComponent<planetButton>();
+		planets.buttons = new[] { button };
+		EngineHost.SetSceneBuilder("planetApproach", () => Make<loadPlanet>().delay = 1);
+
+		EngineHost.RunFrames(2);
+		button.pressedButton();
+		EngineHost.RunFrames(2);
+		Assert.Equal("planetApproach", SceneManager.GetActiveScene().name);
+		EngineHost.RunFrames(50);
+		Assert.Equal("planetApproach", SceneManager.GetActiveScene().name);
+		EngineHost.RunFrames(20);
+		Assert.Equal(storyManager.planetScene, SceneManager.GetActiveScene().name);
+		controllerTypeManager.usingKeyboard = true;
+	}
+
+	[Fact]
+	public void TheTraderOpensTheShopAndEscapeGivesMovementBackWithTheBoughtUpgrades()
+	{
+		GameObject player = new GameObject("Player") { tag = "Player" };
+		player.AddComponent<CharacterController>();
+		player.AddComponent<playerControls>();
+		scanChecker checker = player.AddComponent<scanChecker>();
+		checker.cam = Make<Camera>();
+		checker.scanner = player.AddComponent<playerScanner>();
+		traderUI ui = Make<traderUI>();
+		ui.shopPanel = new GameObject("shop");
+		ui.shopPanel.SetActive(false);
+		GameObject trader = new GameObject("trader");
+		trader.transform.position = new Vector3(10, 0, 0);
+		trader.AddComponent<resourceShopManager>().lookTarget = trader.transform;
+
+		trader.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+		EngineHost.RunFrames(70);
+		Assert.True(ui.shopPanel.activeSelf);
+		Assert.False(playerControls.canMove);
+		Assert.Equal(0, player.transform.position.y);
+		Assert.True(player.transform.forward.x > 0.9f);
+
+		saveManager.SetInt("scannerRange", 1);
+		EngineHost.SetKey(KeyCode.Escape, true);
+		EngineHost.RunFrames(2);
+		Assert.False(ui.shopPanel.activeSelf);
+		Assert.True(playerControls.canMove);
+		Assert.Equal(13f, scanChecker.currentScanDist);
+		Assert.True(player.transform.position.y < 0);
+	}
+}
