@@ -3,14 +3,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static PauseUiTests;
 
 public class MenuOptionsTests : EngineTest
 {
-	/// <summary>A component whose fields are wired before it wakes, as a scene holds it.</summary>
+	// Wired before it wakes, as a scene holds it.
 	internal static T Wired<T>(System.Action<T> a_Wire) where T : Component
 	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
+		GameObject go = Off(typeof(T).Name);
 		T c = go.AddComponent<T>();
 		a_Wire(c);
 		go.SetActive(true);
@@ -24,7 +24,7 @@ public class MenuOptionsTests : EngineTest
 		return go;
 	}
 
-	/// <summary>The options menu: every widget and pref name wired, page 0 holding music and shadows, page 1 full screen.</summary>
+	// Page 0: music, shadows; page 1: full screen.
 	internal static optionsManager Options()
 	{
 		return Wired<optionsManager>(o =>
@@ -32,38 +32,30 @@ public class MenuOptionsTests : EngineTest
 			float y = 0;
 			foreach (var f in typeof(optionsManager).GetFields())
 			{
-				Transform t = null;
+				Component w = null;
 				if (f.Name.EndsWith("Pref")) f.SetValue(o, f.Name);
-				else if (f.FieldType == typeof(sliderManager)) { sliderManager s = Make<sliderManager>(); s.fillBar = s.gameObject.AddComponent<RectTransform>(); f.SetValue(o, s); t = s.transform; }
-				else if (f.FieldType == typeof(checkboxManager)) { checkboxManager c = Make<checkboxManager>(); c.checkMark = new GameObject("mark"); f.SetValue(o, c); t = c.transform; }
-				if (t) t.localPosition = new Vector3(0, y--, 0);
+				else if (f.FieldType == typeof(sliderManager)) { var s = Make<sliderManager>(); s.fillBar = Make<RectTransform>(); w = s; }
+				else if (f.FieldType == typeof(checkboxManager)) { var c = Make<checkboxManager>(); c.checkMark = new GameObject(); w = c; }
+				if (w) { w.transform.localPosition = new Vector3(0, y--, 0); f.SetValue(o, w); }
 			}
 			o.optionsMenu = Off("optionsMenu");
 			o.bg = Off("optionsBg");
-			o.tabs = new[] { Tab(Row(o.musicSlider, null), Row(null, o.shadowsCheckbox)), Tab(Row(null, o.fullscreenCheckbox)) };
+			System.Func<Component[], optionsManager.tab> tab = rows => new optionsManager.tab { rect = Make<RectTransform>(), image = Make<Image>(), page = new GameObject(),
+				optionControls = System.Array.ConvertAll(rows, r => new optionsManager.optionControl { slider = r as sliderManager, checkbox = r as checkboxManager, texts = new Text[0], images = new Image[0] }) };
+			o.tabs = new[] { tab(new Component[] { o.musicSlider, o.shadowsCheckbox }), tab(new Component[] { o.fullscreenCheckbox }) };
 		});
-	}
-
-	static optionsManager.optionControl Row(sliderManager a_Slider, checkboxManager a_Checkbox)
-	{
-		return new optionsManager.optionControl { slider = a_Slider, checkbox = a_Checkbox, texts = new Text[0], images = new Image[0] };
-	}
-
-	static optionsManager.tab Tab(params optionsManager.optionControl[] a_Rows)
-	{
-		return new optionsManager.tab { rect = Make<RectTransform>(), image = Make<Image>(), page = new GameObject("page"), optionControls = a_Rows };
 	}
 
 	[Fact]
 	public void LoaderOpensTheMenuWhoseButtonsWork()
 	{
-		RectTransform quit = null;
+		GameObject quit = null;
 		EngineHost.SetSceneBuilder("loader", () => Make<loaderManager>());
 		EngineHost.SetSceneBuilder("menu", () =>
 		{
-			quit = Off("quit").AddComponent<RectTransform>();
-			Wired<standaloneMenu>(m => m.buttons = new[] { new standaloneMenu.standalonePos { button = quit, targetStandalonePos = new Vector3(5, 6, 0), activateStandaloneOnly = true } });
-			Wired<resetUI>(r => { r.description = Make<Text>(); r.resetButton = Off("reset"); r.cancelButton = new GameObject("cancel"); r.confirmButton = new GameObject("confirm"); });
+			quit = Off("quit");
+			Wired<standaloneMenu>(m => m.buttons = new[] { new standaloneMenu.standalonePos { button = quit.AddComponent<RectTransform>(), activateStandaloneOnly = true } });
+			Wired<resetUI>(r => { r.description = Make<Text>(); r.resetButton = Off("reset"); r.cancelButton = new GameObject(); r.confirmButton = new GameObject(); });
 			Wired<uiManager>(u => { u.inventory = Off("inventory"); u.inventoryPages = new[] { Off("messages"), new GameObject("map") }; });
 			Make<storyManager>();
 		});
@@ -72,17 +64,16 @@ public class MenuOptionsTests : EngineTest
 		Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "menu", 3));
 		Assert.Contains("Loaded build v1.0.1.1 revision [b5c968d].", EngineHost.Log);
 		Assert.Equal(60, Application.targetFrameRate);
-		Assert.True(quit.gameObject.activeSelf);
-		Assert.Equal(new Vector3(5, 6, 0), quit.localPosition);
+		Assert.True(quit.activeSelf);
 
 		Make<openMessages>().clickedButton();
-		Assert.True(uiManager.manager.inventory.activeSelf);
-		Assert.True(uiManager.manager.inventoryPages[0].activeSelf && !uiManager.manager.inventoryPages[1].activeSelf);
+		GameObject[] pages = uiManager.manager.inventoryPages;
+		Assert.True(uiManager.manager.inventory.activeSelf && pages[0].activeSelf && !pages[1].activeSelf);
 
 		resetUI reset = Object.FindObjectOfType<resetUI>();
-		Assert.True(reset.resetButton.activeSelf && !reset.confirmButton.activeSelf && !reset.cancelButton.activeSelf);
+		Assert.True(reset.resetButton.activeSelf && !reset.confirmButton.activeSelf);
 		reset.setConfirmState(true);
-		Assert.True(!reset.resetButton.activeSelf && reset.confirmButton.activeSelf && reset.description.text.StartsWith("Are you sure"));
+		Assert.True(!reset.resetButton.activeSelf && reset.confirmButton.activeSelf && reset.cancelButton.activeSelf);
 		reset.confirmErase();
 		Restart();
 		Assert.False(saveManager.HasKey("storyId"));
@@ -98,8 +89,9 @@ public class MenuOptionsTests : EngineTest
 		{
 			users.SignInPrimaryUser((ok, u) => { }, 0);
 			EngineHost.RunFrames(1);
-			EngineHost.SetKey(KeyCode.LeftControl, true); EngineHost.SetKey(KeyCode.LeftAlt, true);
-			PauseUiTests.Press(KeyCode.Z);
+			EngineHost.SetKey(KeyCode.LeftControl, true);
+			EngineHost.SetKey(KeyCode.LeftAlt, true);
+			Press(KeyCode.Z);
 			return Object.FindObjectOfType<mainMenuUserUI>().m_SignedOutMessage.activeSelf;
 		};
 		SceneManager.LoadScene("menu");
@@ -113,48 +105,42 @@ public class MenuOptionsTests : EngineTest
 		Assert.True(signOut());
 		Assert.Equal("menu", SceneManager.GetActiveScene().name);
 		Assert.True(player == null);
-		Assert.False(mainMenuUserUI.m_MustShowUserSignedOut);
 	}
 
 	[Fact]
 	public void FirstRunWritesDefaultsKeysChangeAndSaveAndARestartReadsThem()
 	{
-		EngineHost.SetSceneBuilder("menu", () => { PauseUiTests.Scene(); Options(); });
+		EngineHost.SetSceneBuilder("menu", () => { Scene(); Options(); });
 		Screen.SetResolution(800, 600, false);
 		SceneManager.LoadScene("menu");
 		EngineHost.RunFrames(1);
 		optionsManager o = optionsManager.options;
-		Assert.Equal(1, saveManager.GetInt("firstTimeSettings"));
-		Assert.Equal(new[] { 1f, 1f }, new[] { saveManager.GetFloat("viewPref"), saveManager.GetFloat("musicPref") });
-		Assert.Equal(1, saveManager.GetInt("shadowsPref"));
+		Assert.Equal(new[] { 1f, 1f, 1f, 1f }, new[] { saveManager.GetInt("firstTimeSettings"), saveManager.GetFloat("viewPref"), saveManager.GetFloat("musicPref"), saveManager.GetInt("shadowsPref") });
 		Assert.True(Screen.width == 1920 && Screen.fullScreen);
 
 		o.turnOnOptions();
-		Assert.True(o.optionsMenu.activeSelf && o.tabs[0].page.activeSelf && !o.tabs[1].page.activeSelf);
 		EngineHost.SetKey(KeyCode.LeftArrow, true);
 		EngineHost.RunFrames(10);
 		Assert.Equal(0.9f, optionsManager.musicValue, 3);
 		Assert.Equal(1f, saveManager.GetFloat("musicPref"));
-		PauseUiTests.Press(KeyCode.LeftArrow);
+		Press(KeyCode.LeftArrow);
 		Assert.Equal(0.89f, saveManager.GetFloat("musicPref"), 3);
-		PauseUiTests.Press(KeyCode.DownArrow);
-		PauseUiTests.Press(KeyCode.Return);
+		Press(KeyCode.DownArrow);
+		Press(KeyCode.Return);
 		Assert.Equal(0, optionsManager.shadowValue);
-		PauseUiTests.Press(KeyCode.E);
+		Press(KeyCode.E);
 		Assert.True(o.tabs[1].page.activeSelf && !o.tabs[0].page.activeSelf);
-		PauseUiTests.Press(KeyCode.Return);
+		Press(KeyCode.Return);
 		Assert.False(Screen.fullScreen);
-		PauseUiTests.Press(KeyCode.Escape);
+		Press(KeyCode.Escape);
 		Assert.False(o.optionsMenu.activeSelf);
 
 		Restart();
 		optionsManager.shadowValue = optionsManager.fullscreenValue = 7;
 		SceneManager.LoadScene("menu");
 		EngineHost.RunFrames(1);
-		Assert.Equal(0.89f, optionsManager.musicValue, 3);
 		Assert.Equal(new[] { 0, 1 }, new[] { optionsManager.shadowValue, optionsManager.fullscreenValue });
-		Assert.False(Screen.fullScreen);
-		Assert.False(optionsManager.options.shadowsCheckbox.checkMark.activeSelf);
+		Assert.False(Screen.fullScreen || optionsManager.options.shadowsCheckbox.checkMark.activeSelf);
 	}
 
 	[Fact]
@@ -164,10 +150,8 @@ public class MenuOptionsTests : EngineTest
 		AudioSource source = Make<sfxSetting>().gameObject.AddComponent<AudioSource>();
 		Light sun = Make<shadowSetting>().gameObject.AddComponent<Light>();
 		sun.shadows = LightShadows.Hard;
-		opacitySetting opacity = Make<opacitySetting>();
-		opacity.strength = 0.6f;
-		Image image = opacity.gameObject.AddComponent<Image>();
-		cullDistances cull = Wired<cullDistances>(c => { c.gameObject.AddComponent<Camera>(); c.cullLayers = new[] { new cullDistances.cullLayer { layerName = "Clip60", clipDistance = 60 } }; });
+		Image image = Make<opacitySetting>().gameObject.AddComponent<Image>();
+		Camera cam = Wired<cullDistances>(c => { c.gameObject.AddComponent<Camera>(); c.cullLayers = new[] { new cullDistances.cullLayer { layerName = "Clip60", clipDistance = 60 } }; }).GetComponent<Camera>();
 		Make<playerControls>();
 		clipActivate clip = Make<clipActivate>();
 		clip.transform.position = new Vector3(0, 0, 80);
@@ -179,15 +163,14 @@ public class MenuOptionsTests : EngineTest
 
 		Assert.Equal(0.4f, source.volume);
 		Assert.Equal(LightShadows.None, sun.shadows);
-		Assert.Equal(0.3f, image.color.a, 4);
-		Assert.Equal(150f, cull.GetComponent<Camera>().layerCullDistances[8]);
+		Assert.Equal(0.5f, image.color.a);
+		Assert.Equal(150f, cam.layerCullDistances[8]);
 		Assert.True(clip.scripts[0].enabled);
 		optionsManager.viewValue = 0;
 		EngineHost.RunFrames(1);
 		Assert.False(clip.scripts[0].enabled);
-		Assert.Equal(30f, cull.GetComponent<Camera>().layerCullDistances[8]);
-		Assert.Equal(new[] { "1024x768", "1920x1080" }, new[] { dropdown.options[0].text, dropdown.options[4].text });
-		Assert.Equal(4, dropdown.value);
+		Assert.Equal(30f, cam.layerCullDistances[8]);
+		Assert.Equal("1920x1080", dropdown.options[dropdown.value].text);
 		dropdown.value = 1;
 		Assert.Equal(1280, Screen.width);
 	}

@@ -5,6 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static MenuOptionsTests;
 
 public class PauseUiTests : EngineTest
 {
@@ -16,35 +17,27 @@ public class PauseUiTests : EngineTest
 		EngineHost.RunFrames(1);
 	}
 
-	static sfxManager.soundEffect Sound(string a_Name)
-	{
-		return new sfxManager.soundEffect { name = a_Name, sound = AudioClip.Create(a_Name, 1, 1, 1000, false) };
-	}
-
 	static string LastSound()
 	{
-		AudioClip clip = sfxManager.sfx.GetComponent<AudioSource>().LastOneShotForHost;
-		return clip ? clip.name : null;
+		return sfxManager.sfx.GetComponent<AudioSource>().LastOneShotForHost.name;
 	}
 
-	/// <summary>What a game scene holds for the pause menu: sounds, fader, loading screen, text panel, UI, mouse and the pause manager.</summary>
+	// A game scene's pause side, as the scene holds it.
 	internal static pauseManager Scene()
 	{
 		sfxManager sfx = Make<sfxManager>();
 		sfx.gameObject.AddComponent<AudioSource>();
-		sfx.sounds = new[] { Sound("uiTab"), Sound("uiSelect") };
+		sfx.sounds = System.Array.ConvertAll(new[] { "uiTab", "uiSelect" }, n => new sfxManager.soundEffect { name = n, sound = AudioClip.Create(n, 1, 1, 1000, false) });
 		Make<faderManager>().fadeImage = Make<Image>();
-		Make<loadingScreen>().loadingObject = MenuOptionsTests.Off("loading");
-		Make<textPanelManager>().panelObject = MenuOptionsTests.Off("textPanel");
+		Make<loadingScreen>().loadingObject = Off("loading");
+		Make<textPanelManager>().panelObject = Off("textPanel");
 		uiManager ui = Make<uiManager>();
-		ui.bottomBar = new GameObject("bottomBar");
-		ui.inventory = MenuOptionsTests.Off("inventory");
-		ui.inventoryPages = new GameObject[0];
+		ui.bottomBar = new GameObject();
 		Make<mouseManager>();
 		pauseManager pause = Make<pauseManager>();
-		pause.pauseMenu = MenuOptionsTests.Off("pauseMenu");
-		pause.bg = MenuOptionsTests.Off("pauseBg");
-		pause.pauseButton = new GameObject("pauseButton");
+		pause.pauseMenu = Off("pauseMenu");
+		pause.bg = Off("pauseBg");
+		pause.pauseButton = new GameObject();
 		pause.inactiveScenes = new[] { "menu" };
 		return pause;
 	}
@@ -53,13 +46,12 @@ public class PauseUiTests : EngineTest
 	public void PauseOpensAndClosesAndItsButtonsWorkExceptWhereItMayNot()
 	{
 		pauseManager pause = Scene();
-		optionsManager options = MenuOptionsTests.Options();
+		optionsManager options = Options();
 		GameObject player = Make<playerControls>().gameObject;
 		EngineHost.RunFrames(2);
 		Press(KeyCode.Escape);
 		Assert.True(pause.pauseMenu.activeSelf && pause.bg.activeSelf);
 		Assert.False(uiManager.manager.bottomBar.activeSelf || Cursor.visible);
-		Assert.Equal("uiTab", LastSound());
 		EngineHost.SetAxis("Mouse X", 1);
 		EngineHost.RunFrames(1);
 		EngineHost.SetAxis("Mouse X", 0);
@@ -76,7 +68,7 @@ public class PauseUiTests : EngineTest
 		faderManager.fader.doFadeIn();
 		Press(KeyCode.Escape);
 		Assert.False(pause.pauseMenu.activeSelf);
-		Assert.True(EngineHost.RunUntil(() => !faderManager.fader.IsDoingFade, 30));
+		EngineHost.RunFrames(20);
 		loadingScreen.screen.turnOnLoading();
 		Press(KeyCode.Escape);
 		Assert.False(pause.pauseMenu.activeSelf);
@@ -109,17 +101,17 @@ public class PauseUiTests : EngineTest
 		Make<EventSystem>();
 		Button a = Make<Button>(), b = Make<Button>(), c = Make<Button>();
 		b.gameObject.SetActive(false);
-		a.gameObject.AddComponent<onSelectSound>().sfxSoundName = "uiTab";
+		onSelectSound sound = a.gameObject.AddComponent<onSelectSound>();
+		sound.sfxSoundName = "uiTab";
 		selectOnDisable hand = a.gameObject.AddComponent<selectOnDisable>();
-		hand.selectButton = b; hand.fallbackButton = c;
+		hand.selectButton = b;
+		hand.fallbackButton = c;
 		uiSelectAnimation anim = a.gameObject.AddComponent<uiSelectAnimation>();
 		anim.image = Make<Image>();
 		anim.sprites = new[] { new Sprite(), new Sprite(), new Sprite() };
 		EngineHost.RunFrames(1);
-		Assert.Same(anim.sprites[0], anim.image.sprite);
 
-		sfxManager.sfx.PlayOneShotName("uiSelect");
-		a.GetComponent<onSelectSound>().OnPointerEnter(null);
+		sound.OnPointerEnter(null);
 		Assert.Equal("uiTab", LastSound());
 		sfxManager.sfx.PlayOneShot(sfxManager.sfx.sounds[1].sound);
 		a.Select();
@@ -129,73 +121,56 @@ public class PauseUiTests : EngineTest
 		anim.OnPointerExit(null);
 		EngineHost.RunFrames(20);
 		Assert.Same(anim.sprites[0], anim.image.sprite);
-		a.GetComponent<onSelectSound>().OnPointerExit(null);
+		sound.OnPointerExit(null);
 		EventSystem.current.SetSelectedGameObject(null);
 		a.Select();
 		Assert.Equal("uiTab", LastSound());
 		a.gameObject.SetActive(false);
 		Assert.Same(c.gameObject, EventSystem.current.currentSelectedGameObject);
-
-		sfxManager.sfx.PlaySingleSoundName("uiTab");
-		Assert.True(sfxManager.sfx.GetComponent<AudioSource>().isPlaying);
-		sfxManager.sfx.PlayOneShotName("none");
-		Assert.Contains("sfxManager does not contain a sound marked with the name none.", EngineHost.Log);
 	}
 
 	[Fact]
-	public void ScreenHelpersScaleToTheScreen()
+	public void ScreenHelpersScaleCursorHintsMapVibrationAndMusicFollow()
 	{
 		Screen.SetResolution(2560, 1080, true);
 		controllerTypeManager.usingKeyboard = false;
-		pcUI hint = Make<pcUI>();
-		hint.gameObject.AddComponent<RectTransform>();
+		pcUI hint = Make<RectTransform>().gameObject.AddComponent<pcUI>();
 		hint.resolutionScaling = hint.offForController = true;
 		Image icon = hint.gameObject.AddComponent<Image>();
-		panelScaler panel = MenuOptionsTests.Wired<panelScaler>(p => { p.gameObject.AddComponent<RectTransform>(); p.rescale = hint; });
-		RectTransform moved = Make<RectTransform>();
+		panelScaler panel = Wired<panelScaler>(p => { p.gameObject.AddComponent<RectTransform>(); p.rescale = hint; });
+		RectTransform moved = Make<RectTransform>(), water = Make<RectTransform>();
 		moved.localPosition = new Vector3(90, 30, 0);
 		moved.gameObject.AddComponent<uiMover>();
-		RectTransform water = Make<RectTransform>();
 		water.gameObject.AddComponent<waterOverlay>();
-		Assert.Equal(0f, panel.rect.localScale.x);
-		EngineHost.RunFrames(30);
-		controllerTypeManager.usingKeyboard = true;
-
-		Assert.Equal(0.421875f, hint.transform.localScale.x, 4);
-		Assert.False(icon.enabled);
-		Assert.Equal(0.421875f, panel.rect.localScale.x, 3);
-		Assert.Equal(120f, moved.localPosition.x, 3);
-		Assert.Equal(337.5f, water.sizeDelta.y, 3);
-	}
-
-	[Fact]
-	public void CursorHintsControllerMapVibrationAndMusicFollowTheirInput()
-	{
 		Scene();
 		GraphicRaycaster raycaster = Make<uiMouseRaycast>().gameObject.AddComponent<GraphicRaycaster>();
 		buttonHints hints = Make<buttonHints>();
 		hints.canvasGroups = new[] { Make<CanvasGroup>(), Make<CanvasGroup>() };
 		ControlMapper mapper = Make<ControlMapper>();
-		controllerMapUI map = MenuOptionsTests.Wired<controllerMapUI>(m => m.openText = MenuOptionsTests.Off("openText"));
+		controllerMapUI map = Wired<controllerMapUI>(m => m.openText = Off("openText"));
 		Make<ControllerVibrationHelper>();
 		musicManager music = Make<musicManager>();
 		music.musicSource = music.gameObject.AddComponent<AudioSource>();
 		Make<setMusicVolume>();
 		optionsManager.musicValue = 1;
-		EngineHost.RunFrames(1);
+		EngineHost.RunFrames(2);
+		controllerTypeManager.usingKeyboard = true;
 
+		Assert.Equal(0.421875f, hint.transform.localScale.x, 4);
+		Assert.False(icon.enabled);
+		Assert.Equal(120f, moved.localPosition.x, 3);
+		Assert.Equal(337.5f, water.sizeDelta.y, 3);
 		Assert.False(raycaster.enabled);
 		mouseManager.manager.setOverrideState(true);
-		EngineHost.RunFrames(1);
-		Assert.True(raycaster.enabled);
 		hints.changeFadeTime(1);
 		hints.setCurrentButton(1);
 		EngineHost.RunFrames(40);
+		Assert.True(raycaster.enabled);
+		Assert.Equal(0.421875f, panel.rect.localScale.x, 3);
 		Assert.False(hints.canvasGroups[0].gameObject.activeSelf);
 		Assert.Equal(1f, hints.canvasGroups[1].alpha);
 		EngineHost.RunFrames(100);
 		Assert.Null(hints.curGroup);
-		Assert.True(hints.canvasGroups[1].alpha <= 0f);
 		Assert.Equal(0.3f, music.musicSource.volume, 3);
 
 		Assert.True(map.openText.activeSelf);

@@ -91,32 +91,39 @@ public class VoiceChatTests : EngineTest
 		sessions.CreateNewMultiplayerSession(null, MultiplayerSessionVisibility.Friends, "v", 4, new List<KeyValuePair<string, string>>(), null);
 		EngineHost.RunFrames(1);
 
-		// The friend's machine joins the lobby and sends a packet of voice.
+		// The friend's machine joins the lobby and sends voice.
 		SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
 		SteamMatchmaking.JoinLobby(((SteamMultiplayerSession)sessions.CurrentMultiplayerSession).SteamIDLobby);
-		SteamNetworking.SendP2PPacket(SteamHost.LocalUser, new byte[640], 640, EP2PSend.k_EP2PSendUnreliableNoDelay, 0);
 		SteamHost.CurrentUser = SteamHost.LocalUser;
+		System.Action friendSpeaks = () =>
+		{
+			SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
+			SteamNetworking.SendP2PPacket(SteamHost.LocalUser, new byte[640], 640, EP2PSend.k_EP2PSendUnreliableNoDelay, 0);
+			SteamHost.CurrentUser = SteamHost.LocalUser;
+			EngineHost.RunFrames(2);
+		};
 		List<IVoiceChatUser> talkers = voice.GetVoiceChatUsers();
 		Assert.Equal(new[] { SteamHost.LocalUser.m_SteamID.ToString(), MultiplayerSessionTests.FRIEND.m_SteamID.ToString() }, talkers.ConvertAll(u => u.UserUniqueID));
 		talkers[0].HasPlayerPushedToTalk = true;
-		EngineHost.RunFrames(2);
+		talkers[1].ToggleMutePlayer();
+		friendSpeaks();
+		Assert.False(talkers[1].IsPlayerTalking);
+		talkers[1].ToggleMutePlayer();
+		friendSpeaks();
 		Assert.True(talkers[1].IsPlayerTalking);
 		Assert.False(talkers[0].IsPlayerTalking);
 		Assert.True(voice.GetComponent<AudioSource>().isPlaying);
 		talkers[1].ToggleMutePlayer();
-		Assert.True(voice.GetVoiceChatUsers()[1].IsPlayerMuted);
 
 		SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
 		uint size;
 		Assert.False(SteamNetworking.IsP2PPacketAvailable(out size, 0));
 		SteamHost.CurrentUser = SteamHost.LocalUser;
 
-		bool added = false;
-		List<int> removedFrom = new List<int>();
-		voice.AddUserToChatChannel(null, 1, () => added = true);
-		voice.RemoveUserFromAllChatChannels(null, channels => removedFrom = channels);
-		Assert.True(added);
-		Assert.Null(removedFrom);
+		int answered = 0;
+		voice.AddUserToChatChannel(null, 1, () => answered++);
+		voice.RemoveUserFromAllChatChannels(null, channels => answered += channels == null ? 1 : 0);
+		Assert.Equal(2, answered);
 
 		voice.EndVoiceChat();
 		EngineHost.RunFrames(1);

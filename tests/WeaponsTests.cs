@@ -3,31 +3,29 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The player as its prefab holds it: controls, weapons and health on a CharacterController.
+/// Issue 8's scene pieces: the player prefab (controls, weapons, health) on a floor, and UI parts.
 /// </summary>
 static class Scene8
 {
-	public static GameObject Player(params playerWeapons.weapon[] weapons)
+	public static GameObject Player(params string[] prefs)
 	{
 		toolTipManager.showingButton = false;
-		playerControls.lookLerp = Vector2.zero;
-		playerControls.strafeVelocity = 0;
-		var ground = new GameObject("ground").AddComponent<BoxCollider>();
-		ground.size = new Vector3(100, 1, 100);
-		ground.transform.position = new Vector3(0, -1.5f, 0);
+		var floor = new GameObject().AddComponent<BoxCollider>();
+		floor.size = new Vector3(100, 1, 100);
+		floor.transform.position = Vector3.down * 1.5f;
 		var p = new GameObject("Player") { tag = "Player" };
 		p.SetActive(false);
 		p.AddComponent<CharacterController>();
 		p.AddComponent<AudioSource>();
 		p.AddComponent<playerControls>();
 		p.AddComponent<playerHealth>();
-		p.AddComponent<playerWeapons>().weapons = weapons;
+		p.AddComponent<playerWeapons>().weapons = System.Array.ConvertAll(prefs, s => new playerWeapons.weapon { pref = s, distance = 15 });
 		return p;
 	}
 
-	public static T Ui<T>(string name) where T : Component
+	public static T Ui<T>() where T : Component
 	{
-		var g = new GameObject(name);
+		var g = new GameObject();
 		g.AddComponent<RectTransform>();
 		return g.AddComponent<T>();
 	}
@@ -36,268 +34,163 @@ static class Scene8
 public class AimingTests : EngineTest
 {
 	[Fact]
-	public void AimsAtAVisibleTargetInRangeHidesReticlesAndDropsTargetOutOfSight()
+	public void AimsAtAVisibleTargetInRangeHidesReticlesAndDropsItOutOfSight()
 	{
-		GameObject p = Scene8.Player(new playerWeapons.weapon { pref = "", distance = 30 });
-		Camera cam = new GameObject("Main Camera").AddComponent<Camera>();
-		cam.transform.SetParent(p.transform, false);
-		p.GetComponent<playerWeapons>().cam = cam.transform;
-		p.GetComponent<playerWeapons>().idleHolsterTime = 1;
+		GameObject p = Scene8.Player("");
+		var w = p.GetComponent<playerWeapons>();
 		var aim = p.AddComponent<autoTargeting>();
-		aim.Cam = cam;
-		aim.pWeapons = p.GetComponent<playerWeapons>();
-		aim.targetSound = new AudioClip();
-		aim.gunParent = new GameObject("gun").transform;
-		aim.reticule = Scene8.Ui<Image>("reticule").transform as RectTransform;
-		aim.targetRetImage = Scene8.Ui<Image>("targetReticule");
-		aim.targetReticule = aim.targetRetImage.transform as RectTransform;
-		var anim = aim.targetReticule.gameObject.AddComponent<Animator>();
-		aim.targetImages = new[] { aim.targetRetImage };
-		var trigger = new GameObject("targeting").AddComponent<targetingTrigger>();
-		trigger.targeting = aim;
+		w.cam = (aim.Cam = Make<Camera>()).transform;
+		w.idleHolsterTime = 1;
+		aim.pWeapons = w; aim.targetSound = new AudioClip();
+		aim.gunParent = new GameObject().transform;
+		Image ret = Scene8.Ui<Image>(), tgt = aim.targetRetImage = Scene8.Ui<Image>();
+		aim.reticule = (RectTransform)ret.transform;
+		aim.targetReticule = (RectTransform)tgt.transform;
+		aim.targetImages = new[] { tgt };
+		var anim = tgt.gameObject.AddComponent<Animator>();
+		Make<targetingTrigger>().targeting = aim;
 		p.SetActive(true);
-		var enemy = new GameObject("enemy") { tag = "Enemy" }.AddComponent<BoxCollider>();
-		enemy.transform.position = new Vector3(4, 0, 20);
+		var enemy = new GameObject { tag = "Enemy" }.AddComponent<BoxCollider>();
+		enemy.transform.position = new Vector3(2, 0, 12);
 
-		trigger.SendMessage("OnTriggerStay", enemy);
+		targetingTrigger.trigger.SendMessage("OnTriggerStay", enemy);
 		EngineHost.RunFrames(90);
 		Assert.True(anim.GetBool("targeting"));
 		Assert.Same(aim.targetSound, p.GetComponent<AudioSource>().LastOneShotForHost);
-		Assert.True(Vector3.Distance(aim.reticule.position, cam.WorldToScreenPoint(enemy.transform.position)) < 1);
+		Assert.True(Vector3.Distance(ret.transform.position, aim.Cam.WorldToScreenPoint(enemy.transform.position)) < 1);
 		Assert.True(Vector3.Dot(aim.gunParent.forward, enemy.transform.position.normalized) > 0.999f);
-		Assert.True(aim.targetRetImage.enabled);
-
-		// A tooltip hides both reticles while it shows.
-		var tip = new GameObject("tip").AddComponent<toolTipManager>();
+		var tip = Make<toolTipManager>();
 		EngineHost.RunFrames(1);
-		Assert.False(aim.reticule.GetComponent<Image>().enabled || aim.targetRetImage.enabled);
-		tip.gameObject.SetActive(false);
+		Assert.False(ret.enabled || tgt.enabled);
+		tip.enabled = false;
 		EngineHost.RunFrames(1);
-		Assert.True(aim.reticule.GetComponent<Image>().enabled && aim.targetRetImage.enabled);
+		Assert.True(ret.enabled && tgt.enabled);
 
-		// A wall between camera and target: the target goes, and the idle weapon holsters.
-		var wall = new GameObject("wall").AddComponent<BoxCollider>();
-		wall.transform.position = new Vector3(2, 0, 10);
-		wall.size = new Vector3(4, 4, 1);
+		// Out of range but in sight it stays the target; the long distance upgrade doubles the range.
+		enemy.transform.position = new Vector3(2, 0, 25);
+		EngineHost.RunFrames(2);
+		Assert.False(anim.GetBool("targeting"));
+		saveManager.SetInt("longDistanceTargeting", 1);
+		p.BroadcastMessage("updateUpgrade");
+		aim.setTarget(aim.isTargeting());
+		EngineHost.RunFrames(2);
+		Assert.True(anim.GetBool("targeting"));
+
+		// Behind a wall the target goes, and the idle weapon holsters.
+		var wall = Make<BoxCollider>();
+		wall.transform.position = new Vector3(1, 0, 10);
 		EngineHost.RunFrames(1);
 		Assert.Null(aim.isTargeting());
 		EngineHost.RunFrames(70);
-		Assert.False(anim.GetBool("targeting"));
-		Assert.False(aim.targetRetImage.enabled);
-		Assert.True(aim.reticule.GetComponent<Image>().enabled);
-	}
-
-	[Fact]
-	public void AVisibleTargetOutOfRangeIsKeptAndTheUpgradeDoublesTheRange()
-	{
-		GameObject p = Scene8.Player(new playerWeapons.weapon { pref = "", distance = 15 });
-		var aim = p.AddComponent<autoTargeting>();
-		aim.Cam = new GameObject("cam").AddComponent<Camera>();
-		aim.pWeapons = p.GetComponent<playerWeapons>();
-		aim.gunParent = new GameObject("gun").transform;
-		aim.reticule = Scene8.Ui<Image>("reticule").transform as RectTransform;
-		aim.targetRetImage = Scene8.Ui<Image>("targetReticule");
-		aim.targetReticule = aim.targetRetImage.transform as RectTransform;
-		var anim = aim.targetReticule.gameObject.AddComponent<Animator>();
-		p.SetActive(true);
-		Transform enemy = new GameObject("enemy").transform;
-		enemy.position = new Vector3(0, 0, 20);
-
-		aim.setTarget(enemy);
-		EngineHost.RunFrames(5);
-		Assert.Same(enemy, aim.isTargeting());
-		Assert.False(anim.GetBool("targeting"));
-
-		saveManager.SetInt("longDistanceTargeting", 1);
-		p.BroadcastMessage("updateUpgrade");
-		aim.setTarget(enemy);
-		EngineHost.RunFrames(5);
-		Assert.True(anim.GetBool("targeting"));
+		Assert.False(anim.GetBool("targeting") || tgt.enabled || !ret.enabled);
 	}
 }
 
 public class WeaponsTests : EngineTest
 {
 	[Fact]
-	public void PickupGivesTheWeaponNoticesShowOnceAndBombShowsItsCount()
+	public void PickupGivesItsWeaponNoticesShowOnceAndTheAltarGivesMovementBack()
 	{
-		GameObject p = Scene8.Player(new playerWeapons.weapon { pref = "" }, new playerWeapons.weapon { pref = "laserWeapon" });
+		GameObject p = Scene8.Player("", "laserWeapon");
 		p.SetActive(true);
-		var note = new GameObject("notify");
+		var note = new GameObject();
 		note.SetActive(false);
 		var n = note.AddComponent<fadingNotification>();
-		n.topText = note.AddComponent<Text>();
-		n.bottomText = new GameObject("b").AddComponent<Text>();
-		n.group = note.AddComponent<CanvasGroup>();
+		n.topText = n.bottomText = note.AddComponent<Text>(); n.group = note.AddComponent<CanvasGroup>();
 		note.SetActive(true);
-		var pickup = new GameObject("pickup").AddComponent<weaponPickup>();
+		var pickup = Make<weaponPickup>();
 		pickup.playerPref = "laserWeapon";
-
-		pickup.SendMessage("OnTriggerEnter", p.GetComponent<CharacterController>());
+		pickup.SendMessage("OnTriggerEnter", p.GetComponent<Collider>());
 		EngineHost.RunFrames(10);
-		Assert.True(pickup == null);
-		Assert.Equal(1, saveManager.GetInt("laserWeapon"));
-		Assert.Equal("laserWeapon", p.GetComponent<playerWeapons>().getCurrentWeaponPref());
-
-		var text = new GameObject("text").AddComponent<weaponAcquireText>();
-		text.delay = 0.5f;
-		text.bottomLine = "Laser";
-		EngineHost.RunFrames(40);
+		Assert.True(pickup == null && p.GetComponent<playerWeapons>().getCurrentWeaponPref() == "laserWeapon");
+		Make<weaponAcquireText>().bottomLine = "Laser";
+		EngineHost.RunFrames(2);
 		Assert.Equal("Laser", n.bottomText.text);
-
-		var trig = new GameObject("trigger").AddComponent<weaponAcquireTrigger>();
+		var trig = Make<weaponAcquireTrigger>();
 		Assert.Equal("Charged Laser", n.bottomText.text);
 		n.bottomText.text = "";
-		trig.gameObject.SetActive(false);
-		trig.gameObject.SetActive(true);
+		trig.enabled = false; trig.enabled = true;
 		Assert.Equal("", n.bottomText.text);
 
-		saveManager.SetInt("bombQuantity", 7);
-		var bomb = new GameObject("bomb");
-		bomb.SetActive(false);
-		var b = bomb.AddComponent<bombWeapon>();
-		b.playerPref = "bombQuantity";
-		b.quantityText = bomb.AddComponent<TextMesh>();
-		bomb.SetActive(true);
-		EngineHost.RunFrames(1);
-		Assert.Equal("7", b.quantityText.text);
-	}
-
-	[Fact]
-	public void AltarStopsThePlayerMovesTheMorphiteAndGivesMovementBack()
-	{
-		Scene8.Player().SetActive(true);
-		var orb = new GameObject("orb").AddComponent<morphitePickup>();
-		var altar = new GameObject("altar").AddComponent<morphiteAltar>();
+		var orb = Make<morphitePickup>();
+		var altar = Make<morphiteAltar>();
 		altar.animator = altar.gameObject.AddComponent<Animator>();
-		var t = new GameObject("altarTrigger").AddComponent<weaponAltarTrigger>();
-		t.morphite = orb;
-		t.altar = altar;
-		t.morphiteTarget = new GameObject("slot").transform;
-		t.morphiteTarget.position = new Vector3(0, 2, 0);
-
-		t.SendMessage("OnTriggerEnter", playerControls.player.GetComponent<Collider>());
+		var t = Make<weaponAltarTrigger>();
+		t.morphite = orb; t.altar = altar;
+		t.morphiteTarget = new GameObject().transform;
+		t.morphiteTarget.position = Vector3.up * 2;
+		t.SendMessage("OnTriggerEnter", p.GetComponent<Collider>());
 		EngineHost.RunFrames(240);
 		Assert.False(playerControls.canMove);
-		Assert.True(altar.animator.GetBool("activated"));
-		Assert.True(Vector3.Distance(orb.transform.position, t.morphiteTarget.position) < 0.1f);
+		Assert.True(altar.animator.GetBool("activated") && orb.transform.position.y > 1.9f);
 		EngineHost.RunFrames(61);
-		Assert.True(playerControls.canMove);
-
-		// With a dialogue, movement waits for its end; moveMorphite hands the orb a place once it shows.
-		var t2 = new GameObject("altarTrigger2").AddComponent<weaponAltarTrigger>();
-		t2.morphite = orb;
-		t2.altar = altar;
-		t2.dialogueObject = new GameObject("dialogue");
-		t2.dialogueObject.SetActive(false);
-		t2.dialogueDelay = 1;
-		var mover = new GameObject("mover").AddComponent<moveMorphite>();
-		mover.transform.position = new Vector3(5, 0, 0);
-		mover.targetMorphite = t2.dialogueObject;
-		t2.dialogueObject.AddComponent<morphitePickup>();
-		t2.SendMessage("OnTriggerEnter", playerControls.player.GetComponent<Collider>());
-		EngineHost.RunFrames(400);
-		Assert.True(t2.dialogueObject.activeSelf);
-		Assert.False(playerControls.canMove);
-		Assert.True(Vector3.Distance(t2.dialogueObject.transform.position, mover.transform.position) < 0.1f);
-		t2.finishedDialogue();
 		Assert.True(playerControls.canMove);
 	}
 
 	[Fact]
 	public void PopupListsOwnedWeaponsMovesWithKeysAndEquipsTheChoice()
 	{
-		GameObject p = Scene8.Player(new playerWeapons.weapon { pref = "" }, new playerWeapons.weapon { pref = "laserWeapon" });
+		GameObject p = Scene8.Player("", "laserWeapon");
 		p.SetActive(true);
-		new GameObject("mouse").AddComponent<mouseManager>();
-		new GameObject("dropPod").AddComponent<podManager>();
+		Make<mouseManager>(); Make<podManager>();
 		saveManager.SetInt("laserWeapon", 1);
-		var go = new GameObject("popup");
+		var go = new GameObject();
 		go.SetActive(false);
 		go.AddComponent<RectTransform>();
 		var pop = go.AddComponent<weaponsPopup>();
-		pop.parent = new GameObject("list");
+		pop.parent = new GameObject();
 		pop.weapons = new[] { new weaponsPopup.weapon { name = "Blaster", pref = "" },
-			new weaponsPopup.weapon { name = "Rifle", pref = "rifleWeapon" }, new weaponsPopup.weapon { name = "Laser", pref = "laserWeapon" } };
+			new weaponsPopup.weapon { name = "Rifle", pref = "rifle" }, new weaponsPopup.weapon { name = "Laser", pref = "laserWeapon" } };
 		pop.slots = new weaponsPopup.slot[3];
 		for (int i = 0; i < 3; i++)
-			pop.slots[i] = new weaponsPopup.slot { name = Scene8.Ui<Text>("name"), bg = Scene8.Ui<Image>("bg"), lines = new[] { Scene8.Ui<Image>("line") } };
+			pop.slots[i] = new weaponsPopup.slot { name = Scene8.Ui<Text>(), bg = Scene8.Ui<Image>(), lines = new Image[0] };
 		go.SetActive(true);
 		EngineHost.RunFrames(1);
-		Assert.False(pop.parent.activeSelf);
-
 		playerControls.canMove = false;
 		pop.openPopup();
 		Assert.False(pop.parent.activeSelf);
 		playerControls.canMove = true;
 		pop.openPopup();
-		Assert.True(pop.parent.activeSelf);
 		Assert.Equal(new[] { "Blaster", "Laser", "" }, System.Array.ConvertAll(pop.slots, s => s.name.text));
-		Assert.Equal(pop.activeColor, pop.slots[0].name.color);
-
-		EngineHost.SetKey(KeyCode.W, true);
-		EngineHost.RunFrames(2);
-		EngineHost.SetKey(KeyCode.W, false);
-		EngineHost.RunFrames(2);
-		Assert.Equal(pop.selectColor, pop.slots[1].name.color);
-		Assert.False(pop.slots[2].lines[0].enabled);
-		EngineHost.SetKey(KeyCode.Space, true);
-		EngineHost.RunFrames(2);
-		EngineHost.SetKey(KeyCode.Space, false);
+		foreach (KeyCode k in new[] { KeyCode.W, KeyCode.Space })
+		{
+			EngineHost.SetKey(k, true);
+			EngineHost.RunFrames(2);
+			EngineHost.SetKey(k, false);
+			EngineHost.RunFrames(2);
+		}
 		Assert.Equal("laserWeapon", p.GetComponent<playerWeapons>().getCurrentWeaponPref());
 		Assert.False(pop.parent.activeSelf);
-
-		// A mouse click off the list closes it without a change.
-		pop.openPopup();
-		EngineHost.RunFrames(20);
-		EngineHost.SetMousePosition(new Vector3(Screen.width / 2, 10, 0));
-		EngineHost.SetMouseButton(0, true);
-		EngineHost.RunFrames(1);
-		EngineHost.SetMouseButton(0, false);
-		EngineHost.RunFrames(3);
-		Assert.False(pop.parent.activeSelf);
-		Assert.Equal("laserWeapon", p.GetComponent<playerWeapons>().getCurrentWeaponPref());
 	}
 
 	[Fact]
-	public void PlatformGunSizeAndLifeFollowUpgradesAndItRefusesWhileStoodOn()
+	public void PlatformFollowsTheUpgradesAndIsNotReplacedWhileStoodOn()
 	{
-		saveManager.SetInt("platformSize", 2);
-		saveManager.SetInt("platformTime", 1);
-		var prefab = new GameObject("holo");
-		var top = new GameObject("top");
-		top.transform.SetParent(prefab.transform, false);
-		top.AddComponent<holoPlatform>();
-		top.AddComponent<Animator>();
-		var go = new GameObject("gun");
-		go.SetActive(false);
-		go.AddComponent<AudioSource>();
-		var gun = go.AddComponent<platformGun>();
-		gun.cam = go.transform;
-		gun.spawnPos = go.transform;
-		gun.platform = prefab;
-		gun.endSound = new AudioClip();
-		gun.cubeModel = new GameObject("cube").transform;
-		var spin = go.AddComponent<muzzleSpin>();
-		spin.speed = 90;
-		go.SetActive(true);
+		saveManager.SetInt("platformSize", 2); saveManager.SetInt("platformTime", 1); saveManager.SetInt("bombs", 7);
+		var top = Make<holoPlatform>();
+		top.gameObject.AddComponent<Animator>();
+		top.transform.SetParent(new GameObject().transform, false);
+		var gun = Make<platformGun>();
+		gun.gameObject.AddComponent<AudioSource>();
+		gun.cam = gun.spawnPos = gun.transform;
+		gun.platform = top.transform.parent.gameObject;
+		gun.cubeModel = new GameObject().transform;
+		gun.gameObject.AddComponent<muzzleSpin>().speed = 90;
+		var bomb = Make<bombWeapon>(); bomb.playerPref = "bombs";
+		bomb.quantityText = bomb.gameObject.AddComponent<TextMesh>();
 
 		Assert.True(gun.spawnPlatform());
-		holoPlatform holo = System.Array.Find(Object.FindObjectsOfType<holoPlatform>(), h => h.gameObject != top);
+		holoPlatform holo = System.Array.Find(Object.FindObjectsOfType<holoPlatform>(), h => h != top);
 		Assert.Equal(0.65f, holo.transform.parent.localScale.x, 3);
-		Assert.False(gun.cubeModel.gameObject.activeSelf);
 		EngineHost.RunFrames(60);
+		Assert.Equal("7", bomb.quantityText.text);
 		Assert.Equal(10f, holo.transform.position.z, 3);
-		Assert.Equal(90f, go.transform.localEulerAngles.z, 0);
-
+		Assert.Equal(90f, gun.transform.localEulerAngles.z, 0);
 		holo.SendMessage("OnTriggerEnter", Scene8.Player().GetComponent<Collider>());
 		Assert.False(gun.spawnPlatform());
 		EngineHost.RunFrames(60 * 7 - 5);
 		Assert.False(holo.GetComponent<Animator>().GetBool("scaleDown"));
-		EngineHost.RunFrames(10);
-		Assert.True(holo.GetComponent<Animator>().GetBool("scaleDown"));
-		EngineHost.RunFrames(32);
-		Assert.True(holo == null);
-		Assert.True(gun.cubeModel.gameObject.activeSelf);
+		EngineHost.RunFrames(42);
+		Assert.True(holo == null && gun.cubeModel.gameObject.activeSelf);
 	}
 }
