@@ -20,6 +20,10 @@ public class StartTests : EngineTest
 		Assert.True(SteamManager.Initialized);
 		Assert.Contains("ConsoleUserManager initialised for Steam with SteamConsoleUserModule.", EngineHost.Log);
 		Assert.Contains("AchievementsManager initialised for Steam with SteamAchievementsModule.", EngineHost.Log);
+		Assert.Contains("MultiplayerSessionManager initialised for Steam with SteamMultiplayerSessionModule.", EngineHost.Log);
+		Assert.Contains("GamePresenceManager initialised for Steam with no module.", EngineHost.Log);
+		Assert.Contains("UserProfileDisplayManager initialised for Steam with SteamUserProfileDisplayModule.", EngineHost.Log);
+		Assert.Contains("VoiceChatManager initialised for Steam with SteamVoiceChatModule.", EngineHost.Log);
 	}
 }
 

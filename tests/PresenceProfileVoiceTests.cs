@@ -134,16 +134,3 @@ public class VoiceChatTests : EngineTest
 		Assert.Empty(voice.GetVoiceChatUsers());
 	}
 }
-
-public class StartConsoleManagersTests : EngineTest
-{
-	[Fact]
-	public void TheBootSceneAlsoInitialisesSessionPresenceProfileAndVoiceManagers()
-	{
-		Assert.Equal(0, Program.Main(new string[0]));
-		Assert.Contains("MultiplayerSessionManager initialised for Steam with SteamMultiplayerSessionModule.", EngineHost.Log);
-		Assert.Contains("GamePresenceManager initialised for Steam with no module.", EngineHost.Log);
-		Assert.Contains("UserProfileDisplayManager initialised for Steam with SteamUserProfileDisplayModule.", EngineHost.Log);
-		Assert.Contains("VoiceChatManager initialised for Steam with SteamVoiceChatModule.", EngineHost.Log);
-	}
-}

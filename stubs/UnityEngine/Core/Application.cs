@@ -62,8 +62,6 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static bool isEditor => EngineHost.IsEditor;
         public static bool isWebPlayer => false;
-        public static bool isMobilePlatform => EngineHost.Platform == RuntimePlatform.Android || EngineHost.Platform == RuntimePlatform.IPhonePlayer;
-        public static bool isConsolePlatform => EngineHost.Platform == RuntimePlatform.PS4 || EngineHost.Platform == RuntimePlatform.XboxOne;
         public static RuntimePlatform platform => EngineHost.Platform;
         public static bool runInBackground { get; set; }
         public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
@@ -74,8 +72,6 @@ namespace UnityEngine
         public static string absoluteURL => "";
         public static string unityVersion => "5.6.0f1";
         public static string version => "1.0";
-        public static string productName => "JALVOTOR";
-        public static string companyName => "";
         public static bool webSecurityEnabled => false;
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage => SystemLanguage.English;

@@ -17,7 +17,6 @@ namespace UnityEngine
         public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
         internal override string GetName() => m_GameObject != null ? m_GameObject.name : base.GetName();
         internal override void SetName(string value) { if (m_GameObject != null) m_GameObject.name = value; else base.SetName(value); }
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
@@ -48,10 +47,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object parameter) => m_GameObject.BroadcastMessage(methodName, parameter);
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => m_GameObject.BroadcastMessage(methodName, parameter, options);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => m_GameObject.BroadcastMessage(methodName, options);
-        public void SendMessageUpwards(string methodName) => m_GameObject.SendMessageUpwards(methodName);
-        public void SendMessageUpwards(string methodName, object value) => m_GameObject.SendMessageUpwards(methodName, value);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessageUpwards(methodName, value, options);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => m_GameObject.SendMessageUpwards(methodName, options);
     }
 
     public class Behaviour : Component
@@ -68,8 +63,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
-
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
@@ -83,13 +76,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => ReferenceEquals(c.m_Owner, this) && c.m_Root == routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine && ReferenceEquals(c.m_Owner, this));
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => ReferenceEquals(c.m_Owner, this) && c.m_MethodName == methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(c => ReferenceEquals(c.m_Owner, this));
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.s_Invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
-        public void CancelInvoke(string methodName) => Engine.s_Invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.name == methodName);
-        public bool IsInvoking() => Engine.s_Invokes.Exists(i => ReferenceEquals(i.owner, this));
-        public bool IsInvoking(string methodName) => Engine.s_Invokes.Exists(i => ReferenceEquals(i.owner, this) && i.name == methodName);
     }
 }

@@ -142,13 +142,6 @@ namespace UnityEngine
             NoReceiver(go, name, any, options);
         }
 
-        internal static void SendMessageUpwards(GameObject go, string name, bool hasArg, object arg, SendMessageOptions options)
-        {
-            bool any = false;
-            for (Transform t = go.transform; (object)t != null; t = t.m_Parent) any |= SendTo(t.m_GameObject, name, hasArg, arg);
-            NoReceiver(go, name, any, options);
-        }
-
         static List<GameObject> Subtree(GameObject go)
         {
             var r = new List<GameObject>();
@@ -514,7 +507,6 @@ namespace UnityEngine
                 foreach (SceneData s in s_Scenes) s.loaded = false;
                 s_Scenes.Clear();
                 s_Active = data;
-                Time.LevelLoaded();
             }
             s_Scenes.Add(data);
             if (s_Builders.TryGetValue(r.name, out Action build))

@@ -1,5 +1,5 @@
 // Stand-in for the engine's GameObject: a named, tagged, layered holder of components with a
-// Transform; activation sends OnEnable/OnDisable through the hierarchy; look-ups by name and tag;
+// Transform; activation sends OnEnable/OnDisable through the hierarchy; look-up by name;
 // messages by reflection (see Engine).
 using System;
 using System.Collections.Generic;
@@ -43,10 +43,8 @@ namespace UnityEngine
                 return !m_Destroyed;
             }
         }
-        public bool isStatic { get; set; }
         public int layer { get; set; }
         public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
-        public bool CompareTag(string tag) => m_Tag == tag;
         public Scene scene => new Scene(transform.root.m_GameObject.m_Scene);
 
         public void SetActive(bool value)
@@ -142,23 +140,7 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object parameter) => Engine.BroadcastMessage(this, methodName, true, parameter, SendMessageOptions.RequireReceiver);
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Engine.BroadcastMessage(this, methodName, true, parameter, options);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => Engine.BroadcastMessage(this, methodName, false, null, options);
-        public void SendMessageUpwards(string methodName) => Engine.SendMessageUpwards(this, methodName, false, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => Engine.SendMessageUpwards(this, methodName, true, value, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => Engine.SendMessageUpwards(this, methodName, true, value, options);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => Engine.SendMessageUpwards(this, methodName, false, null, options);
 
         public static GameObject Find(string name) => Engine.FindGameObject(name);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var r = new List<GameObject>();
-            foreach (GameObject go in Engine.s_Objects) if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy) r.Add(go);
-            return r.ToArray();
-        }
     }
 }

@@ -64,16 +64,11 @@ namespace UnityEngine
         public static bool GetKey(string name) => GetKey(KeyFromName(name));
         public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
         public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
-        public static bool anyKey => s_Held.Count > 0;
-        public static bool anyKeyDown { get { foreach (KeyCode k in s_Held) if (!s_Prev.Contains(k)) return true; return false; } }
 
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => s_Mouse;
-        public static bool mousePresent => true;
         public static string[] GetJoystickNames() => (string[])s_Joysticks.Clone();
-        public static int touchCount => 0;
 
         // The default input manager's buttons.
         static KeyCode[] ButtonKeys(string name)
@@ -91,7 +86,6 @@ namespace UnityEngine
         }
         public static bool GetButton(string name) => Array.Exists(ButtonKeys(name), GetKey);
         public static bool GetButtonDown(string name) => Array.Exists(ButtonKeys(name), GetKeyDown);
-        public static bool GetButtonUp(string name) => Array.Exists(ButtonKeys(name), GetKeyUp);
 
         public static float GetAxis(string name) => GetAxisRaw(name);
         public static float GetAxisRaw(string name)

@@ -22,7 +22,6 @@ namespace UnityEngine
         internal virtual string GetName() => m_Name;
         internal virtual void SetName(string value) => m_Name = value ?? "";
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => m_InstanceId;
 
         internal static bool Dead(Object o) => (object)o == null || o.m_Destroyed;
         public static bool operator ==(Object a, Object b) => Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b);

@@ -1,4 +1,4 @@
-// Stand-in for the engine's physics queries: Raycast, Linecast, OverlapSphere/Capsule and the like
+// Stand-in for the engine's physics queries: Raycast, Linecast, OverlapCapsule and the like
 // test the world bounds (axis-aligned boxes) of the enabled colliders on active objects, honouring
 // layer masks and triggers. Nothing is simulated: rigidbodies keep their state, and contacts
 // (OnTrigger*/OnCollision*) are sent by the host.
@@ -8,14 +8,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-
-    [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-        FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
-    }
 
     public struct RaycastHit
     {
@@ -24,7 +16,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public struct LayerMask
@@ -41,12 +32,6 @@ namespace UnityEngine
 
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Names, layerName);
         public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
     public struct ContactPoint
@@ -73,11 +58,8 @@ namespace UnityEngine
         public Collider collider { get; }
         public Vector3 relativeVelocity { get; }
         public ContactPoint[] contacts { get; }
-        public int contactCount => contacts.Length;
-        public ContactPoint GetContact(int index) => contacts[index];
         public GameObject gameObject => collider != null ? collider.gameObject : null;
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
@@ -136,11 +118,6 @@ namespace UnityEngine
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
             Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask, queryTriggerInteraction);
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-            OverlapCapsule(position, position, radius, layerMask, queryTriggerInteraction);
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-            OverlapSphere(position, radius, layerMask, queryTriggerInteraction).Length > 0;
-
         // The capsule is tested as spheres along its segment, no more than half a radius apart.
         public static Collider[] OverlapCapsule(Vector3 point0, Vector3 point1, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
@@ -159,7 +136,5 @@ namespace UnityEngine
             }
             return r.ToArray();
         }
-        public static bool CheckCapsule(Vector3 start, Vector3 end, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-            OverlapCapsule(start, end, radius, layerMask, queryTriggerInteraction).Length > 0;
     }
 }

@@ -48,6 +48,5 @@ namespace UnityEngine
             op.Finish();
             return op;
         }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 }

@@ -15,16 +15,8 @@ namespace UnityEngine.SceneManagement
 
         public string name => m_Data?.name;
         public int buildIndex => m_Data?.buildIndex ?? -1;
-        public bool isLoaded => m_Data != null && m_Data.loaded;
         public int handle => m_Data?.handle ?? 0;
         public bool IsValid() => m_Data != null;
-        public GameObject[] GetRootGameObjects()
-        {
-            var r = new List<GameObject>();
-            foreach (GameObject go in Engine.s_Objects)
-                if (!go.m_Destroyed && (object)go.transform.m_Parent == null && go.m_Scene == m_Data) r.Add(go);
-            return r.ToArray();
-        }
         public static bool operator ==(Scene a, Scene b) => a.m_Data == b.m_Data;
         public static bool operator !=(Scene a, Scene b) => a.m_Data != b.m_Data;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -37,10 +29,7 @@ namespace UnityEngine.SceneManagement
         internal static void RaiseSceneLoaded(Scene s, LoadSceneMode mode) => sceneLoaded?.Invoke(s, mode);
         internal static void ClearEvents() => sceneLoaded = null;
 
-        public static int sceneCount => Engine.s_Scenes.Count;
-        public static int sceneCountInBuildSettings => Engine.s_BuildScenes.Count;
         public static Scene GetActiveScene() => new Scene(Engine.s_Active);
-        public static Scene GetSceneAt(int index) => new Scene(Engine.s_Scenes[index]);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);

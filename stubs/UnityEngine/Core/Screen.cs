@@ -19,8 +19,6 @@ namespace UnityEngine
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
-        public static float dpi => 96f;
-        public static Resolution currentResolution => new Resolution { width = 1920, height = 1080, refreshRate = 60 };
         public static Resolution[] resolutions
         {
             get
@@ -58,22 +56,5 @@ namespace UnityEngine
     {
         public static int graphicsShaderLevel => 50;
         public static bool supportsImageEffects => true;
-        public static bool supportsRenderTextures => true;
-        public static string graphicsDeviceName => "Stand-in (nothing is drawn)";
-        public static int graphicsMemorySize => 1024;
-        public static int systemMemorySize => 8192;
-        public static int processorCount => Environment.ProcessorCount;
-        public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
-        public static string deviceName => Environment.MachineName;
-        public static string deviceModel => "PC";
-        public static string deviceUniqueIdentifier
-        {
-            get
-            {
-                uint h = 2166136261;
-                foreach (char c in Environment.MachineName + "/" + Environment.UserName) h = (h ^ c) * 16777619;
-                return h.ToString("x8");
-            }
-        }
     }
 }

@@ -5,17 +5,16 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float s_Time, s_Unscaled, s_FixedTime, s_LevelLoad;
+        static float s_Time, s_Unscaled, s_FixedTime;
         static int s_Frame;
         internal static bool s_InFixed;
 
         internal static float Step => captureFramerate > 0 ? 1f / captureFramerate : EngineHost.DeltaTime;
         internal static void Advance() { s_Frame++; s_Time += Step * timeScale; s_Unscaled += Step; }
         internal static void AdvanceFixed() => s_FixedTime = s_Time;
-        internal static void LevelLoaded() => s_LevelLoad = s_Time;
         internal static void Reset()
         {
-            s_Time = s_Unscaled = s_FixedTime = s_LevelLoad = 0f;
+            s_Time = s_Unscaled = s_FixedTime = 0f;
             s_Frame = 0;
             s_InFixed = false;
             timeScale = 1f;
@@ -26,16 +25,12 @@ namespace UnityEngine
 
         public static float time => s_InFixed ? s_FixedTime : s_Time;
         public static float deltaTime => s_InFixed ? fixedDeltaTime : Step * timeScale;
-        public static float unscaledTime => s_Unscaled;
         public static float unscaledDeltaTime => Step;
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedTime => s_FixedTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount => s_Frame;
         public static float realtimeSinceStartup => s_Unscaled;
-        public static float timeSinceLevelLoad => s_Time - s_LevelLoad;
         public static int captureFramerate { get; set; }
     }
 }

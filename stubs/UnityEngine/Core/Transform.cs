@@ -53,22 +53,9 @@ namespace UnityEngine
             return Divide(Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition), m_LocalScale);
         }
         public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(position);
 
         static Vector3 Divide(Vector3 a, Vector3 b) =>
             new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
-
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-        public void Translate(Vector3 translation, Space relativeTo) =>
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
-        public void Translate(Vector3 translation, Transform relativeTo) =>
-            position += (object)relativeTo == null ? translation : relativeTo.TransformDirection(translation);
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) => Turn(Quaternion.Euler(eulers), relativeTo);
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
@@ -77,12 +64,6 @@ namespace UnityEngine
         {
             if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
             else rotation = q * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
@@ -121,7 +102,6 @@ namespace UnityEngine
             if (wasActive != nowActive) Engine.ActiveChanged(m_GameObject, nowActive);
         }
         public Transform root { get { Transform t = this; while ((object)t.m_Parent != null) t = t.m_Parent; return t; } }
-        public int childCount => m_Children.Count;
         public Transform GetChild(int index) => m_Children[index];
         public bool IsChildOf(Transform p)
         {
@@ -140,32 +120,8 @@ namespace UnityEngine
             }
             return cur;
         }
-        public Transform FindChild(string n) => Find(n);
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
-        List<Transform> Siblings() => (object)m_Parent != null ? m_Parent.m_Children : null;
-        public int GetSiblingIndex()
-        {
-            List<Transform> s = Siblings();
-            if (s != null) return s.IndexOf(this);
-            int i = 0;
-            foreach (GameObject g in Engine.s_Objects)
-            {
-                if (ReferenceEquals(g, m_GameObject)) return i;
-                if ((object)g.transform.m_Parent == null && !g.m_Destroyed) i++;
-            }
-            return 0;
-        }
-        public void SetSiblingIndex(int index)
-        {
-            List<Transform> s = Siblings();
-            if (s == null) return;
-            s.Remove(this);
-            s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.SetParent(null, true); }
     }
 
     public sealed class RectTransform : Transform
@@ -174,8 +130,6 @@ namespace UnityEngine
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition
         {
             get => new Vector2(localPosition.x, localPosition.y);
