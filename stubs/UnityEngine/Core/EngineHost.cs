@@ -9,9 +9,7 @@
 //                          isEditor false, platform LinuxPlayer; no scene loaded (name "", index -1);
 //                          SceneManager.sceneLoaded and log callbacks cleared; Log cleared; PlayerPrefs read
 //                          again from their file (a restart). Keeps the build list and scene builders.
-//                          Other stand-in folders reset their own state through a static parameterless
-//                          `HostReset()` or `ResetForHost()` on any of their types (found by reflection),
-//                          e.g. RenderSettings.ResetForHost().
+//                          RenderSettings back to defaults too.
 //   PersistentDataPath     Application.persistentDataPath: from UNITY_PERSISTENT_DATA_PATH, else
 //                          ~/.config/unity3d/JALVOTOR; setting it reads PlayerPrefs from that folder.
 //   DeltaTime              the frame step (default 1/60 s); Time.deltaTime = DeltaTime * timeScale.
@@ -31,7 +29,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -40,7 +37,6 @@ namespace UnityEngine
         public static readonly List<string> Log = new List<string>();
 
         static string s_Path = DefaultPath();
-        static List<MethodInfo> s_ResetHooks;
 
         static string DefaultPath()
         {
@@ -75,20 +71,7 @@ namespace UnityEngine
             QuitRequested = false;
             Log.Clear();
             PlayerPrefs.Reload();
-            if (s_ResetHooks == null)
-            {
-                s_ResetHooks = new List<MethodInfo>();
-                foreach (Type t in typeof(EngineHost).Assembly.GetTypes())
-                {
-                    if (t.ContainsGenericParameters) continue;
-                    foreach (string name in new[] { "HostReset", "ResetForHost" })
-                    {
-                        MethodInfo m = t.GetMethod(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-                        if (m != null) s_ResetHooks.Add(m);
-                    }
-                }
-            }
-            foreach (MethodInfo m in s_ResetHooks) m.Invoke(null, null);
+            RenderSettings.ResetForHost();
         }
 
         public static void RunFrames(int n = 1)
