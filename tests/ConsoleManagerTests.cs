@@ -10,11 +10,14 @@ using Xunit;
 public class StartTests : EngineTest
 {
 	[Fact]
-	public void TheBootInitialisesTheManagersWithSteamModulesAndMovesOn()
+	public void TheBootInitialisesTheManagersWithSteamModulesAndOpensTheMenu()
 	{
 		Assert.Equal(0, Program.Main(new string[0]));
 
-		Assert.Equal("scPreMainMenu", SceneManager.GetActiveScene().name);
+		Assert.Equal("menu", SceneManager.GetActiveScene().name);
+		Assert.Contains("Loaded build v1.0.1.1 revision [b5c968d].", EngineHost.Log);
+		Assert.True(Object.FindObjectOfType<standaloneMenu>().buttons[3].button.gameObject.activeSelf);
+		Assert.Equal(1, saveManager.GetInt("firstTimeSettings"));
 		Assert.True(ConsoleManagerLoadNextScene.m_ConsoleManagerSceneHasLoaded);
 		Assert.Equal("scConsoleManagersInit", ConsoleManagerLoadNextScene.m_LoadedFromScene);
 		Assert.True(SteamManager.Initialized);
