@@ -101,6 +101,19 @@ public class ConsoleUserTests : EngineTest
 	}
 
 	[Fact]
+	public void SigningTheSameSteamUserInTwiceListsOneUser()
+	{
+		ConsoleUserManager users = Boot(false);
+		int signedIn = 0;
+		users.OnConsoleUserSignedIn += u => signedIn++;
+		users.SignInPrimaryUser((ok, u) => { }, 0);
+		users.SignInPrimaryUser((ok, u) => { }, 0);
+		EngineHost.RunFrames(2);
+		Assert.Single(users.AllUsers);
+		Assert.Equal(1, signedIn);
+	}
+
+	[Fact]
 	public void WithoutSteamTheSteamModuleFallsBackToADummyUser()
 	{
 		EngineHost.IsEditor = false;

@@ -14,7 +14,8 @@ public class GamePresenceTests : EngineTest
 	private class RecordingPresenceModule : IGamePresenceModule
 	{
 		public List<string> m_Pushed = new List<string>();
-		public void Initialise(MonoBehaviour a_ManagerMB) { }
+		public int m_Initialised;
+		public void Initialise(MonoBehaviour a_ManagerMB) { m_Initialised++; }
 		public void Shutdown() { }
 		public void UpdatePresence(IConsoleUser a_User, GamePresenceManager.PresenceOption a_Option) { m_Pushed.Add(a_User.UserUniqueID + ":" + a_Option.m_PresenceStringID); }
 	}
@@ -43,6 +44,18 @@ public class GamePresenceTests : EngineTest
 		EngineHost.RunFrames(1);
 		Assert.Equal(new[] { "Dummy_1:menu", "Dummy_1:game", "Dummy_2:game" }, first.m_Pushed);
 		Assert.Equal(new[] { "Dummy_1:game", "Dummy_2:game" }, late.m_Pushed);
+	}
+
+	[Fact]
+	public void AModuleRegisteredAfterTheBootIsInitialisedOnce()
+	{
+		ConsoleUserTests.Boot(true);
+		GamePresenceManager presence = Make<GamePresenceManager>();
+		EngineHost.RunFrames(1);
+		RecordingPresenceModule late = new RecordingPresenceModule();
+		presence.RegisterNewModule(late);
+		presence.Initialise();
+		Assert.Equal(1, late.m_Initialised);
 	}
 }
 

@@ -57,4 +57,34 @@ public class SceneLoadingTests : EngineTest
 		Assert.StartsWith( "The build's Resources folder", ( (TextAsset)jalvibexResources.Load( "JALVIBEX/README", typeof(TextAsset) ) ).text );
 		Assert.Null( jalvibexResources.Load( "JALVIBEX/Missing" ) );
 	}
+
+	[Fact]
+	public void AListedBundleWhoseHashMatchesLoadsFromTheShippedCopy()
+	{
+		string dir = Path.Combine( Application.streamingAssetsPath, "AssetBundles" );
+		Bundle( Path.Combine( dir, "XboxOne" ), "AssetBundleManifest", "planets 0123456789abcdef0123456789abcdef" );
+		Bundle( Path.Combine( dir, "planets" ), "assets/planets/rings.txt", "rings" );
+		jalvibexAssetBundleData[] listed = jalvibexAssetBundleInfo.ASSET_BUNDLES;
+		jalvibexAssetBundleInfo.ASSET_BUNDLES = new[] { new jalvibexAssetBundleData( 2, "planets", "", true, new[] { "planet" } ) };
+		try
+		{
+			bool? loaded = null;
+			Assert.False( Make<jalvibexAssetBundleManager>().LoadAssetBundlesForScene( "planet", ok => loaded = ok ) );
+			Assert.True( EngineHost.RunUntil( () => loaded == true, 10 ) );
+			Assert.Equal( "rings", jalvibexResources.Load<TextAsset>( "Planets/rings" ).text );
+		}
+		finally
+		{
+			jalvibexAssetBundleInfo.ASSET_BUNDLES = listed;
+			Directory.Delete( dir, true );
+		}
+	}
+
+	private static void Bundle( string a_File, string a_Entry, string a_Text )
+	{
+		Directory.CreateDirectory( Path.GetDirectoryName( a_File ) );
+		using( ZipArchive zip = ZipFile.Open( a_File, ZipArchiveMode.Create ) )
+		using( StreamWriter w = new StreamWriter( zip.CreateEntry( a_Entry ).Open() ) )
+			w.Write( a_Text );
+	}
 }

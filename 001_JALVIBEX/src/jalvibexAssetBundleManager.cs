@@ -104,6 +104,11 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 	protected override void Awake()
 	{
 		base.Awake();
+
+		AssetBundle _ManifestBundle = AssetBundle.LoadFromFile(JALVIBEXApplication.streamingAssetsPath + "/" + ASSET_BUNDLE_STREAMING_ASSETS_DIRECTORY + "/" + ASSET_BUNDLE_STREAMING_ASSETS_MANIFEST_FILENAME);
+
+		if (_ManifestBundle != null)
+			m_LocalAssetBundleManifest = _ManifestBundle.LoadAsset<AssetBundleManifest>(ASSET_BUNDLE_MANIFEST_FILENAME);
 	}
 
 	public bool AreAllAssetBundlesLoadedForScene(string a_SceneName)

@@ -68,7 +68,6 @@ namespace JALVIBEX.ConsoleManagers
 			if( module != null )
 			{
 				RegisterNewModule( module );
-				module.Initialise( this );
 			}
 			Debug.Log( typeof(TManager).Name + " initialised for " + CurrentPlatform + ( module != null ? " with " + module.GetType().Name : " with no module" ) + "." );
 		}
@@ -84,6 +83,7 @@ namespace JALVIBEX.ConsoleManagers
 		public virtual void RegisterNewModule( TModule a_ModuleToRegister )
 		{
 			m_ModulesList.Add( a_ModuleToRegister );
+			a_ModuleToRegister.Initialise( this );
 		}
 	}
 }

@@ -33,6 +33,17 @@ namespace JALVIBEX.ConsoleManagers.User
             }
         }
 
+        public override bool Equals(object a_Other)
+        {
+            DummyUser _Other = a_Other as DummyUser;
+            return _Other != null && _Other.UserUniqueID == UserUniqueID;
+        }
+
+        public override int GetHashCode()
+        {
+            return UserUniqueID.GetHashCode();
+        }
+
         public void GetUserIconAsync(ConsoleUserManager.UserIconSize a_IconSize, Action<bool, Texture2D> a_Callback)
         {
             if (a_Callback == null)

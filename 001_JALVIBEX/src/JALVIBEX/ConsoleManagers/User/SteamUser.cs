@@ -41,6 +41,17 @@ namespace JALVIBEX.ConsoleManagers.User
             }
         }
 
+        public override bool Equals(object a_Other)
+        {
+            SteamUser _Other = a_Other as SteamUser;
+            return _Other != null && _Other.UserUniqueID == UserUniqueID;
+        }
+
+        public override int GetHashCode()
+        {
+            return UserUniqueID.GetHashCode();
+        }
+
         public void GetUserIconAsync(ConsoleUserManager.UserIconSize a_IconSize, Action<bool, Texture2D> a_Callback)
         {
             if (a_Callback == null)
