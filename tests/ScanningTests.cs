@@ -28,7 +28,7 @@ public class ScanningTests : EngineTest
 	}
 
 	/// <summary>A plant ahead with three foliage variants and a pose for the scan camera.</summary>
-	static scannableObject MakePlant(float a_Z, string a_Name = "")
+	internal static scannableObject MakePlant(float a_Z, string a_Name = "")
 	{
 		GameObject go = new GameObject("plant") { tag = "Scan", layer = LayerMask.NameToLayer("Clip60") };
 		go.transform.position = new Vector3(0, 0, a_Z);
@@ -53,7 +53,7 @@ public class ScanningTests : EngineTest
 		return scannable;
 	}
 
-	static List<catalogPage.scanInfo> Saved()
+	internal static List<catalogPage.scanInfo> Saved()
 	{
 		return saveManager.GetUnitySerializableObject<catalogPage.catalogSaveData>("catalogScans")?.m_Scans;
 	}

@@ -136,6 +136,15 @@ public class StarmapTradingTests : EngineTest
 		GameObject trader = new GameObject("trader");
 		trader.transform.position = new Vector3(10, 0, 0);
 		trader.AddComponent<resourceShopManager>().lookTarget = trader.transform;
+		Make<catalogPage>();
+		Make<notificationManager>().notificationText = Make<Text>();
+		ScanningTests.MakePlant(5);
+		EngineHost.RunFrames(100);
+		EngineHost.SetKey(KeyCode.F, true);
+		Assert.True(EngineHost.RunUntil(() => ScanningTests.Saved() != null, 200));
+		EngineHost.SetKey(KeyCode.F, false);
+		player.transform.position = Vector3.zero;
+		int value = ScanningTests.Saved()[0].value;
 
 		trader.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
 		EngineHost.RunFrames(70);
@@ -144,7 +153,16 @@ public class StarmapTradingTests : EngineTest
 		Assert.Equal(0, player.transform.position.y);
 		Assert.True(player.transform.forward.x > 0.9f);
 
-		saveManager.SetInt("scannerRange", 1);
+		Make<sellScans>().sellScan(0);
+		Assert.Equal(value, chunksManager.chunks);
+		Assert.Empty(ScanningTests.Saved());
+		ui.upgrades = new[] { new traderUI.upgrade { saveKey = "scannerRange", price = 10 } };
+		ui.buyUpgrade(0);
+		Assert.Equal(value - 10, chunksManager.chunks);
+		chunksManager.chunks = 9;
+		ui.buyUpgrade(0);
+		Assert.Equal(9, chunksManager.chunks);
+		Assert.Equal("Not enough chunks.", Notification());
 		EngineHost.SetKey(KeyCode.Escape, true);
 		EngineHost.RunFrames(2);
 		Assert.False(ui.shopPanel.activeSelf);

@@ -5,8 +5,15 @@ using UnityEngine;
 /// trader, which gives the player movement back and then closes it.
 /// </summary>
 public class traderUI : MonoBehaviour {
+	[System.Serializable]
+	public class upgrade {
+		public string saveKey;
+		public int price;
+	}
+
 	public static traderUI ui;
 	public GameObject shopPanel;
+	public upgrade[] upgrades;
 	internal GameObject trader;
 	internal bool shopOpen;
 
@@ -40,5 +47,18 @@ public class traderUI : MonoBehaviour {
 		if (mouseManager.manager) {
 			mouseManager.manager.setOverrideState(false);
 		}
+	}
+
+	/// <summary>
+	/// A menu button: raises the upgrade's save key by one and takes its price in chunks.
+	/// </summary>
+	public void buyUpgrade(int index) {
+		upgrade u = upgrades[index];
+		if (chunksManager.chunks < u.price) {
+			notificationManager.notify.showNotification("Not enough chunks.", 2.5f, null, false);
+			return;
+		}
+		chunksManager.chunks -= u.price;
+		saveManager.SetInt(u.saveKey, saveManager.GetInt(u.saveKey) + 1);
 	}
 }
