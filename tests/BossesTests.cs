@@ -1,44 +1,26 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// What a boss bar prefab holds, as far as the boss's messages go.
-/// </summary>
-public class BarProbe : MonoBehaviour
-{
-	public float total, health;
-	public string bossName;
-	void getTotalHealth(float v) { total = v; }
-	void getBossName(string n) { bossName = n; }
-	void updateHealth(float v) { health = v; }
-}
-
-/// <summary>
-/// A switch the security system polls: it answers "not active" until it is on.
-/// </summary>
-public class SwitchProbe : MonoBehaviour
-{
-	public bool on;
-	void checkActivation(GameObject system) { if (!on) system.SendMessage("receiveActivations", false); }
-}
-
 public class BossesTests : EngineTest
 {
 	AudioSource m_Music;
-	BarProbe m_Prefab;
+	bossBar m_Prefab;
 
 	GameObject Arena(float health)
 	{
 		m_Music = Make<AudioSource>();
 		m_Music.gameObject.AddComponent<musicManager>().bossMusic = new AudioClip();
-		m_Prefab = Make<BarProbe>();
+		m_Prefab = Make<bossBar>();
+		m_Prefab.nameText = m_Prefab.gameObject.AddComponent<UnityEngine.UI.Text>();
+		m_Prefab.healthFill = At(0, 0, m_Prefab.transform);
 		GameObject p = Scene8.Player();
 		p.GetComponent<playerHealth>().maxHealth = health;
 		p.SetActive(true);
 		return p;
 	}
 
-	BarProbe Bar() => Other(m_Prefab);
+	bossBar Bar() => Other(m_Prefab);
+	float Fill() => Bar().healthFill.localScale.x;
 	static T Other<T>(T prefab) where T : Component => System.Array.Find(Object.FindObjectsOfType<T>(), c => c != prefab);
 
 	static Transform At(float x, float z, Transform parent = null)
@@ -70,7 +52,7 @@ public class BossesTests : EngineTest
 		relay.gameObject.AddComponent<enemyDeathEvent>().targetEvent = totem.gameObject;
 
 		EngineHost.RunFrames(4 * 60 + 5);
-		Assert.True(m_Music.clip != null && Bar().total == 60 && Bar().bossName == "Drone Sentry");
+		Assert.True(m_Music.clip != null && Fill() == 1 && Bar().nameText.text == "Drone Sentry");
 		Assert.True(d.transform.position.z == 50 && d.transform.position.y >= 32.5f && d.transform.forward.z < -0.99f);
 		EngineHost.RunFrames(6 * 60 + 5);
 		Vector3 shot = Other(d.bullet.GetComponent<Rigidbody>()).velocity.normalized;
@@ -80,7 +62,7 @@ public class BossesTests : EngineTest
 		Assert.False(playerControls.canMove);
 
 		relay.gotHit(20); relay.gotHit(20);
-		Assert.Equal(40, Bar().health);
+		Assert.Equal(40f / 60, Fill(), 4);
 		EngineHost.RunFrames(10);
 		relay.gotHit(40);
 		Assert.True(m_Music.clip == null && d.animator.GetBool("died"));
@@ -109,26 +91,28 @@ public class BossesTests : EngineTest
 		s.jetParticle = s.gameObject.AddComponent<ParticleSystem>();
 		s.bossBarPrefab = m_Prefab.gameObject;
 		s.activateDialogue = new GameObject(); s.activateDialogue.SetActive(false);
+		var water = Make<waterManager>();
+		Collider fin = s.GetComponent<Collider>();
 
 		EngineHost.RunFrames(3 * 60 + 5);
-		Assert.True(m_Music.clip != null && Bar().total == 45 && Bar().bossName == "Cryoshark");
+		Assert.True(m_Music.clip != null && Fill() == 1 && Bar().nameText.text == "Cryoshark");
 		// Eight legs round the waypoints, then a jump onto the bank, the laser and a dive back into the water.
 		Assert.True(EngineHost.RunUntil(() => s.transform.position.y > 1, 60 * 60));
 		Assert.True(EngineHost.RunUntil(() => cam.transform.localPosition != Vector3.zero, 3 * 60));
 		Assert.True(Vector3.Distance(s.transform.position, new Vector3(80, 3, 0)) < 2);
 		Assert.True(EngineHost.RunUntil(() => s.beam.transform.localScale.z > 0.5f, 2 * 60));
 		Assert.True(EngineHost.RunUntil(() => s.jetParticle.isPlaying, 3 * 60));
-		s.enteredWater();
+		water.SendMessage("OnTriggerEnter", fin);
 		Assert.False(s.animator.GetBool("attacking") || s.jetParticle.isPlaying);
+		Assert.True(EngineHost.RunUntil(() => s.jetParticle.isPlaying, 60 * 60));
 
 		// Bites hurt 2 at most once a second, 6 in the water; a swimmer nearby is chased up to 5 units.
 		s.SendMessage("OnTriggerStay", player.GetComponent<Collider>());
 		s.SendMessage("OnTriggerStay", player.GetComponent<Collider>());
 		Assert.True(playerControls.canMove);
-		var water = Make<waterManager>();
-		EngineHost.RunFrames(40);
 		player.transform.position = s.transform.position + new Vector3(15, 0, 0);
 		water.SendMessage("OnTriggerEnter", new GameObject("Main Camera").AddComponent<BoxCollider>());
+		water.SendMessage("OnTriggerEnter", fin);
 		EngineHost.RunFrames(5 * 60);
 		float gap = Vector3.Distance(s.transform.position, player.transform.position);
 		Assert.True(gap < 6 && gap > 4 && s.animator.GetBool("attacking"));
@@ -136,7 +120,7 @@ public class BossesTests : EngineTest
 		Assert.False(playerControls.canMove);
 
 		s.explosionHit(10); s.explosionHit(10);
-		Assert.Equal(35, Bar().health);
+		Assert.Equal(35f / 45, Fill(), 4);
 		s.gotHit(35);
 		Assert.Null(m_Music.clip);
 		EngineHost.RunFrames(60 * 3);
@@ -162,11 +146,11 @@ public class BossesTests : EngineTest
 
 public class SecurityCountdownTests : EngineTest
 {
-	static securitySystem Security(SwitchProbe sw)
+	static securitySystem Security(params GameObject[] required)
 	{
 		var s = Make<securitySystem>();
 		s.timerText = s.gameObject.AddComponent<TextMesh>();
-		s.requiredActivations = new[] { sw.gameObject };
+		s.requiredActivations = required;
 		s.warningSoundObj = new GameObject(); s.finalActivation = new GameObject();
 		s.warningSoundObj.SetActive(false); s.finalActivation.SetActive(false);
 		s.explosionParticle = new GameObject("boom");
@@ -177,18 +161,19 @@ public class SecurityCountdownTests : EngineTest
 	public void CountdownRunsUntilAllActivationsAreOnAndHitsThePlayerAtZero()
 	{
 		Scene8.Player().SetActive(true);
-		var sw = Make<SwitchProbe>();
-		securitySystem s = Security(sw);
+		GameObject a = Make<requiredActivation>().gameObject, b = Make<requiredActivation>().gameObject;
+		securitySystem s = Security(a, b);
 		s.SendMessage("callEvent");
 		EngineHost.RunFrames(60);
 		s.SendMessage("callEvent");
+		a.SendMessage("callEvent");
 		EngineHost.RunFrames(60);
 		Assert.True(s.timerText.text.StartsWith("58.0") && s.warningSoundObj.activeSelf);
-		sw.on = true;
+		b.SendMessage("callEvent");
 		EngineHost.RunFrames(60);
 		Assert.True(s.finalActivation.activeSelf && !s.warningSoundObj.activeSelf);
 
-		s = Security(Make<SwitchProbe>());
+		s = Security(Make<requiredActivation>().gameObject);
 		s.SendMessage("callEvent");
 		EngineHost.RunFrames(60 * 60 + 5);
 		Assert.Equal("0.00", s.timerText.text);

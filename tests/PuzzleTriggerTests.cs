@@ -6,9 +6,6 @@ using Xunit;
 
 public class PuzzleTriggerTests : EngineTest
 {
-	// The scene's cutscene object: its script answers the trigger's message.
-	class cutsceneProbe : MonoBehaviour { public int started; void startCutscene() { started++; } }
-
 	static GameObject MakePlayer()
 	{
 		GameObject player = new GameObject("Player", typeof(CharacterController), typeof(playerControls), typeof(playerWeapons));
@@ -53,14 +50,16 @@ public class PuzzleTriggerTests : EngineTest
 
 		cutsceneTrigger trigger = Make<cutsceneTrigger>();
 		trigger.cutsceneDelay = 1;
-		cutsceneProbe cutscene = Make<cutsceneProbe>();
+		cutsceneManager cutscene = Make<cutsceneManager>();
+		cutscene.animator = cutscene.gameObject.AddComponent<Animator>();
+		cutscene.cutsceneObjects = new[] { new GameObject("shot") };
+		cutscene.cutsceneObjects[0].SetActive(false);
 		trigger.cutsceneManager = cutscene.gameObject;
 		Enter(trigger, player);
-		Assert.False(playerControls.canMove);
+		Assert.True(!playerControls.canMove && cutscene.cutsceneObjects[0].activeSelf && cutscene.animator.LastPlayedStateForHost == "cutscene");
 		EngineHost.RunFrames(62);
 		Enter(trigger, player);
 		Assert.True(playerControls.canMove);
-		Assert.Equal(1, cutscene.started);
 	}
 
 	[Fact]
@@ -75,7 +74,14 @@ public class PuzzleTriggerTests : EngineTest
 		phoneButton key = Make<phoneButton>();
 		key.targetPhone = phone;
 		System.Action<string> press = a_Digits => { foreach (char d in a_Digits) { key.buttonNum = d - '0'; key.doRaycastEvent(d == '9' ? 3 : 1); } };
+		Make<cameraManager>().cam = Make<Camera>();
+		key.gameObject.AddComponent<BoxCollider>().transform.position = Vector3.forward * 2;
+		key.buttonNum = 1;
+		EngineHost.SetMousePosition(new Vector3(960, 540, 0));
+		EngineHost.SetMouseButton(0, true);
 		EngineHost.RunFrames(1);
+		EngineHost.SetMouseButton(0, false);
+		Assert.Equal("1", phone.text.text);
 		press("9111112");
 		Assert.Equal("11111", phone.text.text);
 		EngineHost.RunFrames(121);

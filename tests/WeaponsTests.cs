@@ -125,6 +125,20 @@ public class WeaponsTests : EngineTest
 		Assert.True(altar.animator.GetBool("activated") && orb.transform.position.y > 1.9f);
 		EngineHost.RunFrames(61);
 		Assert.True(playerControls.canMove);
+
+		var box = Make<npcDialogue>();
+		box.dialogueBox = new GameObject(); box.nameText = box.dialogueText = box.gameObject.AddComponent<Text>();
+		var talk = Make<altarDialogue>();
+		talk.lines = new[] { "Take it.", "Go." };
+		talk.gameObject.SetActive(false);
+		var t2 = Make<weaponAltarTrigger>();
+		t2.morphite = orb; t2.altar = altar; t2.dialogueObject = talk.gameObject;
+		talk.altar = t2;
+		t2.SendMessage("OnTriggerEnter", p.GetComponent<Collider>());
+		EngineHost.RunFrames(7 * 60);
+		Assert.True(!playerControls.canMove && box.dialogueText.text == "Go.");
+		EngineHost.RunFrames(90);
+		Assert.True(playerControls.canMove);
 	}
 
 	[Fact]

@@ -7,7 +7,9 @@ public class phoneButton : MonoBehaviour {
 	public phoneSystem targetPhone;
 
 	void Update () {
-	
+		if (Input.GetMouseButtonDown (0)) {
+			fingerRaycast (Input.mousePosition);
+		}
 	}
 	/// <summary>
 	/// Presses this button only if the camera ray's first hit is this object.

@@ -33,6 +33,11 @@ public class waterManager : MonoBehaviour
 			{
 				playerControls.player.GetComponent<playerControls>().enteredWater();
 			}
+			sharkBoss shark = other.GetComponent<sharkBoss>();
+			if (shark)
+			{
+				shark.enteredWater();
+			}
 		}
 	}
 
