@@ -12,7 +12,7 @@ public class PlanetAtmosphereTests : EngineTest
 
 	static Color Pal(int a_Climate) { return new Color(0.1f * (a_Climate + 1), 0.2f, 0.3f, 1f); }
 
-	static colorManager Planet(int a_Seed)
+	internal static colorManager Planet(int a_Seed)
 	{
 		saveManager.SetInt("currentPlanetSeed", a_Seed);
 		Make<storyManager>();

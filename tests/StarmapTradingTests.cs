@@ -105,6 +105,8 @@ public class StarmapTradingTests : EngineTest
 		Make<EventSystem>();
 		planetManager planets = Make<planetManager>();
 		planets.starmap = Make<starmapManager>();
+		planets.nameGen = Make<nameGenerator>();
+		Make<atmosphereManager>();
 		planets.planets = new[] { new GameObject("planet") };
 		planetButton button = Make<ButtonManager>().gameObject.AddComponent<planetButton>();
 		planets.buttons = new[] { button };
@@ -118,6 +120,72 @@ public class StarmapTradingTests : EngineTest
 		Assert.Equal("planetApproach", SceneManager.GetActiveScene().name);
 		EngineHost.RunFrames(20);
 		Assert.Equal(storyManager.planetScene, SceneManager.GetActiveScene().name);
+		controllerTypeManager.usingKeyboard = true;
+	}
+
+	nameGenerator m_Names;
+
+	/// <summary>Chooses a planet on a new starmap, then reads the planet scene: ground, typed name and climate, palette, props.</summary>
+	(string, string, string, Color, int) Visit(int a_Planet)
+	{
+		SceneManager.LoadScene("scBlankScene");
+		EngineHost.RunFrames(1);
+		UnityEngine.Random.InitState(7);
+		PlanetAtmosphereTests.Planet(0);
+		Make<starmapController>();
+		Make<EventSystem>();
+		planetManager planets = Make<planetManager>();
+		planets.starmap = Make<starmapManager>();
+		planets.nameGen = Make<nameGenerator>();
+		planets.planets = new[] { new GameObject("A"), new GameObject("B") };
+		planets.buttons = new[] { Make<ButtonManager>().gameObject.AddComponent<planetButton>(), Make<planetButton>() };
+		EngineHost.RunFrames(2);
+		EventSystem.current.SetSelectedGameObject(planets.buttons[a_Planet].gameObject);
+		planets.buttons[a_Planet].pressedButton();
+		EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == storyManager.planetScene);
+		EngineHost.RunFrames(60 * 7);
+		return (Object.FindObjectOfType<terrainManager>().name, m_Names.nameText.text, m_Names.tempText.text, colorManager.rockColor, Object.FindObjectsOfType<propId>().Length);
+	}
+
+	[Fact]
+	public void EachChosenPlanetGetsItsOwnGroundNameClimatePaletteAndProps()
+	{
+		controllerTypeManager.usingKeyboard = false;
+		EngineHost.SetSceneBuilder("planetApproach", () => Make<loadPlanet>().delay = 1);
+		EngineHost.SetSceneBuilder(storyManager.planetScene, () =>
+		{
+			Make<propSaveSystem>();
+			GameObject prefabs = new GameObject(), enemy = new GameObject("enemy");
+			prefabs.SetActive(false);
+			enemy.transform.parent = prefabs.transform;
+			enemy.AddComponent<propId>();
+			Make<scenePropsManager>().propTypes = new[] { new scenePropsManager.propType { type = "enemy", prefabs = new[] { enemy } } };
+			terrainGenerator ground = Make<terrainGenerator>();
+			ground.startPoints = ground.intersections = new GameObject[4];
+			for (int i = 0; i < 4; i++)
+			{
+				ground.startPoints[i] = new GameObject("tile" + i);
+				ground.startPoints[i].transform.parent = prefabs.transform;
+				ground.startPoints[i].AddComponent<terrainManager>().dropPoints = new Transform[0];
+				for (int j = 0; j <= i; j++)
+				{
+					propManager node = new GameObject().AddComponent<propManager>();
+					node.transform.parent = ground.startPoints[i].transform;
+					(node.spawnPropChance, node.propTypes) = (100, new[] { new propManager.prop() });
+				}
+			}
+			m_Names = Make<nameGenerator>();
+			m_Names.nameText = m_Names.gameObject.AddComponent<Text>();
+			m_Names.tempText = new GameObject().AddComponent<Text>();
+			m_Names.setupPlanetInfo();
+		});
+
+		var a = Visit(0);
+		Object.FindObjectOfType<propId>().SendMessage("enemyDied");
+		var b = Visit(1);
+		Assert.True(a.Item1 != b.Item1 && a.Item2 != b.Item2 && a.Item3 != b.Item3 && a.Item4 != b.Item4);
+		Assert.Matches("^[A-Z][a-z]+ $", a.Item2);
+		Assert.Equal(a with { Item5 = a.Item5 - 1 }, Visit(0));
 		controllerTypeManager.usingKeyboard = true;
 	}
 

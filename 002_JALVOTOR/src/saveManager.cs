@@ -28,6 +28,11 @@ public static class saveManager {
 		return PlayerPrefs.GetString(key, string.Empty);
 	}
 
+	public static void SetString(string key, string value) {
+		PlayerPrefs.SetString(key, value);
+		PlayerPrefs.Save();
+	}
+
 	public static bool HasKey(string key) {
 		return PlayerPrefs.HasKey(key);
 	}
