@@ -116,6 +116,45 @@ public class ScanningTests : EngineTest
 	}
 
 	[Fact]
+	public void TheCataloguePageListsTheScansAndPreviewsTheChosenOneInItsLighting()
+	{
+		MakePlayer();
+		scannableObject[] plants = { MakePlant(4), MakePlant(5), MakePlant(6) };
+		EngineHost.RunFrames(100);
+		for (int i = 0; i < 3; i++)
+		{
+			RenderSettings.ambientIntensity = 0.1f * (i + 1);
+			plants[i].finishScan();
+		}
+		RenderSettings.ambientIntensity = 1;
+		catalogPage page = catalogPage.catalog;
+		page.previewPrefabs = new[] { MakePlant(50).gameObject };
+		page.previewPoint = new GameObject("previewPoint").transform;
+		page.lines = new scanLines[5];
+		for (int i = 0; i < 5; i++)
+		{
+			page.lines[i] = Make<scanLines>();
+			page.lines[i].button = page.lines[i].gameObject.AddComponent<UnityEngine.UI.Button>();
+			page.lines[i].lines = new[] { page.lines[i].gameObject.AddComponent<UnityEngine.UI.Image>() };
+		}
+		page.gameObject.SetActive(false);
+		page.gameObject.SetActive(true);
+		Assert.Equal(new[] { true, true, true, false, false }, System.Array.ConvertAll(page.lines, l => l.button.enabled));
+
+		Make<UnityEngine.EventSystems.EventSystem>().SetSelectedGameObject(page.lines[1].gameObject);
+		EngineHost.RunFrames(1);
+		Assert.Equal(new Color(0, 0.5f, 1), page.lines[1].lines[0].color);
+		Assert.Equal(Color.white, page.lines[0].lines[0].color);
+		GameObject preview = GameObject.Find("plant(Clone)");
+		Assert.Equal(ActiveFoliage(plants[1].gameObject), ActiveFoliage(preview));
+		Assert.Equal(LayerMask.NameToLayer("scanCamera"), preview.layer);
+		Assert.Equal(0.2f, RenderSettings.ambientIntensity);
+
+		page.gameObject.SetActive(false);
+		Assert.Equal(1f, RenderSettings.ambientIntensity);
+	}
+
+	[Fact]
 	public void TheCheckerTakesTheNearestTaggedTargetInTheConeWithinTheRange()
 	{
 		MakePlayer();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Rendering;
 using System.Collections.Generic;
 
@@ -17,11 +18,55 @@ public class catalogPage : MonoBehaviour {
 	public GameObject[] previewPrefabs;
 	public Transform previewPoint;
 	internal GameObject previewObject;
+	public scanLines[] lines = new scanLines[0];
+	int selected;
+	scanInfo.EnvironmentLighting sceneLighting;
 
 	void Awake() {
 		catalog = this;
 		if (saveManager.HasKey(SAVE_KEY)) {
 			scans = saveManager.GetUnitySerializableObject<catalogSaveData>(SAVE_KEY).m_Scans;
+		}
+	}
+
+	void OnEnable() {
+		updateLines();
+	}
+
+	/// <summary>
+	/// Closing the page takes the preview away and gives the scene its own lighting back.
+	/// </summary>
+	void OnDisable() {
+		if (sceneLighting != null) {
+			Destroy(previewObject);
+			applyLighting(sceneLighting);
+			sceneLighting = null;
+		}
+	}
+
+	/// <summary>
+	/// Moving the UI selection onto another line's button chooses that entry.
+	/// </summary>
+	void Update() {
+		for (int i = 0; i < lines.Length; i++) {
+			if (i != selected && EventSystem.current && EventSystem.current.currentSelectedGameObject == lines[i].button.gameObject) {
+				selectScan(i);
+			}
+		}
+	}
+
+	/// <summary>
+	/// A line's button: selects its entry and shows its preview.
+	/// </summary>
+	public void selectScan(int index) {
+		selected = index;
+		updateLines();
+		showPreview(index);
+	}
+
+	void updateLines() {
+		for (int i = 0; i < lines.Length; i++) {
+			lines[i].updateSelected(i == selected, i < scans.Count);
 		}
 	}
 
@@ -53,7 +98,7 @@ public class catalogPage : MonoBehaviour {
 
 	/// <summary>
 	/// The scan preview: rebuilds the scanned object from its prefab and saved visual state, on the
-	/// scan camera's layer, and poses the scan camera on it.
+	/// scan camera's layer, poses the scan camera on it, and lights the scene as it was scanned.
 	/// </summary>
 	public void showPreview(int index) {
 		if (previewObject) {
@@ -69,9 +114,23 @@ public class catalogPage : MonoBehaviour {
 					scannable.cameraSetup.setToSpecialLayer();
 					scannable.cameraSetup.moveCameraForPose();
 				}
+				if (sceneLighting == null) {
+					sceneLighting = new scanInfo.EnvironmentLighting(RenderSettings.ambientMode, RenderSettings.ambientIntensity, RenderSettings.ambientLight, RenderSettings.ambientGroundColor,
+						RenderSettings.ambientEquatorColor, RenderSettings.ambientSkyColor);
+				}
+				applyLighting(scan.lighting);
 				return;
 			}
 		}
+	}
+
+	static void applyLighting(scanInfo.EnvironmentLighting lighting) {
+		RenderSettings.ambientMode = lighting.ambientMode;
+		RenderSettings.ambientIntensity = lighting.ambientIntensity;
+		RenderSettings.ambientLight = lighting.ambientLight;
+		RenderSettings.ambientGroundColor = lighting.ambientGroundColor;
+		RenderSettings.ambientEquatorColor = lighting.ambientEquatorColor;
+		RenderSettings.ambientSkyColor = lighting.ambientSkyColor;
 	}
 
 	[System.Serializable]
