@@ -164,6 +164,59 @@ public class WeaponsTests : EngineTest
 	}
 
 	[Fact]
+	public void FireHurtsTheAutoTargetedDroneUntilItDiesAndThePlatformWeaponSpawnsItsPlatform()
+	{
+		GameObject p = Scene8.Player("", "platform");
+		var w = p.GetComponent<playerWeapons>();
+		var aim = p.AddComponent<autoTargeting>();
+		w.cam = (aim.Cam = Make<Camera>()).transform;
+		aim.pWeapons = w; aim.gunParent = new GameObject().transform;
+		Image ret = Scene8.Ui<Image>(), tgt = aim.targetRetImage = Scene8.Ui<Image>();
+		aim.reticule = (RectTransform)ret.transform; aim.targetReticule = (RectTransform)tgt.transform;
+		aim.targetImages = new[] { tgt };
+		tgt.gameObject.AddComponent<Animator>();
+		Make<targetingTrigger>().targeting = aim;
+		var bullet = Make<bulletManager>(); bullet.speed = 100;
+		w.weapons[0] = new playerWeapons.weapon { distance = 100, damage = 2, bullet = bullet.gameObject, muzzle = new GameObject().transform };
+		var gun = Make<platformGun>();
+		gun.cam = gun.spawnPos = gun.transform; gun.cubeModel = new GameObject().transform;
+		gun.platform = Make<holoPlatform>().gameObject;
+		w.weapons[1].platform = gun;
+		p.SetActive(true);
+		Make<AudioSource>().gameObject.AddComponent<musicManager>();
+		var d = Make<droneBoss>();
+		var box = d.gameObject.AddComponent<BoxCollider>();
+		box.size = Vector3.one * 4; d.tag = "Enemy";
+		d.transform.position = new Vector3(0, 32.5f, 50); d.gameObject.AddComponent<AudioSource>();
+		d.leftGun = d.rightGun = new GameObject().transform;
+		d.animator = d.gameObject.AddComponent<Animator>();
+		d.health = 2;
+		var totem = Make<totemSpinner>(); totem.startDelay = 0;
+		d.gameObject.AddComponent<enemyDeathEvent>().targetEvent = totem.gameObject;
+		targetingTrigger.trigger.SendMessage("OnTriggerStay", box);
+		System.Action fire = () => { EngineHost.SetMouseButton(0, true); EngineHost.RunFrames(1); EngineHost.SetMouseButton(0, false); EngineHost.RunFrames(1); };
+
+		for (float health = 2; health >= 0; health -= 2)
+		{
+			fire();
+			bulletManager shot = System.Array.Find(Object.FindObjectsOfType<bulletManager>(), b => b != bullet);
+			Assert.True(EngineHost.RunUntil(() => box.bounds.Contains(shot.transform.position), 60));
+			shot.SendMessage("OnTriggerEnter", box);
+			Assert.Equal(health, d.health);
+		}
+		EngineHost.RunFrames(80);
+		Assert.True(totem.transform.position.y > 0);
+
+		p.SendMessage("gotNewWeapon", "platform");
+		playerControls.canMove = false;
+		fire();
+		Assert.True(gun.cubeModel.gameObject.activeSelf);
+		playerControls.canMove = true;
+		fire();
+		Assert.False(gun.cubeModel.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void PlatformFollowsTheUpgradesAndIsNotReplacedWhileStoodOn()
 	{
 		saveManager.SetInt("platformSize", 2); saveManager.SetInt("platformTime", 1); saveManager.SetInt("bombs", 7);

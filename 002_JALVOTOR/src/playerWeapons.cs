@@ -1,4 +1,5 @@
 using UnityEngine;
+using Rewired;
 
 /// <summary>
 /// The player's weapons, keyed by the save pref that unlocks each. The weapon holsters itself after
@@ -12,6 +13,10 @@ public class playerWeapons : MonoBehaviour {
 		public string pref;
 		public GameObject model;
 		public float distance = 30;
+		public Transform muzzle;
+		public GameObject bullet;
+		public float damage = 1;
+		public platformGun platform;
 	}
 
 	public weapon[] weapons;
@@ -26,12 +31,19 @@ public class playerWeapons : MonoBehaviour {
 	int current;
 	float idleTimer;
 	Transform autoTarget;
+	Player input;
 
 	void Start() {
 		showWeapon();
 	}
 
 	void Update() {
+		if (input == null && ReInput.isReady) {
+			input = ReInput.players.GetPlayer(0);
+		}
+		if (input != null && playerControls.canMove && weapons.Length > 0 && input.GetButtonDown("Fire")) {
+			fire(weapons[current]);
+		}
 		if (!holstered) {
 			idleTimer += Time.deltaTime;
 			if (idleTimer > idleHolsterTime) {
@@ -55,7 +67,7 @@ public class playerWeapons : MonoBehaviour {
 		}
 		RaycastHit hit;
 		if (Physics.Raycast(from.position, dir.normalized, out hit, dir.magnitude)) {
-			return hit.transform == target || hit.transform.IsChildOf(target) || hit.transform.IsChildOf(transform);
+			return hit.transform == target || hit.transform.IsChildOf(target);
 		}
 		return true;
 	}
@@ -109,6 +121,22 @@ public class playerWeapons : MonoBehaviour {
 		saveManager.SetInt(pref, 1);
 		canEquip = true;
 		setPopupWeapon(pref);
+	}
+
+	/// <summary>
+	/// The platform weapon shoots its platform; any other sends a shot from its muzzle, at the
+	/// auto-target when there is one.
+	/// </summary>
+	void fire(weapon w) {
+		if (w.platform) {
+			w.platform.spawnPlatform();
+			return;
+		}
+		bulletManager shot = Instantiate(w.bullet, w.muzzle.position, w.muzzle.rotation).GetComponent<bulletManager>();
+		if (autoTarget) {
+			shot.setDestination(autoTarget.position, autoTarget.gameObject);
+		}
+		shot.setDamage(w.damage);
 	}
 
 	void showWeapon() {

@@ -40,6 +40,7 @@ namespace Rewired
             { "UISubmit", Keys(KeyCode.Return) },
             { "Jump", Keys(KeyCode.Space) },
             { "Scan", Keys(KeyCode.F) },
+            { "Fire", Keys(KeyCode.Mouse0) },
             { "TabLeft", Keys(KeyCode.Q) },
             { "TabRight", Keys(KeyCode.E) },
             { "DpadUp", Keys(KeyCode.UpArrow) },
