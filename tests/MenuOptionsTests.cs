@@ -4,26 +4,10 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static PauseUiTests;
+using static Program;
 
 public class MenuOptionsTests : EngineTest
 {
-	// Wired before it wakes, as a scene holds it.
-	internal static T Wired<T>(System.Action<T> a_Wire) where T : Component
-	{
-		GameObject go = Off(typeof(T).Name);
-		T c = go.AddComponent<T>();
-		a_Wire(c);
-		go.SetActive(true);
-		return c;
-	}
-
-	internal static GameObject Off(string a_Name)
-	{
-		GameObject go = new GameObject(a_Name);
-		go.SetActive(false);
-		return go;
-	}
-
 	// Page 0: music, shadows; page 1: full screen.
 	internal static optionsManager Options()
 	{

@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static MenuOptionsTests;
+using static Program;
 
 public class PauseUiTests : EngineTest
 {

@@ -78,10 +78,14 @@ public class catalogPage : MonoBehaviour {
 			return true;
 		}
 		scans.Add(newScan);
+		saveScans();
+		return false;
+	}
+
+	internal void saveScans() {
 		catalogSaveData data = new catalogSaveData();
 		data.m_Scans = scans;
 		saveManager.SetUnitySerializableObject(SAVE_KEY, data);
-		return false;
 	}
 
 	public bool checkForExist(scanInfo scan) {

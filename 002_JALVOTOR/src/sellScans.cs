@@ -15,8 +15,6 @@ public class sellScans : MonoBehaviour {
 		catalogPage.scanInfo scan = catalogPage.catalog.scans[index];
 		chunksManager.chunks += scan.value;
 		catalogPage.catalog.scans.RemoveAt(index);
-		catalogPage.catalogSaveData data = new catalogPage.catalogSaveData();
-		data.m_Scans = catalogPage.catalog.scans;
-		saveManager.SetUnitySerializableObject("catalogScans", data);
+		catalogPage.catalog.saveScans();
 	}
 }
