@@ -130,14 +130,23 @@ public class PlanetWeatherTests : EngineTest
 	}
 
 	[Fact]
-	public void ChangingTheWeatherStopsThePreviousSound()
+	public void ChangingTheWeatherFadesOutThePreviousSoundAndTurningItOffKeepsItSilent()
 	{
 		weatherManager weather = Weather();
+		optionsManager.sfxValue = 1;
 		weather.setSpecificWeather("Rain");
-		EngineHost.RunFrames(60 * 11);
-		Assert.True(weather.weather[0].audioSrc.isPlaying);
+		EngineHost.RunFrames(60 * 13);
+		AudioSource rain = weather.weather[0].audioSrc;
+		Assert.True(rain.isPlaying);
 		weather.setSpecificWeather("Snow");
-		Assert.False(weather.weather[0].audioSrc.isPlaying);
+		EngineHost.RunFrames(30);
+		Assert.True(rain.isPlaying);
+		Assert.InRange(rain.volume, 0.5f, 0.9f);
+		EngineHost.RunFrames(60 * 2);
+		Assert.False(rain.isPlaying);
+		weather.turnOffWeather();
+		EngineHost.RunFrames(60 * 10);
+		Assert.False(weather.weather[1].audioSrc.isPlaying);
 	}
 }
 
@@ -211,6 +220,42 @@ public class PlanetGenerationTests : EngineTest
 		podManager.pod.SendMessage("OnTriggerExit", player.AddComponent<BoxCollider>());
 		player.GetComponent<playerHealth>().gotHit(100);
 		Assert.False(playerControls.canMove);
+	}
+
+	[Fact]
+	public void AnIntersectionLimitHoldsWhenTheTileHasMoreOpenNodes()
+	{
+		GameObject prefabs = new GameObject(), start = Child(prefabs, "start"), tile = Child(prefabs, "tile");
+		prefabs.SetActive(false);
+		start.AddComponent<terrainManager>().dropPoints = new Transform[0];
+		Child(start, "node", 10).AddComponent<nodeManager>();
+		Child(start, "node", -10, 180).AddComponent<nodeManager>();
+		tile.AddComponent<terrainManager>();
+		Child(tile, "node").AddComponent<nodeManager>();
+		terrainGenerator generator = Make<terrainGenerator>();
+		generator.startPoints = new[] { start };
+		generator.intersections = new[] { tile };
+		generator.intersectionLimit = new[] { new terrainGenerator.terrainLimit { limit = 1 } };
+		generator.walls = new[] { Child(prefabs, "wall") };
+		EngineHost.RunFrames(30);
+		Assert.Equal((1, 1), (Find("tile(Clone)").Length, Find("wall(Clone)").Length));
+	}
+
+	[Fact]
+	public void ATreeRefreshedOnEachEnableIsLoweredOnlyOnce()
+	{
+		GameObject go = new GameObject("tree");
+		go.SetActive(false);
+		treeManager tree = go.AddComponent<treeManager>();
+		tree.refreshOnEnable = true;
+		tree.foliage = new[] { Child(go, "leaf"), Child(go, "leaf") };
+		for (int i = 0; i < 3; i++)
+		{
+			go.SetActive(true);
+			EngineHost.RunFrames(1);
+			go.SetActive(false);
+		}
+		Assert.Equal(-0.5f, go.transform.position.y);
 	}
 
 	[Fact]

@@ -51,7 +51,7 @@ public class clipActivate : MonoBehaviour {
             else { m_bVisible = false; }
 
             if (!m_bVisible) { // if the renderer is not visible once
-                m_inVisibleTime += Time.fixedDeltaTime; // suspend the thumbnail for some time
+                m_inVisibleTime += Time.deltaTime; // suspend the thumbnail for some time
                 // Off screen for longer than m_suspendTime switches components off. With
                 // m_suspendRange at 0 the distance test passes at any nonzero distance.
                 if (active && m_inVisibleTime > m_suspendTime && distance > m_suspendRange) { toggleComponents(false); }

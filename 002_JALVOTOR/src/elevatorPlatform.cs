@@ -42,6 +42,8 @@ public class elevatorPlatform : MonoBehaviour {
 			goTime += Time.deltaTime * elevatorSpeed;
 			transform.position = Vector3.Lerp(oldPos, newPos, goTime);
 			cam.transform.localRotation = Quaternion.Lerp(Quaternion.Euler(0,-25,0),Quaternion.Euler(0,25,0), goTime);
+			// A ride ends in startMove; a forced move ends once it has snapped.
+			if (!usingElevator) movingElevator = false;
 		}
 		if (checkPlayerHeight==true) {
 			if (movingElevator == false) {

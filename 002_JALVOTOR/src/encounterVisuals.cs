@@ -10,6 +10,8 @@ public class encounterVisuals : MonoBehaviour {
 	public Transform encounterParent;
 	public GameObject[] visualObjects;
 
+	private Coroutine entrance;
+
 	// Use this for initialization
 	void Start () {
 	
@@ -34,10 +36,11 @@ public class encounterVisuals : MonoBehaviour {
 		if (objectNum == -1) {
 			return;
 		}
-		StartCoroutine(planetAnimationEntrance(delay, objectNum));
+		entrance = StartCoroutine(planetAnimationEntrance(delay, objectNum));
 	}
 
 	public void doPlanetExit(float delay) {
+		if (entrance != null) StopCoroutine(entrance);
 		StartCoroutine(planetAnimationExit(delay));
 	}
 

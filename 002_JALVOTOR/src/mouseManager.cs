@@ -36,11 +36,11 @@ public class mouseManager : MonoBehaviourSingleton<mouseManager>
 
 	void Update()
 	{
-		// While the cursor is hidden, keep it confined every frame in case something else released
+		// While the cursor is hidden, keep it locked every frame in case something else released
 		// the lock.
 		if (!Cursor.visible)
 		{
-			Cursor.lockState = CursorLockMode.Confined;
+			Cursor.lockState = CursorLockMode.Locked;
 		}
 	}
 

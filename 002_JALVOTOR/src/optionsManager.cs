@@ -756,11 +756,11 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
                 || (tabs[curPage].optionControls[i].checkbox != null && !tabs[curPage].optionControls[i].checkbox.isActiveAndEnabled)
                 || (tabs[curPage].optionControls[i].button != null && !tabs[curPage].optionControls[i].button.isActiveAndEnabled))
             {
-                // Rows marked off are never turned on again here.
                 tabs[curPage].optionControls[i].IsActive = false;
             }
             else
             {
+                tabs[curPage].optionControls[i].IsActive = true;
                 Transform t = null;
                 if (tabs[curPage].optionControls[i].button != null)
                 {

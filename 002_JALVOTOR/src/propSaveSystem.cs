@@ -284,7 +284,7 @@ public class propSaveSystem : MonoBehaviour
     //Debug
     public void deleteSave()
     {
-        saveManager.DeleteKey(PLAYER_PREFS_KEY_V1);
+        saveManager.DeleteKey(PLAYER_PREFS_KEY_V2);
     }
 
     #region Unity Serializable Objects

@@ -475,7 +475,7 @@ public class scannableObject : MonoBehaviour
                 int endConsonantsChance = Random.Range(0, 2);
                 // Tech names never end in a consonant cluster; others get one half the time.
                 if (species == "Tech")
-                    endConsonantsChance = 0;
+                    endConsonantsChance = 1;
                 if (endConsonantsChance == 0)
                 {
                     name += consonants2[Random.Range(0, consonants2.Length)];

@@ -51,6 +51,7 @@ public class setAnimation : MonoBehaviour {
         {
             targetAnimator.StopPlayback();
         }
-		targetAnimator.Play(animationName);
+		// A normalized time of 0 restarts the state even when it is already playing.
+		targetAnimator.Play(animationName, -1, forceReset ? 0f : float.NegativeInfinity);
 	}
 }

@@ -16,7 +16,9 @@ public class standaloneMenu : MonoBehaviour {
 				buttons[i].button.gameObject.SetActive(true);
 			}
 
-			buttons[i].button.localPosition = buttons[i].targetStandalonePos;
+			if (standalone) {
+				buttons[i].button.localPosition = buttons[i].targetStandalonePos;
+			}
 		}
 	}
 

@@ -296,6 +296,14 @@ public class terrainGenerator : MonoBehaviour
 						//pause for procedural name gen
 						yield return new WaitForEndOfFrame();
 
+						// Each further tile on this tile counts toward the limit too; past the
+						// limit its node is walled off.
+						if (spawned && !canSpawn(ip))
+						{
+							spawnWall(node);
+							continue;
+						}
+
 						// The parent's localIntersect is the one contact the new tile is allowed
 						// to have.
 						Transform targetIntersect = target.GetComponent<terrainManager>().getLocalIntersect();

@@ -33,6 +33,7 @@ public class treeManager : MonoBehaviour, IScanVisualSerializer
 	private bool loadedFromData;
 
 	private bool didSetup;
+	private bool didOffset;
 	
 	private const byte VERSION = 1;
 
@@ -79,8 +80,7 @@ public class treeManager : MonoBehaviour, IScanVisualSerializer
 					disableAll();
 				}
 
-				// Each enable rolls a new variant. setup also adds yOffset every time it runs, so
-				// each run shifts the tree by yOffset again (-0.5 by default).
+				// Each enable rolls a new variant; setup adds yOffset only the first time.
 				if (refreshOnEnable)
 				{
 					setup();	
@@ -109,7 +109,11 @@ public class treeManager : MonoBehaviour, IScanVisualSerializer
 			randomFoliage();
 		}
 		
-		transform.position = new Vector3(transform.position.x, transform.position.y + yOffset, transform.position.z);
+		if (!didOffset)
+		{
+			transform.position = new Vector3(transform.position.x, transform.position.y + yOffset, transform.position.z);
+			didOffset = true;
+		}
 	}
 	
 	void getPlanetConditions()
@@ -153,6 +157,8 @@ public class treeManager : MonoBehaviour, IScanVisualSerializer
 
 		if (didSetup) return;
 		
+		// A refresh turns off the variant shown before.
+		if (targetFoliage) targetFoliage.SetActive(false);
 		targetFoliage = foliage[chosenFoliageIndex];
 		if (targetFoliage)
 		{

@@ -52,9 +52,7 @@ public class uiMover : MonoBehaviour
 
             if (useLocal)
             {
-                // Keeps the world z as the local z; with a parent offset in z this moves the
-                // object.
-                tran.localPosition = new Vector3(xPos, yPos, tran.position.z);
+                tran.localPosition = new Vector3(xPos, yPos, tran.localPosition.z);
             }
             else
             {

@@ -63,6 +63,7 @@ public class weatherManager : MonoBehaviourSingleton<weatherManager> {
         }
         else {
             canUseWeather = false;
+            weatherLight.intensity = 1f;
             turnOffWeather();
         }
     }
@@ -172,6 +173,7 @@ public class weatherManager : MonoBehaviourSingleton<weatherManager> {
         }
         else {
             canUseWeather = false;
+            weatherLight.intensity = 1f;
             turnOffWeather();
         }
     }
@@ -186,10 +188,13 @@ public class weatherManager : MonoBehaviourSingleton<weatherManager> {
             // Clearing curSource stops Update from overwriting the volume.
             curSource = null;
             if (weather[i].audioSrc) {
+                // The fade-out stops the source when it ends.
                 if (gameObject.activeInHierarchy) {
                     StartCoroutine(fadeOutAudio(weather[i].audioSrc));
                 }
-                weather[i].audioSrc.Stop();
+                else {
+                    weather[i].audioSrc.Stop();
+                }
                 
             }
             if (weather[i].activateObject) {
@@ -215,11 +220,14 @@ public class weatherManager : MonoBehaviourSingleton<weatherManager> {
             yield return new WaitForEndOfFrame();
         }
 
-        audioSrc.Play ();
+        // Weather stopped or changed during the delay leaves this source silent.
+        if (curSource == audioSrc)
+            audioSrc.Play ();
         float curAudio = audioSrc.volume;
         while (curAudio < optionsManager.sfxValue) {
             curAudio+= Time.deltaTime/2;
             audioSrc.volume = curAudio;
+            fading = true;
             yield return new WaitForEndOfFrame();
         }
      
@@ -242,6 +250,7 @@ public class weatherManager : MonoBehaviourSingleton<weatherManager> {
             audioSrc.volume = curAudio;
             yield return new WaitForEndOfFrame();
         }
+        audioSrc.Stop();
         
         fading = false;
         if (getSfx)

@@ -20,6 +20,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { Current.parameters[name] = value; }
         public float GetFloat(string name) => Current.parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public void Play(string stateName) { Current.lastPlayed = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { Current.lastPlayed = stateName; }
         // Ends the engine's playback of recorded frames; nothing is ever recorded here.
         public void StopPlayback() { }
     }
