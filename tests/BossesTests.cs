@@ -130,6 +130,31 @@ public class BossesTests : EngineTest
 	}
 
 	[Fact]
+	public void SharkRollsItsLegsAgainAfterThePlayerSwamThroughSeveral()
+	{
+		Arena(4);
+		var s = Make<sharkBoss>();
+		s.gameObject.AddComponent<CharacterController>(); s.gameObject.AddComponent<AudioSource>();
+		s.waypoints = new[] { At(100, 0), At(120, 0) };
+		s.yChild = At(0, 0, s.transform);
+		s.splashParticle = new GameObject();
+		s.animator = s.gameObject.AddComponent<Animator>();
+		EngineHost.RunFrames(1);
+		// An attack ends while the player swims; the boss circles ten legs before the player climbs out.
+		s.playerEnteredWater();
+		s.SendMessage("endAttack");
+		for (int leg = 0; leg < 10; leg++)
+			s.SendMessage("setNextWaypoint");
+		s.playerExitedWater();
+		for (int leg = 0; leg < 11 && !s.animator.GetBool("jumping"); leg++)
+			s.SendMessage("setNextWaypoint");
+		Assert.True(s.animator.GetBool("jumping"));
+		s.animator.SetBool("jumping", false);
+		s.SendMessage("endAttack");
+		Assert.False(s.animator.GetBool("jumping"));
+	}
+
+	[Fact]
 	public void WalkerWalksToItsTargetAndStops()
 	{
 		Scene8.Player();
@@ -141,6 +166,16 @@ public class BossesTests : EngineTest
 		Assert.True(Vector3.Distance(stop, w.target.position) < 1.5f);
 		EngineHost.RunFrames(60);
 		Assert.True(Vector3.Distance(stop, w.transform.position) < 0.01f);
+	}
+
+	[Fact]
+	public void WalkerWithNoTargetStandsAndFalls()
+	{
+		var w = Make<CharacterController>().gameObject.AddComponent<walkToPoint>();
+		w.yChild = At(0, 0, w.transform);
+		EngineHost.RunFrames(30);
+		Assert.Equal((0f, 0f), (w.transform.position.x, w.transform.position.z));
+		Assert.True(w.transform.position.y < 0);
 	}
 }
 

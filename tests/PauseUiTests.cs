@@ -190,4 +190,17 @@ public class PauseUiTests : EngineTest
 		ControllerVibrationHelper.Instance.DoVibration(0.2f, 1);
 		Assert.Equal(0.7f, ReInput.players.GetPlayer(0).GetVibration(0));
 	}
+
+	[Fact]
+	public void VibrationWorksWhenInputWasNotReadyAtStart()
+	{
+		ReInput.ReadyForHost = false;
+		Make<ControllerVibrationHelper>();
+		EngineHost.RunFrames(1);
+		ReInput.ReadyForHost = true;
+		optionsManager.vibrationValue = 1;
+		ControllerVibrationHelper.Instance.DoVibration(0.4f, 1);
+		optionsManager.vibrationValue = 0;
+		Assert.Equal(0.4f, ReInput.players.GetPlayer(0).GetVibration(0));
+	}
 }

@@ -214,6 +214,21 @@ public class PlanetGenerationTests : EngineTest
 	}
 
 	[Fact]
+	public void ANodeSpawnsAnAllowedEntryWhenTheRolledOneIsBarred()
+	{
+		GameObject rock = new GameObject("rock"), crystal = new GameObject("crystal");
+		for (int seed = 0; seed < 20; seed++)
+		{
+			UnityEngine.Random.InitState(seed);
+			customSpawn node = new GameObject("node").AddComponent<customSpawn>();
+			node.spawnChance = 100;
+			node.spawns = new[] { new customSpawn.cSpawn { Object = rock, chance = 50 }, new customSpawn.cSpawn { Object = crystal, chance = 50, requiredPref = "crystalsFound", requiredPrefState = 1 } };
+			Assert.True(node.spawnItem());
+		}
+		Assert.Equal((20, 0), (Find("rock(Clone)").Length, Find("crystal(Clone)").Length));
+	}
+
+	[Fact]
 	public void AStaticPlanetTakesTheStorysValuesAndItsStartPointsPlaceThePod()
 	{
 		Make<atmosphereManager>();
@@ -245,6 +260,11 @@ public class PlanetNameTests : EngineTest
 		nameGenerator names = Make<nameGenerator>();
 		Assert.Matches("^[A-Z][a-z]+ *$", names.getPlanetName());
 		Assert.Matches("^[A-Z][a-z]+ +System$", names.getSystemName());
+		// Blocked words are replaced at the capitalised start too.
+		UnityEngine.Random.InitState(463);
+		Assert.Equal("Lipy ", names.getPlanetName());
+		UnityEngine.Random.InitState(144);
+		Assert.Equal("Fitheps  System", names.getSystemName());
 		PlayerPrefs.SetString("currentPlanetName", "Kor II");
 		saveManager.SetFloat("currentPlanetTemp", 12.4f);
 		saveManager.SetFloat("currentPlanetDensity", 55.6f);

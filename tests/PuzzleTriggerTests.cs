@@ -96,12 +96,13 @@ public class PuzzleTriggerTests : EngineTest
 	public void PlacedCrateOpensTheTrinketBoxOnceAndFlagsSurviveARestart()
 	{
 		pickupButton button = new GameObject("button", typeof(RectTransform)).AddComponent<pickupButton>();
+		button.text = button.gameObject.AddComponent<Text>();
 		ConsoleUserTests.Boot(false);
 		Make<AchievementsManager>();
 		List<int> stepped = new List<int>();
 		AchievementsManager.OnAchievementProgressed = (a, p) => stepped.Add(a.id);
 		AchievementsManager.OnAchievementCompleted = a => stepped.Add(a.id);
-		Assert.True(button == null);
+		Assert.True(pickupButton.button == button && button);
 		GameObject player = MakePlayer();
 		GameObject wall = new GameObject("wall");
 		wall.SetActive(false);
@@ -115,7 +116,10 @@ public class PuzzleTriggerTests : EngineTest
 		Enter(gate, player);
 		Assert.Equal(5, saveManager.GetInt("gate"));
 		carryObject crate = new GameObject("crate", typeof(Rigidbody), typeof(BoxCollider)).AddComponent<carryObject>();
-		crate.SendMessage("pressedPickupButton");
+		Enter(crate, player);
+		Assert.Equal("Pick Up", button.text.text);
+		button.pressedButton();
+		EngineHost.RunFrames(1);
 		Assert.True(player.GetComponent<playerWeapons>().isCarryingObject());
 
 		for (int run = 0; run < 2; run++)
@@ -149,6 +153,31 @@ public class PuzzleTriggerTests : EngineTest
 		}
 		AchievementsManager.OnAchievementProgressed = null;
 		AchievementsManager.OnAchievementCompleted = null;
+	}
+
+	[Fact]
+	public void ACollectedPickupKeepsAHigherSavedValueAndADelayedDisableTriggerSaves()
+	{
+		saveManager.SetInt("crystal", 3);
+		GameObject shown = new GameObject("shown"), door = new GameObject("door");
+		shown.SetActive(false);
+		prefPickup crystal = Make<prefPickup>();
+		crystal.pref = "crystal";
+		crystal.activateObject = shown;
+		door.SetActive(false);
+		prefTrigger closed = door.AddComponent<prefTrigger>();
+		closed.playerPref = "doorClosed";
+		closed.triggerType = prefTrigger.trigger.onDisable;
+		closed.delay = 0.5f;
+		door.SetActive(true);
+		EngineHost.RunFrames(1);
+		Assert.True(!crystal && shown.activeSelf);
+		Assert.Equal(3, saveManager.GetInt("crystal"));
+		door.SetActive(false);
+		EngineHost.RunFrames(20);
+		Assert.Equal(0, saveManager.GetInt("doorClosed"));
+		EngineHost.RunFrames(20);
+		Assert.Equal(1, saveManager.GetInt("doorClosed"));
 	}
 
 	[Fact]

@@ -238,4 +238,19 @@ public class StarmapTradingTests : EngineTest
 		Assert.Equal(13f, scanChecker.currentScanDist);
 		Assert.True(player.transform.position.y < 0);
 	}
+
+	[Fact]
+	public void EscapeWithNoShopOpenLeavesThePlayerAsItWas()
+	{
+		GameObject player = new GameObject("Player") { tag = "Player" };
+		player.AddComponent<CharacterController>();
+		player.AddComponent<playerControls>();
+		Make<traderUI>().shopPanel = new GameObject("shop");
+		new GameObject("trader").AddComponent<resourceShopManager>();
+		EngineHost.RunFrames(2);
+		player.GetComponent<playerControls>().playerCanMove(false);
+		EngineHost.SetKey(KeyCode.Escape, true);
+		EngineHost.RunFrames(2);
+		Assert.False(playerControls.canMove);
+	}
 }

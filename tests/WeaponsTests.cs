@@ -260,4 +260,24 @@ public class WeaponsTests : EngineTest
 		EngineHost.RunFrames(42);
 		Assert.True(holo == null && gun.cubeModel.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void APlatformShotWhileTheOldOneScalesDownStays()
+	{
+		var top = Make<holoPlatform>();
+		top.gameObject.AddComponent<Animator>();
+		top.transform.SetParent(new GameObject().transform, false);
+		var gun = Make<platformGun>();
+		gun.gameObject.AddComponent<AudioSource>();
+		gun.cam = gun.spawnPos = gun.transform;
+		gun.platform = top.transform.parent.gameObject;
+		gun.cubeModel = new GameObject().transform;
+
+		Assert.True(gun.spawnPlatform());
+		EngineHost.RunFrames(60 * 6 + 5);
+		Assert.True(gun.spawnPlatform());
+		EngineHost.RunFrames(40);
+		Assert.Single(Object.FindObjectsOfType<holoPlatform>(), h => h != top);
+		Assert.False(gun.cubeModel.gameObject.activeSelf);
+	}
 }

@@ -6,8 +6,8 @@ public class ControllerVibrationHelper : MonoBehaviourSingleton<ControllerVibrat
     Player m_RewiredPlayer;
 
     /// <summary>
-    /// The player is fetched only if Rewired is ready at Start; otherwise m_RewiredPlayer stays
-    /// null.
+    /// The player is fetched at Start if Rewired is ready; otherwise DoVibration fetches it once
+    /// Rewired is.
     /// </summary>
     void Start()
     {
@@ -19,8 +19,12 @@ public class ControllerVibrationHelper : MonoBehaviourSingleton<ControllerVibrat
 
     public void DoVibration(float a_Strength, float a_Duration)
     {
-        // Vibrates motor 0, and only when the option value is exactly 1.
-        if (optionsManager.vibrationValue == 1)
+        if (m_RewiredPlayer == null && ReInput.isReady)
+        {
+            m_RewiredPlayer = ReInput.players.GetPlayer(0);
+        }
+        // Vibrates motor 0, and only when the option value is exactly 1 and input is ready.
+        if (optionsManager.vibrationValue == 1 && m_RewiredPlayer != null)
         {
             m_RewiredPlayer.SetVibration(0, a_Strength, a_Duration);
         }

@@ -143,10 +143,9 @@ public class customSpawn : MonoBehaviour
                 }
                 else
                 {
-                    // On a preference mismatch the roll is redrawn and the scan continues from
-                    // this point in the list. After 100 redraws nothing spawns.
-                    i--;
-                    i = Mathf.Clamp(i, 0, 1000000);
+                    // On a preference mismatch the roll is redrawn and the scan starts again
+                    // from the first entry. After 100 redraws nothing spawns.
+                    i = -1;
                     roll = Random.Range(0f, sum);
                     brokenFailsafe++;
                     if (brokenFailsafe >= 100)

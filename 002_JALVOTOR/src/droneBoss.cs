@@ -122,7 +122,7 @@ public class droneBoss : MonoBehaviour {
 			lookRot = Quaternion.LookRotation(relativePos);
 		}
 		// set turn speed
-		transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.Euler(0, lookRot.eulerAngles.y, 0), Time.fixedDeltaTime * turnSpeed);
+		transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.Euler(0, lookRot.eulerAngles.y, 0), Time.deltaTime * turnSpeed);
 	}
 
 	void aimGuns() {

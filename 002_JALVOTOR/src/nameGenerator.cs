@@ -244,16 +244,16 @@ public class nameGenerator : MonoBehaviour
         string[] badWords = { "shit", "fuck", "bitch", "cunt", "bastard", "piss", "ass", "damn", "penis", "vagina", "cock", "dick", "puss", "fag", "nigger", "nig", "chink", "kike", "boob", "tit", "nip" };
         string[] goodWords = { "shot", "funk", "butch", "punt", "bossard", "pass", "ess", "domn", "denis", "falina", "pock", "deck", "pass", "bag", "bigger", "big", "blink", "bike", "moon", "fit", "lip" };
 
-        // Replacements run in list order on the output of earlier ones, and matching is
-        // case-sensitive.
+        // Replacements run in list order on the output of earlier ones, and matching ignores
+        // case, so the capitalised start is checked too; the first letter stays upper case.
         for (int i = 0; i < badWords.Length; i++)
         {
-            if (nme.Contains(badWords[i]))
+            if (nme.Contains(badWords[i], System.StringComparison.OrdinalIgnoreCase))
             {
-                nme = nme.Replace(badWords[i], goodWords[i]);
+                nme = nme.Replace(badWords[i], goodWords[i], System.StringComparison.OrdinalIgnoreCase);
             }
         }
 
-        return nme;
+        return char.ToUpper(nme[0]) + nme.Substring(1);
     }
 }

@@ -17,7 +17,11 @@ public class pickupButton : MonoBehaviour {
     public static pickupButton button;
 
 	void OnEnable() {
-		Destroy (gameObject);
+		// A second button is removed; the first one stays the button.
+		if (button && button != this) {
+			Destroy (gameObject);
+			return;
+		}
 		button = this;
 		rect = GetComponent<RectTransform> ();
 	}

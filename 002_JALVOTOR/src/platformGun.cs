@@ -96,11 +96,15 @@ public class platformGun : MonoBehaviour {
 	}
 
 	IEnumerator platformDestroy() {
+		GameObject endingPlatform = targetPlatform;
 		targetPlatform.GetComponentInChildren<Animator> ().SetBool ("scaleDown", true);
 		GetComponent<AudioSource> ().PlayOneShot (endSound);
 		// The 0.51 second wait lets the scale-down animation finish before the platform is
-		// destroyed.
+		// destroyed. A platform shot meanwhile has replaced it and stays.
 		yield return new WaitForSeconds (0.51f);
+		if (targetPlatform != endingPlatform) {
+			yield break;
+		}
 		Destroy (targetPlatform);
 		goTime = 0;
 

@@ -34,8 +34,8 @@ public class prefPickup : MonoBehaviour {
             Instantiate(breakParticle, transform.position, Quaternion.Euler(0, 0, 0));
         }
 
-        // The save value is overwritten with setTo, even if it is currently higher.
-        saveManager.SetInt(pref, setTo);
+        // The save value is raised to setTo; a higher one is kept.
+        saveManager.SetInt(pref, Mathf.Max(saveManager.GetInt(pref), setTo));
 
         if(activateObject)
             activateObject.SetActive(true);

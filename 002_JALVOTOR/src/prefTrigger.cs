@@ -52,7 +52,12 @@ public class prefTrigger : MonoBehaviour {
 		if (!used) {
 			used = true;
 			if (delay > 0) {
-				StartCoroutine (doDelay ());
+				// An inactive object, as on disable, cannot run a coroutine; an Invoke still runs.
+				if (gameObject.activeInHierarchy) {
+					StartCoroutine (doDelay ());
+				} else {
+					Invoke ("completeEvent", delay);
+				}
 			} else {
 				completeEvent ();
 			}

@@ -19,7 +19,7 @@ public class resourceShopManager : MonoBehaviour {
             // own height. lookSpeed sets how fast the facing eases.
             playerTarget.LookAt(Vector3.Lerp(playerTarget.position + playerTarget.forward, new Vector3(lookTarget.position.x, playerTarget.position.y,lookTarget.position.z) ,Time.deltaTime * lookSpeed));
         }
-		if (Input.GetKeyDown (KeyCode.Escape)) {
+		if (playerTarget && Input.GetKeyDown (KeyCode.Escape)) {
 			deactivateShop();
 		}
 	}
@@ -61,7 +61,10 @@ public class resourceShopManager : MonoBehaviour {
 
 	IEnumerator delayOpenUI(float delay) {
 		yield return new WaitForSeconds (delay);
-		traderUI.ui.openShop (gameObject);
+		// The shop may have been closed during the delay.
+		if (playerTarget) {
+			traderUI.ui.openShop (gameObject);
+		}
 	}
 
 	IEnumerator delayCloseUI(float delay) {

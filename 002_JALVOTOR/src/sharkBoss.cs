@@ -184,8 +184,7 @@ public class sharkBoss : MonoBehaviour {
 			lookRot = Quaternion.LookRotation(dir);
 		}
 		
-		// Uses fixedDeltaTime despite running in Update, so turn rate follows the physics step.
-		yChild.localRotation = Quaternion.Slerp(yChild.localRotation, Quaternion.Euler(lookRot.eulerAngles), Time.fixedDeltaTime * turnSpeed * swimMultiplier);
+		yChild.localRotation = Quaternion.Slerp(yChild.localRotation, Quaternion.Euler(lookRot.eulerAngles), Time.deltaTime * turnSpeed * swimMultiplier);
 	}
 	
 	/// <summary>
@@ -213,7 +212,7 @@ public class sharkBoss : MonoBehaviour {
 
 		// Rolls 4 to 10 waypoint legs before the next attack, only when the player is out of
 		// water.
-		if(!playerInWater && swimCount == 0){
+		if(!playerInWater && swimCount <= 0){
 			swimCount = Random.Range(4,11);
 		}
 		usingWaypoints = true;

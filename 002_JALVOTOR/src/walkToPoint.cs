@@ -37,7 +37,7 @@ public class walkToPoint : MonoBehaviour
             gravity = -0.5f;
         }
 
-        if (following)
+        if (following && target)
         {
             // Faces away from the yChild forward because rotateToTarget aims that forward away
             // from the target.

@@ -31,13 +31,11 @@ public class weaponAltarTrigger : MonoBehaviour
             if (!used)
             {
                 used = true;
-                // With stopPlayer off, used is set but nothing activates, so the trigger does
-                // nothing for good.
                 if (stopPlayer)
                 {
                     setPlayerMove(false);
-                    doActivation();
                 }
+                doActivation();
             }
         }
     }
@@ -84,6 +82,10 @@ public class weaponAltarTrigger : MonoBehaviour
 
     void doFinish()
     {
-        setPlayerMove(true);
+        // Movement comes back only where the trigger stopped it.
+        if (stopPlayer)
+        {
+            setPlayerMove(true);
+        }
     }
 }

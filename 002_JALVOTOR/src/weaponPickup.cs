@@ -5,6 +5,7 @@ public class weaponPickup : MonoBehaviour {
 	public string playerPref;
     public GameObject particle;
 	public float pickupDelay = 0.1f;
+	bool pickedUp;
 
 	// Use this for initialization
 	void Start () {
@@ -17,11 +18,12 @@ public class weaponPickup : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every trigger entry by a Player-tagged collider starts another pickup coroutine, and the
+	/// The first trigger entry by a Player-tagged collider starts the pickup coroutine, and the
 	/// particle spawns at once.
 	/// </summary>
 	void OnTriggerEnter (Collider other){
-		if (other.tag == "Player") {
+		if (other.tag == "Player" && !pickedUp) {
+			pickedUp = true;
 			StartCoroutine(delayWeaponPickup(other.gameObject));
             if (particle)
                 Instantiate(particle, transform.position, Quaternion.Euler(0f,0f,0f));

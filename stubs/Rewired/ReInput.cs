@@ -8,8 +8,10 @@ namespace Rewired
 {
     public static class ReInput
     {
-        /// <summary>There is nothing to set up, so input is always ready.</summary>
-        public static bool isReady { get { return true; } }
+        /// <summary>There is nothing to set up, so input is ready unless the host says otherwise.</summary>
+        public static bool isReady { get { return ReadyForHost; } }
+        // Host-facing: false plays input whose manager has not initialised yet.
+        public static bool ReadyForHost = true;
         public static readonly PlayerList players = new PlayerList();
 
         public sealed class PlayerList
