@@ -15,7 +15,8 @@ public class HelpersTests : EngineTest
 		Dictionary<string, object> d = new Dictionary<string, object>
 		{
 			{ "int", 5 }, { "text", "42" }, { "double", 3.7 }, { "float", 1.5f },
-			{ "list", new List<object> { "a", null, 3 } }, { "dicts", new List<object> { new Dictionary<string, object>(), 4 } }
+			{ "list", new List<object> { "a", null, 3 } }, { "dicts", new List<object> { new Dictionary<string, object>(), 4 } },
+			{ "none", null }
 		};
 		Assert.Equal( 5, d.GetIntValue( "int", -1 ) );
 		Assert.Equal( 42, d.GetIntValue( "text", -1 ) );
@@ -29,6 +30,10 @@ public class HelpersTests : EngineTest
 		Assert.Equal( 7, ( (Dictionary<string, object>)null ).GetIntValue( "int", 7 ) );
 		Assert.Equal( new[] { "a", null, "3" }, d.GetStringArrayValue( "list", null ) );
 		Assert.Null( d.GetDictArrayValue( "dicts", null )[1] );
+		string[] noStrings = new string[0];
+		Dictionary<string, object>[] noDicts = new Dictionary<string, object>[0];
+		Assert.Same( noStrings, d.GetStringArrayValue( "none", noStrings ) );
+		Assert.Same( noDicts, d.GetDictArrayValue( "none", noDicts ) );
 		Assert.Equal( new[] { "a" }, DictHelper.ConvertListOfObjectsToType<string>( (List<object>)d["list"] ) );
 		Assert.Equal( "{a=1,b=2}", new Dictionary<string, int> { { "a", 1 }, { "b", 2 } }.ToDebugString() );
 	}
@@ -92,6 +97,11 @@ public class HelpersTests : EngineTest
 		byte[] fromTexture = File.ReadAllBytes( Path.Combine( folder + "2", "shot_0002.png" ) );
 		Assert.Equal( new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, fromTexture.Take( 4 ) );
 		Assert.Equal( 8, fromTexture[19] );
+
+		// Paused, game time runs at the host's own step again.
+		movie.m_RecordingPaused = true;
+		EngineHost.RunFrames( 2 );
+		Assert.Equal( EngineHost.DeltaTime, Time.deltaTime, 5 );
 	}
 
 	[Fact]

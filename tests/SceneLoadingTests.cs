@@ -80,6 +80,36 @@ public class SceneLoadingTests : EngineTest
 		}
 	}
 
+	[Fact]
+	public void ABundleThatFailsToLoadAnswersFalseAndCanBeLoadedAgain()
+	{
+		string dir = Path.Combine( Application.streamingAssetsPath, "AssetBundles" );
+		Bundle( Path.Combine( dir, "XboxOne" ), "AssetBundleManifest", "planets 0123456789abcdef0123456789abcdef" );
+		File.WriteAllText( Path.Combine( dir, "planets" ), "not a bundle" );
+		jalvibexAssetBundleData[] listed = jalvibexAssetBundleInfo.ASSET_BUNDLES;
+		jalvibexAssetBundleInfo.ASSET_BUNDLES = new[] { new jalvibexAssetBundleData( 2, "planets", "", true, new[] { "planet" } ) };
+		try
+		{
+			jalvibexAssetBundleManager bundles = Make<jalvibexAssetBundleManager>();
+			var answers = new System.Collections.Generic.List<bool>();
+			Assert.False( bundles.LoadAssetBundlesForScene( "planet", answers.Add ) );
+			Assert.True( EngineHost.RunUntil( () => answers.Count > 0, 10 ) );
+			Assert.Equal( new[] { false }, answers );
+
+			File.Delete( Path.Combine( dir, "planets" ) );
+			Bundle( Path.Combine( dir, "planets" ), "assets/planets/rings.txt", "rings" );
+			Assert.False( bundles.LoadAssetBundlesForScene( "planet", answers.Add ) );
+			Assert.True( EngineHost.RunUntil( () => answers.Count > 1, 10 ) );
+			Assert.Equal( new[] { false, true }, answers );
+			Assert.Equal( "rings", jalvibexResources.Load<TextAsset>( "Planets/rings" ).text );
+		}
+		finally
+		{
+			jalvibexAssetBundleInfo.ASSET_BUNDLES = listed;
+			Directory.Delete( dir, true );
+		}
+	}
+
 	private static void Bundle( string a_File, string a_Entry, string a_Text )
 	{
 		Directory.CreateDirectory( Path.GetDirectoryName( a_File ) );

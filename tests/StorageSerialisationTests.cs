@@ -38,6 +38,7 @@ public class StorageSerialisationTests : EngineTest
 		w.Serialize( 1.5 ); w.Serialize( true ); w.Serialize( -7 ); w.Serialize( (short)-3 ); w.Serialize( (ushort)65000 );
 		w.Serialize( -9L ); w.Serialize( ulong.MaxValue ); w.Serialize( 2.25f ); w.Serialize( (byte)200 );
 		w.Serialize( new byte[] { 4, 5 } ); w.Serialize( (byte[])null ); w.Serialize( "abc" ); w.Serialize( typeof(string) );
+		w.Serialize( "Größe Привет 日本" ); w.Serialize( typeof(Vector3) );
 		w.Serialize( bits ); w.Serialize( when ); w.Serialize( new Vector2( 1, 2 ) ); w.Serialize( new Vector3( 1, 2, 3 ) );
 		w.Serialize( new Quaternion( 1, 2, 3, 4 ) ); w.Serialize( new Color32( 1, 2, 3, 4 ) ); w.SerializeIntAsSingleByte( 300 );
 
@@ -55,6 +56,8 @@ public class StorageSerialisationTests : EngineTest
 		Assert.Null( r.DeserializeByteArray() );
 		Assert.Equal( "abc", r.DeserializeString() );
 		Assert.Equal( typeof(string), r.DeserializeType() );
+		Assert.Equal( "Größe Привет 日本", r.DeserializeString() );
+		Assert.Equal( typeof(Vector3), r.DeserializeType() );
 		Assert.Equal( bits, r.DeserializeBitArray() );
 		Assert.Equal( when, r.DeserializeDateTime() );
 		Assert.Equal( new Vector2( 1, 2 ), r.DeserializeVector2() );

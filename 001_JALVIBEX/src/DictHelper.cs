@@ -297,7 +297,7 @@ public static class DictHelper
             {
                 if (a_DoDebug)
                 {
-                    UnityEngine.Debug.LogError("OBJ is unknown type - [" + obj.GetType() + "]. Cant get string array from it.");
+                    UnityEngine.Debug.LogError("OBJ is unknown type - [" + (obj == null ? "NULL" : obj.GetType().ToString()) + "]. Cant get string array from it.");
                 }
                 return a_DefaultValue;
             }
@@ -342,7 +342,7 @@ public static class DictHelper
             {
                 if (a_DoDebug)
                 {
-                    UnityEngine.Debug.LogError("OBJ is unknown type - [" + obj.GetType() + "]. Cant get dict array from it.");
+                    UnityEngine.Debug.LogError("OBJ is unknown type - [" + (obj == null ? "NULL" : obj.GetType().ToString()) + "]. Cant get dict array from it.");
                 }
                 return a_DefaultValue;
             }

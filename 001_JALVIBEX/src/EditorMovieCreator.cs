@@ -72,14 +72,17 @@ public class EditorMovieCreator : MonoBehaviour
 					if (m_CaptureFromTexture && m_CameraTexture != null)
 					{
 						// ReadPixels copies from the active render target, so the texture must be
-						// made active first.
+						// made active first, and the previous target restored afterwards.
+						RenderTexture previousActive = RenderTexture.active;
 						RenderTexture.active = m_CameraTexture;
 						
 						Texture2D screenShot = new Texture2D(m_CameraTexture.width, m_CameraTexture.height, TextureFormat.ARGB32, false);
 						screenShot.ReadPixels(new Rect(0, 0, m_CameraTexture.width, m_CameraTexture.height), 0, 0, false);
+						RenderTexture.active = previousActive;
 						screenShot.Apply();
 						byte[] bytes = screenShot.EncodeToPNG();
 						System.IO.File.WriteAllBytes(filename, bytes);
+						Destroy(screenShot);
 					}
 					else
 					{
@@ -91,8 +94,8 @@ public class EditorMovieCreator : MonoBehaviour
 		}
 		else
 		{
-			// While paused or switched off, game time still steps a fixed 1/10 s per frame.
-			Time.captureFramerate = 10;
+			// While paused or switched off, game time follows real time again.
+			Time.captureFramerate = 0;
 		}
 	}
 }

@@ -173,7 +173,7 @@ public class UnitySerializer
     /// </summary>
     public void Serialize(Type t)
     {
-        string typeName = t.ToString();
+        string typeName = t.AssemblyQualifiedName;
         Serialize(typeName);
     }
     public Type DeserializeType()
@@ -186,8 +186,7 @@ public class UnitySerializer
     }
 
     /// <summary>
-    /// Null is written as length 0, so it reads back as an empty string. Each char is cut to its
-    /// low byte, so any char above 255 does not round-trip.
+    /// Null is written as length 0, so it reads back as an empty string.
     /// </summary>
     public void Serialize(string s)
     {
@@ -196,25 +195,17 @@ public class UnitySerializer
             s = string.Empty;
         }
 
-        // Layout is a 4-byte length followed by one byte per char; "abc" takes 4 + 3 = 7 bytes.
-        Serialize(s.Length);
-        foreach (char c in s)
-        {
-            m_ByteStream.Add((byte)c);
-        }
+        // Layout is a 4-byte length followed by the UTF-8 bytes; "abc" takes 4 + 3 = 7 bytes.
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(s);
+        Serialize(bytes.Length);
+        m_ByteStream.AddRange(bytes);
     }
     public string DeserializeString()
     {
         int length = DeserializeInt();
 
-        string s = string.Empty;
-        for (int i = 0; i < length; i++)
-        {
-            // Builds the string by repeated concatenation, which grows quadratically with the
-            // length.
-            s += (char)ByteArray[m_Index];
-            m_Index++;
-        }
+        string s = System.Text.Encoding.UTF8.GetString(ByteArray, m_Index, length);
+        m_Index += length;
 
         return s;
     }

@@ -108,7 +108,10 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 		AssetBundle _ManifestBundle = AssetBundle.LoadFromFile(JALVIBEXApplication.streamingAssetsPath + "/" + ASSET_BUNDLE_STREAMING_ASSETS_DIRECTORY + "/" + ASSET_BUNDLE_STREAMING_ASSETS_MANIFEST_FILENAME);
 
 		if (_ManifestBundle != null)
+		{
 			m_LocalAssetBundleManifest = _ManifestBundle.LoadAsset<AssetBundleManifest>(ASSET_BUNDLE_MANIFEST_FILENAME);
+			_ManifestBundle.Unload(false);
+		}
 	}
 
 	public bool AreAllAssetBundlesLoadedForScene(string a_SceneName)
@@ -150,7 +153,7 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 			if (ABLC.IsComplete)
 			{
 				Debug.Log("!!! Just finished loading all the asset bundles required! Hitting the callback now...");
-				ABLC.m_Callback(true);
+				ABLC.m_Callback(ABLC.m_AssetBundlesRequired.TrueForAll(a_Bundle => !a_Bundle.m_BundleDownloadedWithError));
 				m_AssetBundleLoadingCallbacks.RemoveAt(i);
 			}
 		}
@@ -222,7 +225,7 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 		{
 			jalvibexAssetBundleData bundleDetails = a_AssetBundles[i];
 
-			if (!bundleDetails.IsDownloaded)
+			if (!bundleDetails.IsDownloaded || bundleDetails.m_BundleDownloadedWithError)
 			{
 				areAllBundlesDownloaded = false;
 				break;
@@ -245,6 +248,7 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 			if (!bundleDetails.m_BundleIsBeingDownloaded)
 			{
 				bundleDetails.m_BundleIsBeingDownloaded = true;
+				bundleDetails.m_BundleDownloadedWithError = false;
 				StartLoadingAssetBundle(bundleDetails);
 			}
 			else
@@ -284,6 +288,7 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 			if(_Bundle != null)
 			{
 				m_ServerAssetBundleManifest = _Bundle.LoadAsset<AssetBundleManifest>(ASSET_BUNDLE_MANIFEST_FILENAME);
+				_Bundle.Unload(false);
 				Debug.Log("Got Asset Bundle Manifest!");
 			}
 			else
@@ -299,6 +304,8 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 			OnAssetBundleManifestErrorEvent();
 			m_ServerAssetBundleManifest = m_LocalAssetBundleManifest;
 		}
+
+		_ManifestWWW.Dispose();
 	}
 
 	System.Collections.IEnumerator LoadAssetBundle(jalvibexAssetBundleData a_AssetBundleDetails)
@@ -326,6 +333,8 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 			Debug.LogError("Error: Not yet implemented fake asset bundle loading in editor!");
 			a_AssetBundleDetails.m_BundleDownloadedWithError = true;
 			OnAssetBundleDownloadErrorEvent(a_AssetBundleDetails);
+			a_AssetBundleDetails.m_BundleIsBeingDownloaded = false;
+			CheckForAssetBundleCallbackCompletion();
 			yield break;
 		}
 		else if(_LocalHash != _ServerHash)
@@ -354,6 +363,11 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 				// Ignore if the error is we're loading the same asset bundle multiple times
 				if(!_WWW.error.Contains("Cannot load cached AssetBundle. A file of the same name is already loaded from another AssetBundle."))
 					OnAssetBundleDownloadErrorEvent(a_AssetBundleDetails);
+
+				a_AssetBundleDetails.m_BundleIsBeingDownloaded = false;
+				CheckForAssetBundleCallbackCompletion();
+				_WWW.Dispose();
+				yield break;
 			}
 			else
 			{
@@ -366,6 +380,7 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 
 					// Save it!
 					LocalStorage.SaveBytes(LocalStorage.GetFullPath(ASSET_BUNDLE_STREAMING_ASSETS_DIRECTORY + "/" + a_AssetBundleDetails.m_BundleName), _WWW.bytes, false);
+					_WWW.Dispose();
 				}
 				else
 				{
@@ -373,6 +388,9 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 					a_AssetBundleDetails.m_BundleDownloadedWithError = true;
 					
 					OnAssetBundleDownloadErrorEvent(a_AssetBundleDetails);
+					a_AssetBundleDetails.m_BundleIsBeingDownloaded = false;
+					CheckForAssetBundleCallbackCompletion();
+					_WWW.Dispose();
 					yield break;
 				}
 			}
@@ -405,6 +423,8 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 				a_AssetBundleDetails.m_BundleDownloadedWithError = true;
 
 				OnAssetBundleDownloadErrorEvent(a_AssetBundleDetails);
+				a_AssetBundleDetails.m_BundleIsBeingDownloaded = false;
+				CheckForAssetBundleCallbackCompletion();
 
 				yield break;
 			}

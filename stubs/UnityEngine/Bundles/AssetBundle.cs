@@ -3,7 +3,7 @@
 // per asset, named by the asset's path in the bundle. An entry named AssetBundleManifest loads as an
 // AssetBundleManifest whose text holds one "<bundle name> <32 hex digits>" line per bundle; any other
 // entry loads as a TextAsset holding the entry's bytes. A file that is no such archive loads as
-// null, as a damaged bundle does.
+// null, as a damaged bundle does. Unload destroys the bundle, and with true the assets made from it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -69,6 +69,14 @@ namespace UnityEngine
                 m_Loaded[key] = asset;
             }
             return type == null || type.IsInstanceOfType(asset) ? asset : null;
+        }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects) foreach (Object asset in m_Loaded.Values) asset.m_Destroyed = true;
+            m_Entries.Clear();
+            m_Loaded.Clear();
+            m_Destroyed = true;
         }
 
         string Find(string name)

@@ -1,12 +1,13 @@
 // Stand-in for the engine's old WWW download class. There is no server here: an http(s) URL (any URL
 // but file://) finishes at once with an error and no bytes; a file:// URL reads the local file
-// at once. Yielding one in a coroutine waits until it is done, which it already is.
+// at once. Yielding one in a coroutine waits until it is done, which it already is. Dispose has no
+// native download to free.
 using System;
 using System.IO;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly byte[] m_Bytes = new byte[0];
         AssetBundle m_Bundle;
@@ -44,5 +45,7 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting { get { return !isDone; } }
+
+        public void Dispose() { }
     }
 }
