@@ -74,6 +74,29 @@ public class MultiplayerSessionTests : EngineTest
 		sessions.MakeSessionHiddenFromFriends(null, created);
 		Assert.Equal(MultiplayerSessionErrorStatus.UNKNOWN_ERROR, FriendJoins(sessions, new GenericJoinMultiplayerSessionData("s1"), out joined));
 		Assert.Equal(3, changes.Count);
+
+		// The hidden lobby refuses an invite join too: a failure, with no session.
+		Assert.Equal(MultiplayerSessionErrorStatus.UNKNOWN_ERROR, FriendJoins(sessions, new SteamInviteJoinMultiplayerSessionData(created.SteamIDLobby), out joined));
+		Assert.Null(joined);
+		Assert.Null(sessions.CurrentMultiplayerSession);
+	}
+
+	[Fact]
+	public void APrivateSessionIsALobbyJoinedOnlyByInviteAndAFailedCreationSetsNoSession()
+	{
+		MultiplayerSessionManager sessions = Boot(false);
+		SteamMultiplayerSession created = (SteamMultiplayerSession)Create(sessions, MultiplayerSessionVisibility.Private);
+		Assert.True(created != null && created.SteamIDLobby.IsValid());
+		Assert.Same(created, sessions.CurrentMultiplayerSession);
+		Assert.Equal(PROPERTIES, created.GetCustomProperties());
+		IMultiplayerSession joined;
+		Assert.Equal(MultiplayerSessionErrorStatus.UNKNOWN_ERROR, FriendJoins(sessions, new GenericJoinMultiplayerSessionData("s1"), out joined));
+
+		SteamHost.CurrentUser = SteamHost.LocalUser;
+		sessions.LeaveSession(null, created, null);
+		SteamHost.Online = false;
+		Assert.Null(Create(sessions, MultiplayerSessionVisibility.Friends));
+		Assert.Null(sessions.CurrentMultiplayerSession);
 	}
 
 	[Fact]

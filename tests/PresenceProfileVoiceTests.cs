@@ -93,11 +93,12 @@ public class UserProfileDisplayTests : EngineTest
 public class VoiceChatTests : EngineTest
 {
 	[Fact]
-	public void SteamVoiceFollowsTheSessionMutesAndHearsOthersButSendsNothingWithoutAMicrophone()
+	public void SteamVoiceFollowsTheSessionMutesHearsOthersAndSendsWhatTheMicrophoneHears()
 	{
 		MultiplayerSessionManager sessions = MultiplayerSessionTests.Boot(false);
+		Object.FindObjectOfType<ConsoleUserManager>().SignInPrimaryUser((ok, u) => { }, 0);
 		VoiceChatManager voice = Make<VoiceChatManager>();
-		EngineHost.RunFrames(1);
+		EngineHost.RunFrames(2);
 		bool started = false;
 		voice.StartVoiceChat(() => started = true);
 		Assert.True(started && SteamHost.IsRecordingVoice);
@@ -108,10 +109,10 @@ public class VoiceChatTests : EngineTest
 		SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
 		SteamMatchmaking.JoinLobby(((SteamMultiplayerSession)sessions.CurrentMultiplayerSession).SteamIDLobby);
 		SteamHost.CurrentUser = SteamHost.LocalUser;
-		System.Action friendSpeaks = () =>
+		System.Action<byte[]> friendSpeaks = pcm =>
 		{
 			SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
-			SteamNetworking.SendP2PPacket(SteamHost.LocalUser, new byte[640], 640, EP2PSend.k_EP2PSendUnreliableNoDelay, 0);
+			SteamNetworking.SendP2PPacket(SteamHost.LocalUser, pcm, (uint)pcm.Length, EP2PSend.k_EP2PSendUnreliableNoDelay, 0);
 			SteamHost.CurrentUser = SteamHost.LocalUser;
 			EngineHost.RunFrames(2);
 		};
@@ -119,18 +120,33 @@ public class VoiceChatTests : EngineTest
 		Assert.Equal(new[] { SteamHost.LocalUser.m_SteamID.ToString(), MultiplayerSessionTests.FRIEND.m_SteamID.ToString() }, talkers.ConvertAll(u => u.UserUniqueID));
 		talkers[0].HasPlayerPushedToTalk = true;
 		talkers[1].ToggleMutePlayer();
-		friendSpeaks();
+		friendSpeaks(new byte[640]);
 		Assert.False(talkers[1].IsPlayerTalking);
 		talkers[1].ToggleMutePlayer();
-		friendSpeaks();
+		byte[] loud = new byte[2000];
+		System.Array.Fill(loud, (byte)0x40);
+		friendSpeaks(loud);
+		friendSpeaks(new byte[640]);
 		Assert.True(talkers[1].IsPlayerTalking);
 		Assert.False(talkers[0].IsPlayerTalking);
 		Assert.True(voice.GetComponent<AudioSource>().isPlaying);
+		// The short quiet packet plays alone: nothing of the loud one before it is left in the clip.
+		float[] played = new float[1000];
+		voice.GetComponent<AudioSource>().clip.GetData(played, 0);
+		Assert.All(played, sample => Assert.Equal(0f, sample));
 		talkers[1].ToggleMutePlayer();
 
 		SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
 		uint size;
 		Assert.False(SteamNetworking.IsP2PPacketAvailable(out size, 0));
+		SteamHost.CurrentUser = SteamHost.LocalUser;
+
+		// The microphone hears more than the first buffer holds: the buffer grows and all is sent.
+		SteamHost.Speak(new byte[10000]);
+		EngineHost.RunFrames(1);
+		SteamHost.CurrentUser = MultiplayerSessionTests.FRIEND;
+		Assert.True(SteamNetworking.IsP2PPacketAvailable(out size, 0));
+		Assert.Equal(10000u, size);
 		SteamHost.CurrentUser = SteamHost.LocalUser;
 
 		int answered = 0;

@@ -101,6 +101,7 @@ namespace Steamworks
 	public enum EResult
 	{
 		k_EResultOK = 1,
+		k_EResultNoConnection = 3,
 	}
 
 	public sealed class Callback<T> where T : struct

@@ -18,6 +18,10 @@
 //   Stats, Achievements        the stats and achievements as set; StoredStats and
 //                              StoredAchievements as the last SteamUserStats.StoreStats sent them.
 //   IsRecordingVoice           between StartVoiceRecording and StopVoiceRecording.
+//   Speak(pcm)                 the microphone hears 16-bit PCM at 11025 Hz: while recording, it
+//                              waits for the next GetVoice.
+//   Online { get; set; }       true after Reset; false: Steam's servers are out of reach, and
+//                              CreateLobby answers k_EResultNoConnection.
 using System;
 using System.Collections.Generic;
 
@@ -31,6 +35,7 @@ namespace Steamworks
 		public static string LocalPersonaName { get; private set; }
 		public static CSteamID CurrentUser { get; set; }
 		public static (string Dialog, CSteamID User)? LastOverlay { get; internal set; }
+		public static bool Online { get; set; }
 
 		static SteamHost()
 		{
@@ -46,7 +51,9 @@ namespace Steamworks
 			m_PersonaNames.Clear();
 			m_PersonaNames[LocalUser.m_SteamID] = LocalPersonaName;
 			LastOverlay = null;
+			Online = true;
 			SteamUser.m_IsRecording = false;
+			SteamUser.m_Heard = new byte[0];
 			SteamAPI.Reset();
 			SteamFriends.Reset();
 			SteamUserStats.Reset();
@@ -79,5 +86,16 @@ namespace Steamworks
 		public static IReadOnlyDictionary<string, int> StoredStats { get { return SteamUserStats.m_StoredStats; } }
 		public static IReadOnlyCollection<string> StoredAchievements { get { return SteamUserStats.m_StoredAchievements; } }
 		public static bool IsRecordingVoice { get { return SteamUser.m_IsRecording; } }
+
+		public static void Speak(byte[] a_Pcm)
+		{
+			if (SteamUser.m_IsRecording)
+			{
+				byte[] _Heard = new byte[SteamUser.m_Heard.Length + a_Pcm.Length];
+				SteamUser.m_Heard.CopyTo(_Heard, 0);
+				a_Pcm.CopyTo(_Heard, SteamUser.m_Heard.Length);
+				SteamUser.m_Heard = _Heard;
+			}
+		}
 	}
 }

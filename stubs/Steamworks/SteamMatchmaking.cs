@@ -1,7 +1,7 @@
 // Stand-in for Steam's SteamMatchmaking: the lobbies of this process, kept in memory, and the
 // callback data they answer with. Calls act as SteamHost.CurrentUser. Every user of the process
 // counts as every other's friend, so friends-only lobbies are found by RequestLobbyList too;
-// invisible ones are never listed (they are joined by id). A lobby leaves the list when it is
+// private and invisible ones are never listed (they are joined by id). A lobby leaves the list when it is
 // made unjoinable, and goes when its last member leaves.
 using System.Collections.Generic;
 
@@ -9,6 +9,7 @@ namespace Steamworks
 {
 	public enum ELobbyType
 	{
+		k_ELobbyTypePrivate,
 		k_ELobbyTypeFriendsOnly,
 		k_ELobbyTypeInvisible,
 	}
@@ -67,8 +68,15 @@ namespace Steamworks
 		private static List<KeyValuePair<string, string>> m_ListFilters = new List<KeyValuePair<string, string>>();
 		private static List<CSteamID> m_LastLobbyList = new List<CSteamID>();
 
+		// Answers k_EResultNoConnection and a Nil lobby while SteamHost.Online is false.
 		public static SteamAPICall_t CreateLobby(ELobbyType a_LobbyType, int a_MaxMembers)
 		{
+			if (!SteamHost.Online)
+			{
+				LobbyCreated_t _Failed = new LobbyCreated_t();
+				_Failed.m_eResult = EResult.k_EResultNoConnection;
+				return SteamAPI.Answer(_Failed);
+			}
 			CSteamID _LobbyID = new CSteamID(LOBBY_ID_BASE + ++m_LastLobbyNumber);
 			Lobby _Lobby = new Lobby();
 			_Lobby.m_Type = a_LobbyType;
@@ -84,8 +92,8 @@ namespace Steamworks
 			return _Call;
 		}
 
-		// Answered by LobbyEnter_t, as a call result and as a callback. On failure the lobby id in
-		// the answer is Nil, which the callers test with IsValid.
+		// Answered by LobbyEnter_t, as a call result and as a callback, with the lobby asked for and
+		// the response (anything but k_EChatRoomEnterResponseSuccess is a failure).
 		public static SteamAPICall_t JoinLobby(CSteamID a_SteamIDLobby)
 		{
 			Lobby _Lobby = Find(a_SteamIDLobby);
@@ -109,9 +117,8 @@ namespace Steamworks
 					_Lobby.m_Members.Add(SteamHost.CurrentUser);
 				}
 			}
-			CSteamID _Entered = _Response == EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess ? a_SteamIDLobby : CSteamID.Nil;
-			SteamAPI.Post(Entered(_Entered, _Response));
-			return SteamAPI.Answer(Entered(_Entered, _Response));
+			SteamAPI.Post(Entered(a_SteamIDLobby, _Response));
+			return SteamAPI.Answer(Entered(a_SteamIDLobby, _Response));
 		}
 
 		private static LobbyEnter_t Entered(CSteamID a_SteamIDLobby, EChatRoomEnterResponse a_Response)
@@ -204,14 +211,14 @@ namespace Steamworks
 			m_ListFilters.Add(new KeyValuePair<string, string>(a_KeyToMatch, a_ValueToMatch));
 		}
 
-		// Lists the joinable lobbies that are not invisible and whose data equal every filter (Equal
+		// Lists the joinable friends-only lobbies whose data equal every filter (Equal
 		// is the only comparison); GetLobbyByIndex reads this list.
 		public static SteamAPICall_t RequestLobbyList()
 		{
 			m_LastLobbyList = new List<CSteamID>();
 			foreach (KeyValuePair<ulong, Lobby> _Lobby in m_Lobbies)
 			{
-				bool _Matches = _Lobby.Value.m_Joinable && _Lobby.Value.m_Type != ELobbyType.k_ELobbyTypeInvisible;
+				bool _Matches = _Lobby.Value.m_Joinable && _Lobby.Value.m_Type == ELobbyType.k_ELobbyTypeFriendsOnly;
 				foreach (KeyValuePair<string, string> _Filter in m_ListFilters)
 				{
 					string _Value;

@@ -49,5 +49,13 @@ namespace UnityEngine
             for (int i = 0; i < data.Length; i++) m_Data[(offsetSamples + i) % m_Data.Length] = data[i];
             return true;
         }
+
+        // Reads from the sample offset on, wrapping round the end of the clip.
+        public bool GetData(float[] data, int offsetSamples)
+        {
+            if (data == null || m_Data.Length == 0) return false;
+            for (int i = 0; i < data.Length; i++) data[i] = m_Data[(offsetSamples + i) % m_Data.Length];
+            return true;
+        }
     }
 }

@@ -131,12 +131,8 @@ namespace JALVIBEX.ConsoleManagers.MPSession
                 }
                 else
                 {
-                    // Visibilities other than Friends and Invisible create no lobby yet report
-                    // success with a null session.
-                    if (a_Callback != null)
-                    {
-                        a_Callback(MultiplayerSessionErrorStatus.SUCCESS, null);
-                    }
+                    SteamAPICall_t call = SteamMatchmaking.CreateLobby(ELobbyType.k_ELobbyTypePrivate, a_NumPlayers);
+                    OnLobbyCreatedCallResult.Set(call);
                 }
             }
             catch (Exception)
@@ -149,10 +145,19 @@ namespace JALVIBEX.ConsoleManagers.MPSession
         }
 
         /// <summary>
-        /// a_IOFailure and the result code are not checked; the lobby ID is used as given.
+        /// A failed creation sets no session and reports UNKNOWN_ERROR.
         /// </summary>
         private void OnLobbyCreated(LobbyCreated_t a_Callback, bool a_IOFailure)
         {
+            if (a_IOFailure || a_Callback.m_eResult != EResult.k_EResultOK)
+            {
+                if (m_CreateNewMultiplayerSessionData.m_Callback != null)
+                {
+                    m_CreateNewMultiplayerSessionData.m_Callback(MultiplayerSessionErrorStatus.UNKNOWN_ERROR, null);
+                }
+                return;
+            }
+
             CSteamID lobbyID = new CSteamID(a_Callback.m_ulSteamIDLobby);
             SteamMatchmaking.SetLobbyData(lobbyID, "!Steam_SessionID", m_CreateNewMultiplayerSessionData.m_SessionID);
 
@@ -226,8 +231,8 @@ namespace JALVIBEX.ConsoleManagers.MPSession
             // lobby ID
             CSteamID lobbyListIDtwo = new CSteamID(a_Callback.m_ulSteamIDLobby);
 
-            //If we cant enter the lobby, it might not exist anymore...
-            if (lobbyListIDtwo.IsValid() == true)
+            //If we cant enter the lobby, it might not exist anymore, be full or be locked...
+            if (!a_IOFailure && a_Callback.m_EChatRoomEnterResponse == (uint)EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess && lobbyListIDtwo.IsValid() == true)
             {
                 SteamMultiplayerSession newMPSession = new SteamMultiplayerSession(lobbyListIDtwo);
                 m_MultiplayerSessionManager.CurrentMultiplayerSession = newMPSession;

@@ -123,6 +123,7 @@ namespace JALVIBEX.ConsoleManagers.User
                         }
 
                         _FlippedAvatar.Apply();
+                        UnityEngine.Object.Destroy(_UnflippedUserAvatar);
 
                         a_Callback(true, _FlippedAvatar);
                     }

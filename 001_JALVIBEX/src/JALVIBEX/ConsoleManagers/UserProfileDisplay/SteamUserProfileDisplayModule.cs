@@ -148,6 +148,7 @@ namespace JALVIBEX.ConsoleManagers.UserProfileDisplay
                             }
 
                             _FlippedAvatar.Apply();
+                            UnityEngine.Object.Destroy(_UnflippedUserAvatar);
 
                             a_Callback(true, _FlippedAvatar);
                         }

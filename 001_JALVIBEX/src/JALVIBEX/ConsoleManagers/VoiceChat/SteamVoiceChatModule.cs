@@ -147,16 +147,17 @@ namespace JALVIBEX.ConsoleManagers.VoiceChat
 
 						if(l_Result == EVoiceResult.k_EVoiceResultBufferTooSmall)
 						{
-							m_VoiceChatBuffer = new byte[m_NumVoiceChatBytesWritten];
+							m_VoiceChatBuffer = new byte[System.Math.Max(m_NumVoiceChatBytesWritten, (uint)m_VoiceChatBuffer.Length)];
+							m_UnCompressedBuffer = new byte[System.Math.Max(m_NumUncompressedVoiceChatBytesWritten, (uint)m_UnCompressedBuffer.Length)];
 
-							l_Result = SteamUser.GetVoice (true, m_VoiceChatBuffer, VOICE_CHAT_BUFFER_SIZE, out m_NumVoiceChatBytesWritten, true, m_UnCompressedBuffer, m_NumUncompressedVoiceChatBytesWritten, out m_NumUncompressedVoiceChatBytesWritten, 11025);	// NOTE: To avoid allocation, GetVoice should be called frequently while voice is actively being recorded.
+							l_Result = SteamUser.GetVoice (true, m_VoiceChatBuffer, (uint)m_VoiceChatBuffer.Length, out m_NumVoiceChatBytesWritten, true, m_UnCompressedBuffer, (uint)m_UnCompressedBuffer.Length, out m_NumUncompressedVoiceChatBytesWritten, 11025);	// NOTE: To avoid allocation, GetVoice should be called frequently while voice is actively being recorded.
 						}
 
 						switch(l_Result)
 						{
 						case EVoiceResult.k_EVoiceResultOK:
 							{
-								CalculateFloatArrayFromBytes (m_UnCompressedBuffer);
+								CalculateFloatArrayFromBytes (m_UnCompressedBuffer, m_NumUncompressedVoiceChatBytesWritten);
 
 								float l_LastDBLevel = AudioMeasure.GetDBValue(m_RawVoiceChatData) / 10.0f;
 								// Voice is sent while the level passes the threshold, and for 2
@@ -186,7 +187,10 @@ namespace JALVIBEX.ConsoleManagers.VoiceChat
 										}
 									}
 
-									m_LastOpenMicAllowedTime = Time.time;
+									if(l_LastDBLevel >= m_VoiceChatManager.m_OpenMicMinimumPercentage)
+									{
+										m_LastOpenMicAllowedTime = Time.time;
+									}
 								}
 							}
 							break;
@@ -234,7 +238,7 @@ namespace JALVIBEX.ConsoleManagers.VoiceChat
 
 								if(l_DecompressResult == EVoiceResult.k_EVoiceResultOK)
 								{
-									CalculateFloatArrayFromBytes (m_VoiceChatDecompressedBuffer);
+									CalculateFloatArrayFromBytes (m_VoiceChatDecompressedBuffer, l_DecompressedBufferSize);
 
 									UpdateLastTimeTalkingForPlayer (l_CSteamIDString);
 
@@ -256,16 +260,16 @@ namespace JALVIBEX.ConsoleManagers.VoiceChat
 
 					if(l_Result == EVoiceResult.k_EVoiceResultBufferTooSmall)
 					{
-						m_VoiceChatBuffer = new byte[m_NumVoiceChatBytesWritten];
+						m_UnCompressedBuffer = new byte[System.Math.Max(m_NumUncompressedVoiceChatBytesWritten, (uint)m_UnCompressedBuffer.Length)];
 
-						l_Result = SteamUser.GetVoice (false, null, 0, out m_NumVoiceChatBytesWritten, true, m_UnCompressedBuffer, VOICE_CHAT_DECOMPRESSED_BUFFER_SIZE, out m_NumUncompressedVoiceChatBytesWritten, 11025);	// NOTE: To avoid allocation, GetVoice should be called frequently while voice is actively being recorded.
+						l_Result = SteamUser.GetVoice (false, null, 0, out m_NumVoiceChatBytesWritten, true, m_UnCompressedBuffer, (uint)m_UnCompressedBuffer.Length, out m_NumUncompressedVoiceChatBytesWritten, 11025);	// NOTE: To avoid allocation, GetVoice should be called frequently while voice is actively being recorded.
 					}
 
 					switch(l_Result)
 					{
 					case EVoiceResult.k_EVoiceResultOK:
 						{
-							CalculateFloatArrayFromBytes (m_UnCompressedBuffer);
+							CalculateFloatArrayFromBytes (m_UnCompressedBuffer, m_NumUncompressedVoiceChatBytesWritten);
 
 							// Unlike the send path, the level is stored here without dividing by
 							// 10.
@@ -284,15 +288,16 @@ namespace JALVIBEX.ConsoleManagers.VoiceChat
 		}
 
 		//__________________________________________________
-		private void CalculateFloatArrayFromBytes (byte[] a_VoiceBytes)
+		private void CalculateFloatArrayFromBytes (byte[] a_VoiceBytes, uint a_NumBytes)
 		{
 			for (int i = 0; i < m_RawVoiceChatData.Length; i++)
 			{
 				// Reads little-endian signed 16-bit samples and scales them to [-1, 1). For
 				// example, bytes 0x00,0x80 give -32768, which becomes -1.0. Bytes 0xFF,0x7F give
 				// 32767, which becomes about 0.99997. The cast to short is what makes the sign
-				// right; without it, 0x8000 would be read as 32768.
-				m_RawVoiceChatData [i] = (short)(a_VoiceBytes [i * 2] | a_VoiceBytes [i * 2 + 1] << 8) / 32768.0f;		// NOTE: Converts the data to a float.
+				// right; without it, 0x8000 would be read as 32768. Samples past the bytes just
+				// written are silence, so no earlier audio is played or measured again.
+				m_RawVoiceChatData [i] = i * 2 + 1 < a_NumBytes ? (short)(a_VoiceBytes [i * 2] | a_VoiceBytes [i * 2 + 1] << 8) / 32768.0f : 0.0f;		// NOTE: Converts the data to a float.
 			}
 		}
 
