@@ -230,11 +230,10 @@ public class WeaponsTests : EngineTest
 		Assert.False(gun.cubeModel.gameObject.activeSelf);
 	}
 
-	[Fact]
-	public void PlatformFollowsTheUpgradesAndIsNotReplacedWhileStoodOn()
+	// A platform gun whose platform prefab holds the holoPlatform top.
+	static platformGun PlatformGun(out holoPlatform top)
 	{
-		saveManager.SetInt("platformSize", 2); saveManager.SetInt("platformTime", 1); saveManager.SetInt("bombs", 7);
-		var top = Make<holoPlatform>();
+		top = Make<holoPlatform>();
 		top.gameObject.AddComponent<Animator>();
 		top.transform.SetParent(new GameObject().transform, false);
 		var gun = Make<platformGun>();
@@ -242,6 +241,14 @@ public class WeaponsTests : EngineTest
 		gun.cam = gun.spawnPos = gun.transform;
 		gun.platform = top.transform.parent.gameObject;
 		gun.cubeModel = new GameObject().transform;
+		return gun;
+	}
+
+	[Fact]
+	public void PlatformFollowsTheUpgradesAndIsNotReplacedWhileStoodOn()
+	{
+		saveManager.SetInt("platformSize", 2); saveManager.SetInt("platformTime", 1); saveManager.SetInt("bombs", 7);
+		var gun = PlatformGun(out holoPlatform top);
 		gun.gameObject.AddComponent<muzzleSpin>().speed = 90;
 		var bomb = Make<bombWeapon>(); bomb.playerPref = "bombs";
 		bomb.quantityText = bomb.gameObject.AddComponent<TextMesh>();
@@ -264,14 +271,7 @@ public class WeaponsTests : EngineTest
 	[Fact]
 	public void APlatformShotWhileTheOldOneScalesDownStays()
 	{
-		var top = Make<holoPlatform>();
-		top.gameObject.AddComponent<Animator>();
-		top.transform.SetParent(new GameObject().transform, false);
-		var gun = Make<platformGun>();
-		gun.gameObject.AddComponent<AudioSource>();
-		gun.cam = gun.spawnPos = gun.transform;
-		gun.platform = top.transform.parent.gameObject;
-		gun.cubeModel = new GameObject().transform;
+		var gun = PlatformGun(out holoPlatform top);
 
 		Assert.True(gun.spawnPlatform());
 		EngineHost.RunFrames(60 * 6 + 5);
