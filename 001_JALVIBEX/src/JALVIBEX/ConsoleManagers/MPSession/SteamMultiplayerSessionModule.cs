@@ -91,8 +91,8 @@ namespace JALVIBEX.ConsoleManagers.MPSession
                         // is logged and ignored.
                         if (ulong.TryParse(joinToLobby, out secondArgument))
                         {
-                            SteamInviteJoinMultiplayerSessionData stv = new SteamInviteJoinMultiplayerSessionData((CSteamID)secondArgument);
-                            m_MultiplayerSessionManager.OnAcceptedJoinMultiplayerSessionInvite(stv);
+                            SteamInviteJoinMultiplayerSessionData inviteJoinData = new SteamInviteJoinMultiplayerSessionData((CSteamID)secondArgument);
+                            m_MultiplayerSessionManager.OnAcceptedJoinMultiplayerSessionInvite(inviteJoinData);
                         }
                         else
                         {
@@ -166,10 +166,10 @@ namespace JALVIBEX.ConsoleManagers.MPSession
             {
                 // Both key and value get a '!' prefix, for example ("mode","duel") is stored as
                 // ("!mode","!duel"). Readers must strip it from both.
-                var x = '!' + m_CreateNewMultiplayerSessionData.m_CustomProperties[i].Key;
-                var y = '!' + m_CreateNewMultiplayerSessionData.m_CustomProperties[i].Value;
+                var lobbyDataKey = '!' + m_CreateNewMultiplayerSessionData.m_CustomProperties[i].Key;
+                var lobbyDataValue = '!' + m_CreateNewMultiplayerSessionData.m_CustomProperties[i].Value;
 
-                SteamMatchmaking.SetLobbyData(lobbyID, x, y);
+                SteamMatchmaking.SetLobbyData(lobbyID, lobbyDataKey, lobbyDataValue);
             }
 
             SteamMultiplayerSession newMPSession = new SteamMultiplayerSession(lobbyID);
@@ -229,12 +229,12 @@ namespace JALVIBEX.ConsoleManagers.MPSession
         private void OnLobbyEnter(LobbyEnter_t a_Callback, bool a_IOFailure)
         {
             // lobby ID
-            CSteamID lobbyListIDtwo = new CSteamID(a_Callback.m_ulSteamIDLobby);
+            CSteamID lobbyID = new CSteamID(a_Callback.m_ulSteamIDLobby);
 
             //If we cant enter the lobby, it might not exist anymore, be full or be locked...
-            if (!a_IOFailure && a_Callback.m_EChatRoomEnterResponse == (uint)EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess && lobbyListIDtwo.IsValid() == true)
+            if (!a_IOFailure && a_Callback.m_EChatRoomEnterResponse == (uint)EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess && lobbyID.IsValid() == true)
             {
-                SteamMultiplayerSession newMPSession = new SteamMultiplayerSession(lobbyListIDtwo);
+                SteamMultiplayerSession newMPSession = new SteamMultiplayerSession(lobbyID);
                 m_MultiplayerSessionManager.CurrentMultiplayerSession = newMPSession;
 
                 if (m_JoinExistingMultiplayerSessionData.m_Callback != null)
@@ -352,8 +352,8 @@ namespace JALVIBEX.ConsoleManagers.MPSession
         /// </summary>
         private void OnGameLobbyJoinRequested(GameLobbyJoinRequested_t a_Callback)
         {
-            SteamInviteJoinMultiplayerSessionData stv = new SteamInviteJoinMultiplayerSessionData(a_Callback.m_steamIDLobby);
-            m_MultiplayerSessionManager.OnAcceptedJoinMultiplayerSessionInvite(stv);
+            SteamInviteJoinMultiplayerSessionData inviteJoinData = new SteamInviteJoinMultiplayerSessionData(a_Callback.m_steamIDLobby);
+            m_MultiplayerSessionManager.OnAcceptedJoinMultiplayerSessionInvite(inviteJoinData);
         }
     }
 }
