@@ -63,7 +63,7 @@ namespace JALVIBEX.ConsoleManagers.MPSession
 
         public void Initialise(MonoBehaviour a_MultiplayerSessionManagerMB)
         {
-            m_MultiplayerSessionManager = ((Component)a_MultiplayerSessionManagerMB).GetComponent<MultiplayerSessionManager>(); ;
+            m_MultiplayerSessionManager = a_MultiplayerSessionManagerMB.GetComponent<MultiplayerSessionManager>();
 
             // The callback handles invites accepted while the game is running. The CallResults
             // below deliver the results of async matchmaking calls.
