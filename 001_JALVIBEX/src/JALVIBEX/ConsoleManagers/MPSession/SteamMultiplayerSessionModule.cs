@@ -43,8 +43,8 @@ namespace JALVIBEX.ConsoleManagers.MPSession
         private struct CreateNewMultiplayerSessionData
         {
             /// <summary>
-            /// Lobby data key for the session ID. OnLobbyCreated and the lobby search write the
-            /// same literal, so all three must stay the same.
+            /// Lobby data key for the session ID, used by OnLobbyCreated and the lobby search.
+            /// SteamMultiplayerSession skips the same literal, so the two must stay the same.
             /// </summary>
             public const string STEAM_SESSION_ID_KEY = "!Steam_SessionID";
 
@@ -159,7 +159,7 @@ namespace JALVIBEX.ConsoleManagers.MPSession
             }
 
             CSteamID lobbyID = new CSteamID(a_Callback.m_ulSteamIDLobby);
-            SteamMatchmaking.SetLobbyData(lobbyID, "!Steam_SessionID", m_CreateNewMultiplayerSessionData.m_SessionID);
+            SteamMatchmaking.SetLobbyData(lobbyID, CreateNewMultiplayerSessionData.STEAM_SESSION_ID_KEY, m_CreateNewMultiplayerSessionData.m_SessionID);
 
             // m_CustomProperties must not be null here, or the loop throws.
             for (int i = 0; i < m_CreateNewMultiplayerSessionData.m_CustomProperties.Count; i++)
@@ -203,7 +203,7 @@ namespace JALVIBEX.ConsoleManagers.MPSession
                     GenericJoinMultiplayerSessionData genericData = a_JoinSessionData as GenericJoinMultiplayerSessionData;
                     // The filter applies only to the next RequestLobbyList call, so it must be
                     // added just before it.
-                    SteamMatchmaking.AddRequestLobbyListStringFilter("!Steam_SessionID", genericData.SessionID, ELobbyComparison.k_ELobbyComparisonEqual);
+                    SteamMatchmaking.AddRequestLobbyListStringFilter(CreateNewMultiplayerSessionData.STEAM_SESSION_ID_KEY, genericData.SessionID, ELobbyComparison.k_ELobbyComparisonEqual);
                     SteamAPICall_t call = SteamMatchmaking.RequestLobbyList();
                     OnLobbyMatchListCallResult.Set(call);
                 }
