@@ -27,9 +27,7 @@ namespace JALVIBEX.ConsoleManagers.User
             {
                 // The 64-bit ID in decimal form, the same format that the profile display module
                 // parses back with ulong.TryParse.
-                CSteamID _SteamID = Steamworks.SteamUser.GetSteamID();
-                string _UserID = _SteamID.m_SteamID.ToString();
-                return _UserID;
+                return Steamworks.SteamUser.GetSteamID().m_SteamID.ToString();
             }
         }
 
