@@ -15,7 +15,7 @@ namespace JALVIBEX.ConsoleManagers.UserProfileDisplay
         {
         }
 
-        public void Initialise(MonoBehaviour a_VoiceChatManagerMB)
+        public void Initialise(MonoBehaviour a_UserProfileDisplayManagerMB)
         {
         }
 

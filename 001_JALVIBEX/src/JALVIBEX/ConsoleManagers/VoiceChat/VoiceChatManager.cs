@@ -161,12 +161,12 @@ namespace JALVIBEX.ConsoleManagers.VoiceChat
 		}
 
 		//_______________________________________________________________________________________________________
-		public void RemoveUserFromChatChannel (JALVIBEX.ConsoleManagers.User.IConsoleUser a_ConsoleUSer, int a_ChatChannel, System.Action a_OnUserRemovedCallback = null)
+		public void RemoveUserFromChatChannel (JALVIBEX.ConsoleManagers.User.IConsoleUser a_ConsoleUser, int a_ChatChannel, System.Action a_OnUserRemovedCallback = null)
 		{
 
 			if(PrimaryVoiceChatModule != null)
 			{
-				PrimaryVoiceChatModule.RemoveUserFromChatChannel (a_ConsoleUSer, a_ChatChannel, a_OnUserRemovedCallback);
+				PrimaryVoiceChatModule.RemoveUserFromChatChannel (a_ConsoleUser, a_ChatChannel, a_OnUserRemovedCallback);
 			}
 			else
 			{
