@@ -36,7 +36,7 @@ public class BlankSceneScript : MonoBehaviour
 			m_GettingAssetBundles = true;
 			if( MonoBehaviourSingletonPersistent<jalvibexAssetBundleManager>.Instance != null )
 			{
-				if( MonoBehaviourSingletonPersistent<jalvibexAssetBundleManager>.Instance.LoadAssetBundlesForScene( levelToLoadAfterBlank, AssetBundlesLoaded ) ) {}
+				MonoBehaviourSingletonPersistent<jalvibexAssetBundleManager>.Instance.LoadAssetBundlesForScene( levelToLoadAfterBlank, AssetBundlesLoaded );
 			}
 			else
 			{
