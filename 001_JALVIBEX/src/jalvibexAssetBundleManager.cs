@@ -379,7 +379,7 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 					_JALVIBEXAssetBundle = new jalvibexAssetBundle(_Bundle);
 
 					// Save it!
-					LocalStorage.SaveBytes(LocalStorage.GetFullPath(ASSET_BUNDLE_STREAMING_ASSETS_DIRECTORY + "/" + a_AssetBundleDetails.m_BundleName), _WWW.bytes, false);
+					LocalStorage.SaveBytes(LocalStorage.GetFullPath(ASSET_BUNDLE_LOCAL_CACHING_FOLDER + "/" + a_AssetBundleDetails.m_BundleName), _WWW.bytes, false);
 					_WWW.Dispose();
 				}
 				else
@@ -401,7 +401,7 @@ public class jalvibexAssetBundleManager : MonoBehaviourSingletonPersistent<jalvi
 			AssetBundleCreateRequest _ABCR;
 			AssetBundle _LocalAssetBundle;
 
-		    string filePath = LocalStorage.GetFullPath(ASSET_BUNDLE_STREAMING_ASSETS_DIRECTORY + "/" + a_AssetBundleDetails.m_BundleName);
+		    string filePath = LocalStorage.GetFullPath(ASSET_BUNDLE_LOCAL_CACHING_FOLDER + "/" + a_AssetBundleDetails.m_BundleName);
 
 		    if (!LocalStorage.HasFileAtPath(filePath, false))
 		    {
