@@ -63,7 +63,7 @@ public class droneBoss : MonoBehaviour {
 
 	void createBossBar()
 	{
-		bossBar = (GameObject)Instantiate(bossBarPrefab, Vector3.zero, Quaternion.Euler(0, 0, 0));
+		bossBar = Instantiate(bossBarPrefab, Vector3.zero, Quaternion.Euler(0, 0, 0));
 		// Sent after the doubling in Start, so the bar's total matches the health that hits
 		// subtract from.
 		bossBar.BroadcastMessage("getTotalHealth",health, SendMessageOptions.DontRequireReceiver);
@@ -225,7 +225,7 @@ public class droneBoss : MonoBehaviour {
 	}
 
 	void shootMissile(Transform pos) {
-		GameObject newBullet = (GameObject)Instantiate(missile, pos.position, pos.rotation);
+		GameObject newBullet = Instantiate(missile, pos.position, pos.rotation);
 		// Both values are unused; the missile relies on its homing target instead.
 		Vector3 targetPos = pos.position + (pos.position - target.position).normalized * 100;
 		Vector3 fireDirection = (pos.position - targetPos).normalized;
@@ -236,7 +236,7 @@ public class droneBoss : MonoBehaviour {
 	}
 
 	void shootBullet(Transform pos) {
-		GameObject newBullet = (GameObject)Instantiate(bullet, pos.position, pos.rotation);
+		GameObject newBullet = Instantiate(bullet, pos.position, pos.rotation);
 		// Spreads each shot up to 3 units on each axis at a point 100 units out, so volleys do not
 		// all hit one spot.
 		Vector3 targetPos = pos.position + (pos.position - target.position).normalized * 100 + new Vector3(Random.Range(-3f, 3f), Random.Range(-3f, 3f), Random.Range(-3f, 3f));

@@ -74,7 +74,7 @@ public class encounterManager : MonoBehaviourSingleton<encounterManager> {
 
 	public static encounterManager manager
 	{
-		get{ return ((encounterManager)MonoBehaviourSingleton<encounterManager>.Instance); }
+		get{ return MonoBehaviourSingleton<encounterManager>.Instance; }
 	}
 
 	internal bool warpActive;

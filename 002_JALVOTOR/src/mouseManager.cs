@@ -65,7 +65,7 @@ public class mouseManager : MonoBehaviourSingleton<mouseManager>
 		// Waits a frame so the player object's active state is settled in the new scene before it
 		// is read.
 		yield return new WaitForEndOfFrame();
-		if ((bool)playerControls.player)
+		if (playerControls.player)
 		{
 			if (playerControls.player.activeInHierarchy)
 			{
