@@ -21,6 +21,6 @@ public class moveMorphite : MonoBehaviour
 	{
 		// Set first so the target is handed over only once even if the pickup stays active.
 		activated = true;
-		targetMorphite.GetComponent<morphitePickup>().setPositionTarget(base.transform);
+		targetMorphite.GetComponent<morphitePickup>().setPositionTarget(transform);
 	}
 }

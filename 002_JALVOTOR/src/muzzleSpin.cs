@@ -12,6 +12,6 @@ public class muzzleSpin : MonoBehaviour
 	private void Update()
 	{
 		angle += Time.deltaTime * speed;
-		base.transform.localRotation = Quaternion.Euler(base.transform.localEulerAngles.x, base.transform.localEulerAngles.y, angle);
+		transform.localRotation = Quaternion.Euler(transform.localEulerAngles.x, transform.localEulerAngles.y, angle);
 	}
 }
