@@ -294,7 +294,7 @@ public class droneBoss : MonoBehaviour {
 		animator.SetBool("died", true);
 	}
 
-	private System.Collections.IEnumerator deathAnimation()
+	private IEnumerator deathAnimation()
 	{
 		int counter = 0;
 		// Two rounds of three hurt flashes 0.2 seconds apart, 1.2 seconds before the bar is
