@@ -65,9 +65,9 @@ public class elevatorPlatform : MonoBehaviour {
 		// Floors farther than 1000 units are never chosen, and floor 0 is used then.
 		float closestDist = 1000;
 		for (int i = 0; i < destinations.Length; i++) {
-			float playerHeight = Vector3.Distance(playerPos, destinations[i].position);
-			if (playerHeight < closestDist) {
-				closestDist = playerHeight;
+			float floorDistance = Vector3.Distance(playerPos, destinations[i].position);
+			if (floorDistance < closestDist) {
+				closestDist = floorDistance;
 				closest = i;
 			}
 		}
