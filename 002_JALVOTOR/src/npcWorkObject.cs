@@ -24,7 +24,7 @@ public class npcWorkObject : MonoBehaviour
 	private void checkSetup(Transform other)
 	{
 		interactiveNPC component = other.GetComponent<interactiveNPC>();
-		if ((bool)component)
+		if (component)
 		{
 			bool flag = component.setToWork(workAnimation, workPosition, workTarget, this);
 			// Stays free if the NPC refuses the job, so a later NPC can take it.

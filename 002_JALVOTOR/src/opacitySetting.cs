@@ -27,7 +27,7 @@ public class opacitySetting : MonoBehaviour
 	private void updateOpacity()
 	{
 		Image component = GetComponent<Image>();
-		if ((bool)component)
+		if (component)
 		{
 			// Example: setting 0.5 and strength 0.6 gives alpha 0.3.
 			component.color = new Vector4(component.color.r, component.color.g, component.color.b, curSetting * strength);

@@ -10,7 +10,7 @@ public class openMessages : MonoBehaviour
 
     public void clickedButton()
 	{
-		if ((bool)uiManager.manager)
+		if (uiManager.manager)
 		{
             uiManager.manager.turnOnInventory(0);
 		}
@@ -22,7 +22,7 @@ public class openMessages : MonoBehaviour
 	private IEnumerator doDelay()
 	{
 		yield return new WaitForSeconds(delay);
-		if ((bool)uiManager.manager)
+		if (uiManager.manager)
 		{
 			uiManager.manager.turnOnInventory(0);
 		}

@@ -385,11 +385,11 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
                 }
                 if (player.GetButtonDown("UISubmit"))
 				{
-					if ((bool)targetCheckbox)
+					if (targetCheckbox)
 					{
 						targetCheckbox.changeState();
 					}
-					if ((bool)targetButton)
+					if (targetButton)
 					{
                         Debug.LogError("On submit called for button ["+ targetButton + "]", targetButton);
 						targetButton.OnSubmit(null);
@@ -397,12 +397,12 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 				}
 				// Holding the stick changes a slider every frame; saving waits until the stick is
 				// released.
-				if (player.GetAxis("UIHorizontal") > 0.25f && (bool)targetSlider)
+				if (player.GetAxis("UIHorizontal") > 0.25f && targetSlider)
 				{
 					updatingSlider = true;
 					targetSlider.increaseValue();
 				}
-				if (player.GetAxis("UIHorizontal") < -0.25f && (bool)targetSlider)
+				if (player.GetAxis("UIHorizontal") < -0.25f && targetSlider)
 				{
 					updatingSlider = true;
 					targetSlider.decreaseValue();
@@ -445,7 +445,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 			}
 		}
 		// A row is highlighted only for controller users, or when there is no player.
-		if ((bool)playerControls.player)
+		if (playerControls.player)
 		{
 			if (playerControls.player.GetComponent<playerControls>().usingController)
 			{
@@ -480,7 +480,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
         usingOptions = false;
         optionsMenu.SetActive(false);
         bg.SetActive(false);        
-        if ((bool)pauseManager.manager)
+        if (pauseManager.manager)
         {
             pauseManager.manager.setPauseGraphicState(true);
         }
@@ -635,7 +635,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 
 	public void doUnlockCheat()
 	{
-		if ((bool)playerControls.player)
+		if (playerControls.player)
 		{
 			playerControls.player.GetComponent<playerControls>().addDebugResources();
 		}

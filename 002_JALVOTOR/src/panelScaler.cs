@@ -21,7 +21,7 @@ public class panelScaler : MonoBehaviour
 		}
 		// The rescale factor is applied only once, so re-enabling doesn't compound it; -1 means
 		// keep the scale.
-		if ((bool)rescale && !rescaled)
+		if (rescale && !rescaled)
 		{
 			rescaled = true;
 			float newScale = rescale.getNewScale();
@@ -30,7 +30,7 @@ public class panelScaler : MonoBehaviour
 				origScale *= newScale;
 			}
 		}
-		if ((bool)rect)
+		if (rect)
 		{
 			// X starts at zero each time it opens so the grow plays again.
 			rect.localScale = new Vector3(0f, origScale.y, origScale.z);
@@ -39,7 +39,7 @@ public class panelScaler : MonoBehaviour
 
 	private void Update()
 	{
-		if ((bool)rect)
+		if (rect)
 		{
 			// Unscaled time so it still animates while paused.
 			rect.localScale = Vector3.Lerp(rect.localScale, origScale, Time.unscaledDeltaTime * 22f);
