@@ -23,12 +23,11 @@ public class npcWorkObject : MonoBehaviour
 
 	private void checkSetup(Transform other)
 	{
-		interactiveNPC component = other.GetComponent<interactiveNPC>();
-		if (component)
+		interactiveNPC npc = other.GetComponent<interactiveNPC>();
+		if (npc)
 		{
-			bool flag = component.setToWork(workAnimation, workPosition, workTarget, this);
 			// Stays free if the NPC refuses the job, so a later NPC can take it.
-			inUse = flag;
+			inUse = npc.setToWork(workAnimation, workPosition, workTarget, this);
 		}
 	}
 

@@ -26,11 +26,11 @@ public class opacitySetting : MonoBehaviour
 
 	private void updateOpacity()
 	{
-		Image component = GetComponent<Image>();
-		if (component)
+		Image image = GetComponent<Image>();
+		if (image)
 		{
 			// Example: setting 0.5 and strength 0.6 gives alpha 0.3.
-			component.color = new Vector4(component.color.r, component.color.g, component.color.b, curSetting * strength);
+			image.color = new Vector4(image.color.r, image.color.g, image.color.b, curSetting * strength);
 		}
 	}
 }
