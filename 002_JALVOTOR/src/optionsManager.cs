@@ -222,9 +222,9 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 			invertValue = 0;
 			invertShipValue = 0;
 			fullscreenValue = 0;
-			Resolution[] array = Screen.resolutions;
+			Resolution[] resolutions = Screen.resolutions;
 			// Throws if the resolution list is empty.
-			Screen.SetResolution(array[array.Length - 1].width, array[array.Length - 1].height, true);
+			Screen.SetResolution(resolutions[resolutions.Length - 1].width, resolutions[resolutions.Length - 1].height, true);
 			vibrationValue = 0;
 			bloomValue = 1;
 			opacValue = 0f;
@@ -354,13 +354,11 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 			{
 				if (player.GetButtonDown("TabRight") && curPage < tabs.Length - 1)
 				{
-					int num = curPage + 1;
-					selectPage(num);
+					selectPage(curPage + 1);
 				}
 				if (player.GetButtonDown("TabLeft") && curPage > 0)
 				{
-					int num2 = curPage - 1;
-					selectPage(num2);
+					selectPage(curPage - 1);
 				}
 				if (player.GetButtonDown("Pause") || player.GetButtonDown("Cancel") || player.GetButtonDown("UICancel"))
 				{
@@ -495,8 +493,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 	{
 		musicValue = musicSlider.value;
 		sfxValue = sfxSlider.value;
-		bool isChecked = shadowsCheckbox.isChecked;
-		if (isChecked)
+		if (shadowsCheckbox.isChecked)
 		{
 			shadowValue = 1;
 		}
@@ -504,8 +501,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 		{
 			shadowValue = 0;
 		}
-		bool isChecked2 = bloomCheckbox.isChecked;
-		if (isChecked2)
+		if (bloomCheckbox.isChecked)
 		{
 			bloomValue = 1;
 		}
@@ -513,8 +509,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 		{
 			bloomValue = 0;
 		}
-		bool isChecked3 = cinematicCheckbox.isChecked;
-		if (isChecked3)
+		if (cinematicCheckbox.isChecked)
 		{
 			cinematicValue = 1;
 		}
@@ -522,8 +517,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 		{
 			cinematicValue = 0;
 		}
-		bool isChecked4 = aaCheckbox.isChecked;
-		if (isChecked4)
+		if (aaCheckbox.isChecked)
 		{
 			aaValue = 1;
 		}
@@ -531,8 +525,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 		{
 			aaValue = 0;
 		}
-		bool isChecked5 = autoTargetCheckbox.isChecked;
-		if (isChecked5)
+		if (autoTargetCheckbox.isChecked)
 		{
 			targetValue = 1;
 		}
@@ -540,8 +533,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 		{
 			targetValue = 0;
 		}
-		bool isChecked6 = invertCheckbox.isChecked;
-		if (isChecked6)
+		if (invertCheckbox.isChecked)
 		{
 			invertValue = 1;
 		}
@@ -549,8 +541,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 		{
 			invertValue = 0;
 		}
-		bool isChecked7 = vibrationCheckbox.isChecked;
-		if (isChecked7)
+		if (vibrationCheckbox.isChecked)
 		{
 			vibrationValue = 1;
 		}
@@ -558,8 +549,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 		{
 			vibrationValue = 0;
 		}
-		bool isChecked8 = invertShipCheckbox.isChecked;
-		if (isChecked8)
+		if (invertShipCheckbox.isChecked)
 		{
 			invertShipValue = 1;
 		}
@@ -567,8 +557,7 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 		{
 			invertShipValue = 0;
 		}
-		bool isChecked9 = fullscreenCheckbox.isChecked;
-		if (isChecked9)
+		if (fullscreenCheckbox.isChecked)
 		{
 			fullscreenValue = 1;
 		}
