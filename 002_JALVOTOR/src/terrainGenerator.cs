@@ -133,7 +133,7 @@ public class terrainGenerator : MonoBehaviour
 			//Spawn a starting area
 			int initialIndex = UnityEngine.Random.Range(0, startPoints.Length);
 			GameObject firstSpawn =
-				(GameObject)Instantiate(startPoints[initialIndex], Vector3.zero, Quaternion.Euler(0, 0, 0));
+				Instantiate(startPoints[initialIndex], Vector3.zero, Quaternion.Euler(0, 0, 0));
 			// Marks the start tile as complete so terrainIntersect never flags it. It has no
 			// parent tile to ignore.
 			firstSpawn.GetComponent<terrainManager>().completeSpawn();
@@ -430,7 +430,7 @@ public class terrainGenerator : MonoBehaviour
 			//spawn a wall to close off the node
 			int targetWall = UnityEngine.Random.Range(0, walls.Length);
 			// The wall takes the node's position and rotation so it seals the opening.
-			GameObject nw = (GameObject)Instantiate(walls[targetWall], node.position, node.rotation);
+			GameObject nw = Instantiate(walls[targetWall], node.position, node.rotation);
 		}
 	}
 }

@@ -136,7 +136,7 @@ public class terrainManager : MonoBehaviour
 			}
 			
 			//spawn rndm prop
-			GameObject newProp = (GameObject) Instantiate(propGroup[target].prop, other.transform.position,
+			GameObject newProp = Instantiate(propGroup[target].prop, other.transform.position,
 				Quaternion.Euler(propGroup[target].prop.transform.eulerAngles.x, UnityEngine.Random.Range(-180f, 180f), propGroup[target].prop.transform.eulerAngles.z));
 			// Parenting to the tile means destroying the tile also removes its props.
 			newProp.transform.parent = transform;
