@@ -399,8 +399,7 @@ public class sharkBoss : MonoBehaviour {
 	}
 
 	public void createBossBar(){
-		GameObject bar = Instantiate(bossBarPrefab, Vector3.zero, Quaternion.Euler(0,0,0)) as GameObject;
-		bossBar = bar;
+		bossBar = Instantiate(bossBarPrefab, Vector3.zero, Quaternion.Euler(0,0,0));
 		bossBar.BroadcastMessage("getTotalHealth", health,SendMessageOptions.DontRequireReceiver);
 		bossBar.BroadcastMessage("getBossName", "Cryoshark",SendMessageOptions.DontRequireReceiver);
 	}
