@@ -418,7 +418,7 @@ public class scannableObject : MonoBehaviour
 
         for (int i = 0; i < syllableLength; i++)
         {
-            int numConsonants = Random.Range(1, 3);
+            int numVowels = Random.Range(1, 3);
             int consonantType = Random.Range(0, 3);
             if (i == 0)
             {
@@ -464,7 +464,7 @@ public class scannableObject : MonoBehaviour
 
             // A second vowel is added about half the time, but only in names shorter than three
             // syllables and never after "y".
-            if (numConsonants > 1 && vowelToAdd != "y" && syllableLength < 3)
+            if (numVowels > 1 && vowelToAdd != "y" && syllableLength < 3)
             {
                 name += vowels2[Random.Range(0, vowels2.Length)];
             }
