@@ -95,7 +95,7 @@ public class weaponsPopup : MonoBehaviour {
         }
     }
 	
-	public void selectedWeapon(int num) {
+	public void selectedWeapon(int slotIndex) {
 		if (playerControls.inTunnel) {
 			closePopup();
 			return;
@@ -104,9 +104,9 @@ public class weaponsPopup : MonoBehaviour {
 		if (isActive) {
 			// canEquip is set before setPopupWeapon is called.
 			playerControls.player.GetComponent<playerWeapons>().canEquip = true;
-			playerControls.player.GetComponent<playerWeapons>().setPopupWeapon(slots[num].curPref);
+			playerControls.player.GetComponent<playerWeapons>().setPopupWeapon(slots[slotIndex].curPref);
 			
-			setAsActive(num);
+			setAsActive(slotIndex);
 			
 			closePopup();
 		}
@@ -269,13 +269,13 @@ public class weaponsPopup : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only num keeps the active colours and every other slot goes idle, including empty slots.
+	/// Only slotIndex keeps the active colours and every other slot goes idle, including empty slots.
 	/// </summary>
-	void setAsActive(int num) {
+	void setAsActive(int slotIndex) {
 		for (int i=0;i<slots.Length;i++) {
-			if (i == num) {
-				curSelected = num;
-				curActive = num;
+			if (i == slotIndex) {
+				curSelected = slotIndex;
+				curActive = slotIndex;
 				slots[i].name.color = activeColor;
 				slots[i].bg.color = bgActiveColor;
 				for (int u=0;u<slots[i].lines.Length;u++) {
