@@ -38,7 +38,7 @@ public class playerScanner : MonoBehaviour {
 		if (scanning) {
 			scannableObject scannable = target.GetComponent<scannableObject>();
 			// An object scanned before has nothing more to give.
-			if (scannable.canScan()) {
+			if (scannable.isScanned()) {
 				doCompleteStop();
 			} else {
 				scanProgress += Time.deltaTime / scanTime;

@@ -341,7 +341,7 @@ public class scannableObject : MonoBehaviour
     /// <summary>
     /// Returns true once the object has been scanned.
     /// </summary>
-    public bool canScan()
+    public bool isScanned()
     {
         return scanned;
     }
