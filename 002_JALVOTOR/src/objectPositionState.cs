@@ -45,11 +45,11 @@ public class objectPositionState : MonoBehaviour
 	{
 		if (useLocalPosition)
 		{
-			oldPos = base.transform.localPosition;
+			oldPos = transform.localPosition;
 		}
 		else
 		{
-			oldPos = base.transform.position;
+			oldPos = transform.position;
 		}
 		setState(startingState);
 	}
@@ -61,18 +61,18 @@ public class objectPositionState : MonoBehaviour
 		goTime += Time.deltaTime / speed;
 		if (useLocalPosition)
 		{
-			base.transform.localPosition = Vector3.Lerp(oldPos, targetPos, goTime);
+			transform.localPosition = Vector3.Lerp(oldPos, targetPos, goTime);
 			if (canRot)
 			{
-				base.transform.localRotation = Quaternion.Lerp(Quaternion.Euler(oldRot), Quaternion.Euler(targetRot), goTime);
+				transform.localRotation = Quaternion.Lerp(Quaternion.Euler(oldRot), Quaternion.Euler(targetRot), goTime);
 			}
 		}
 		else
 		{
-			base.transform.position = Vector3.Lerp(oldPos, targetPos, goTime);
+			transform.position = Vector3.Lerp(oldPos, targetPos, goTime);
 			if (canRot)
 			{
-				base.transform.rotation = Quaternion.Lerp(Quaternion.Euler(oldRot), Quaternion.Euler(targetRot), goTime);
+				transform.rotation = Quaternion.Lerp(Quaternion.Euler(oldRot), Quaternion.Euler(targetRot), goTime);
 			}
 		}
 	}
@@ -82,7 +82,7 @@ public class objectPositionState : MonoBehaviour
 		// An unknown name changes nothing; with duplicate names the last match wins.
 		for (int i = 0; i < states.Length; i++)
 		{
-			if (!(states[i].stateName == name))
+			if (states[i].stateName != name)
 			{
 				continue;
 			}
@@ -98,18 +98,18 @@ public class objectPositionState : MonoBehaviour
 			}
 			if (useLocalPosition)
 			{
-				oldPos = base.transform.localPosition;
+				oldPos = transform.localPosition;
 				if (canRot)
 				{
-					oldRot = base.transform.localEulerAngles;
+					oldRot = transform.localEulerAngles;
 				}
 			}
 			else
 			{
-				oldPos = base.transform.position;
+				oldPos = transform.position;
 				if (canRot)
 				{
-					oldRot = base.transform.eulerAngles;
+					oldRot = transform.eulerAngles;
 				}
 			}
 		}

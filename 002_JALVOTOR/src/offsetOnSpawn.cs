@@ -9,6 +9,6 @@ public class offsetOnSpawn : MonoBehaviour
 
 	private void Start()
 	{
-		base.transform.position += offset;
+		transform.position += offset;
 	}
 }
