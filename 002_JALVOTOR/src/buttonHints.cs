@@ -31,21 +31,21 @@ public class buttonHints : MonoBehaviour {
 		fadeTime = a_Time;
 	}
 
-	public void setCurrentButton(int num) {
-		if (num < canvasGroups.Length && num >= 0)
+	public void setCurrentButton(int groupIndex) {
+		if (groupIndex < canvasGroups.Length && groupIndex >= 0)
 		{
-			setActiveGroup(num);
+			setActiveGroup(groupIndex);
 			
-			curGroup = canvasGroups[num];
+			curGroup = canvasGroups[groupIndex];
 			fadeTimer = 0;
 		}
 		else {
 			Debug.LogError("out of range");
 		}
 	}
-	void setActiveGroup(int num) {
+	void setActiveGroup(int groupIndex) {
 		for(int i = 0; i < canvasGroups.Length; i++) {
-			if(i == num) {
+			if(i == groupIndex) {
 				// Alpha is zeroed so the chosen group fades in from nothing.
 				canvasGroups[i].alpha = 0;
 				canvasGroups[i].gameObject.SetActive(true);

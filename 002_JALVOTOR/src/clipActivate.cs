@@ -76,7 +76,7 @@ public class clipActivate : MonoBehaviour {
         // Animators are found again on each toggle, so children added at runtime are included.
         Animator[] anims = gameObject.GetComponentsInChildren<Animator>();
         foreach (Animator anim in anims) { 
-            if( anim) { anim.enabled = state; }
+            if (anim) { anim.enabled = state; }
         }
     }
 }

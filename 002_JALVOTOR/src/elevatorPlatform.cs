@@ -145,9 +145,9 @@ public class elevatorPlatform : MonoBehaviour {
 		}
 	}
 
-	public void forceToState(int num) {
+	public void forceToState(int destinationIndex) {
 		oldPos = destinations[current].position;
-		current = num;
+		current = destinationIndex;
 		newPos = destinations[current].position;
 		// With goTime already at 1, the next Update snaps straight to the destination.
 		goTime = 1;

@@ -29,7 +29,7 @@ public class mouseManager : MonoBehaviourSingleton<mouseManager>
 		checkMouse();
 	}
 
-	void OnLevelWasLoaded(int num)
+	void OnLevelWasLoaded(int level)
 	{
 		checkMouse();
     }

@@ -419,17 +419,17 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 	}
 
 	/// <summary>
-	/// Shows tab num, clears row selection and rebuilds row order for the page.
+	/// Shows tab pageIndex, clears row selection and rebuilds row order for the page.
 	/// </summary>
-	public void selectPage(int num)
+	public void selectPage(int pageIndex)
 	{
 		curOption = 0;
 		curIndex = 0;
 
-        curPage = num;
+        curPage = pageIndex;
 		for (int i = 0; i < tabs.Length; i++)
 		{
-			if (i == num)
+			if (i == pageIndex)
 			{
 				tabs[i].active = true;
 				tabs[i].page.SetActive(true);
@@ -631,16 +631,16 @@ public class optionsManager : MonoBehaviourSingleton<optionsManager>
 	}
 
     /// <summary>
-    /// Points navigation at row num of the current page and tints it; other rows get the idle
+    /// Points navigation at row optionIndex of the current page and tints it; other rows get the idle
     /// colour.
     /// </summary>
-    private void selectOption(int num)
+    private void selectOption(int optionIndex)
     {
         targetSlider = null;
         targetCheckbox = null;
         targetButton = null;
 
-        curOption = num;
+        curOption = optionIndex;
         // A page with no rows leaves every target empty and stops here.
         if (tabs[curPage].optionControls.Length > 0)
         {
