@@ -9,7 +9,7 @@ public class dropPodArrow : MonoBehaviour {
 	public SpriteRenderer arrow;
 
 	Quaternion lookRot;
-	private bool enabled = true;
+	private bool arrowShown = true;
 
 	// Use this for initialization
 	void Start () {
@@ -23,14 +23,14 @@ public class dropPodArrow : MonoBehaviour {
 		float dist = Vector3.Distance(myPos, targetPos);
 		// Toggles only on a change of state, so the renderer is not set every frame; at exactly 32
 		// it stays as it was.
-		if (enabled) {
+		if (arrowShown) {
 			if (dist < 32) {
-				enabled = false;
+				arrowShown = false;
 				setArrowState(false);
 			}
 		} else {
 			if (dist > 32) {
-				enabled = true;
+				arrowShown = true;
 				setArrowState(true);
 			}
 		}

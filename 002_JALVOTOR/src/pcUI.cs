@@ -21,10 +21,9 @@ public class pcUI : MonoBehaviour {
 	int counter;
 
 	/// <summary>
-	/// This field hides MonoBehaviour.enabled. It tracks only the Image and Text visibility, not
-	/// the component itself.
+	/// Tracks only the Image and Text visibility, not the component itself.
 	/// </summary>
-	bool enabled = true;
+	bool shown = true;
 
 
 	bool rescaled;
@@ -54,10 +53,10 @@ public class pcUI : MonoBehaviour {
 	void Update () {
 		if (offForController) {
 			if (controllerTypeManager.usingController) {
-				if (enabled)
+				if (shown)
 					setEnableState (false);
 			} else {
-				if (!enabled) {
+				if (!shown) {
 					setEnableState (true);
 				}
 			}
@@ -66,7 +65,7 @@ public class pcUI : MonoBehaviour {
 
 	void setEnableState(bool state) {
 		if (offForController) {
-			enabled = state;
+			shown = state;
 			
 			if (txt)
 				txt.enabled = state;
