@@ -32,25 +32,25 @@ public class scanChecker : MonoBehaviour {
 		// Only these five layers are scanned; a layer name that does not exist gives -1, and
 		// shifting by -1 sets the top bit instead of adding nothing.
 		scannableLayerMask = 0;
-		int cinematicLayerMask = LayerMask.NameToLayer("Clip60");
-		cinematicLayerMask = 1 << cinematicLayerMask;
-		scannableLayerMask |= cinematicLayerMask;
+		int layerBit = LayerMask.NameToLayer("Clip60");
+		layerBit = 1 << layerBit;
+		scannableLayerMask |= layerBit;
 		
-		cinematicLayerMask = LayerMask.NameToLayer("Clip90");
-		cinematicLayerMask = 1 << cinematicLayerMask;
-		scannableLayerMask |= cinematicLayerMask;
+		layerBit = LayerMask.NameToLayer("Clip90");
+		layerBit = 1 << layerBit;
+		scannableLayerMask |= layerBit;
 		
-		cinematicLayerMask = LayerMask.NameToLayer("Clip120");
-		cinematicLayerMask = 1 << cinematicLayerMask;
-		scannableLayerMask |= cinematicLayerMask;
+		layerBit = LayerMask.NameToLayer("Clip120");
+		layerBit = 1 << layerBit;
+		scannableLayerMask |= layerBit;
 		
-		cinematicLayerMask = LayerMask.NameToLayer("Clip170");	
-		cinematicLayerMask = 1 << cinematicLayerMask;
-		scannableLayerMask |= cinematicLayerMask;
+		layerBit = LayerMask.NameToLayer("Clip170");	
+		layerBit = 1 << layerBit;
+		scannableLayerMask |= layerBit;
 		
-		cinematicLayerMask = LayerMask.NameToLayer("ShortClip");	
-		cinematicLayerMask = 1 << cinematicLayerMask;
-		scannableLayerMask |= cinematicLayerMask;
+		layerBit = LayerMask.NameToLayer("ShortClip");	
+		layerBit = 1 << layerBit;
+		scannableLayerMask |= layerBit;
 		
 		timeSinceLastRaycast = 0f;
 		bIsCurrentlyScanning = false;
