@@ -56,10 +56,10 @@ public class pickupButton : MonoBehaviour {
     {
         if (!active)
         {
-            playerWeapons v = playerControls.player.GetComponent<playerWeapons>();
-            if (v)
+            playerWeapons weapons = playerControls.player.GetComponent<playerWeapons>();
+            if (weapons)
             {
-                if (v.isCarryingObject() || v.usingTempWeapon)
+                if (weapons.isCarryingObject() || weapons.usingTempWeapon)
                 {
                     text.text = "Drop";
                     return;
