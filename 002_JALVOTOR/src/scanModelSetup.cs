@@ -34,7 +34,7 @@ public class scanModelSetup : MonoBehaviour {
 	/// the scan camera layer; children named with mapIcon stay put.
 	/// </summary>
 	public void setToSpecialLayer(){
-		origLayer = LayerMask.LayerToName(gameObject.layer);;
+		origLayer = LayerMask.LayerToName(gameObject.layer);
 
 		foreach(Transform t in gameObject.GetComponentsInChildren<Transform>(true)){
 			if(!t.name.Contains("mapIcon")){
